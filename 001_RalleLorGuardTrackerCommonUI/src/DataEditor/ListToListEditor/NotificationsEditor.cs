@@ -1,0 +1,17 @@
+using System.Collections;
+using RalleLor.GuardTracker.Common.Localization;
+using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
+
+namespace RalleLor.GuardTracker.Common.UI.DataEditor.ListToListEditor;
+
+/// <summary>
+/// Assign-between-two-lists editor for notifications, sorted by unit number.
+/// </summary>
+public class NotificationsEditor : ListToListEditorBase<INotification>
+{
+  public override string FormCaption => GTLocalizer.GetString(GTStringId.NotificationsEditorFormCaption);
+  public override string LeftListCaption => GTLocalizer.GetString(GTStringId.NotificationsEditorLeftListCaption);
+  public override string RightListCaption => GTLocalizer.GetString(GTStringId.NotificationsEditorRightListCaption);
+  
+  protected override IComparer Comparer => new NotificationsComparer();
+}

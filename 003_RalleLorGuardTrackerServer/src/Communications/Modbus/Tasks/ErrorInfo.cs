@@ -1,0 +1,94 @@
+using RalleLor.GuardTracker.Common.Localization;
+using System.Diagnostics.CodeAnalysis;
+using RalleLor.GuardTracker.Common.Utils;
+
+namespace RalleLor.GuardTracker.Server.Communications.Modbus.Tasks
+{
+	[SuppressMessage("ReSharper", "InconsistentNaming")]
+	internal struct ErrorInfo
+	{
+		public ErrorReason ErrorReason;
+		public WriteReadRC? WriteReadRC;
+		public int? ErrorCode;
+		public string ErrorText;
+
+		public ErrorInfo(ErrorReason errorReason, WriteReadRC? writeReadRC, int? errorCode, string errorText)
+		{
+			this.ErrorReason = errorReason;
+			this.WriteReadRC = writeReadRC;
+			ErrorCode = errorCode;
+			ErrorText = errorText;
+		}
+
+		/// <summary>
+		/// Wraps a failed Modbus write/read; the return code is kept so GetDescription can pick the
+		/// matching text.
+		/// </summary>
+		public static ErrorInfo GetWriteReadFail(WriteReadRC? writeReadRC, int? errorCode, string errorText)
+		{
+			return new ErrorInfo(ErrorReason.WriteReadFail, writeReadRC, errorCode, errorText);
+		}
+
+		/// <summary>
+		/// Joins the reason, the error code and the error text with ", ", leaving out any part that
+		/// is absent.
+		/// </summary>
+		public static string GetDescription(ErrorInfo errorInfo)
+		{
+			string reasonInfo = string.Empty;
+			switch (errorInfo.ErrorReason)
+			{
+				case ErrorReason.WriteReadFail:
+					// WriteReadRC must be set when the reason is WriteReadFail, or .Value throws;
+					// Ok and Cancelled are not listed and reach the default, which throws
+					// InternalException.
+					switch (errorInfo.WriteReadRC.Value)
+					{
+						case WriteReadRC.ModbusNetError:
+							reasonInfo = GTLocalizer.GetString(GTStringId.TaskWriteReadFail_ModbusNetError);
+							break;
+						case WriteReadRC.WriteAndReadRegistersError:
+							reasonInfo = GTLocalizer.GetString(GTStringId.TaskWriteReadFail_WriteAndReadRegistersError);
+							break;
+						case WriteReadRC.TimeoutExpired:
+							reasonInfo = GTLocalizer.GetString(GTStringId.TaskWriteReadFail_TimeoutExpired);
+							break;
+						case WriteReadRC.InvalidData:
+							reasonInfo = GTLocalizer.GetString(GTStringId.TaskInvalidData);
+							break;
+						case WriteReadRC.UnpackDataError:
+							reasonInfo = GTLocalizer.GetString(GTStringId.TaskUnpackDataError);
+							break;
+						default:
+							throw new InternalException();
+					}
+					break;
+				case ErrorReason.InvalidResponse:
+					reasonInfo = GTLocalizer.GetString(GTStringId.TaskInvalidResponse);
+					break;
+				case ErrorReason.AuthorizationError:
+					reasonInfo = GTLocalizer.GetString(GTStringId.TaskAuthorizationError);
+					break;
+				case ErrorReason.UnhandledException:
+					reasonInfo = GTLocalizer.GetString(GTStringId.TaskUnhandledException);
+					break;
+				case ErrorReason.MessagesLimitExceeded:
+					reasonInfo = GTLocalizer.GetString(GTStringId.TaskMessagesLimitExceeded);
+					break;
+				case ErrorReason.ParseMessageError:
+					reasonInfo = GTLocalizer.GetString(GTStringId.TaskParseMessageError);
+					break;
+				case ErrorReason.IncompatibleDevice:
+					reasonInfo = GTLocalizer.GetString(GTStringId.TaskIncompatibleDevice);
+					break;
+				case ErrorReason.DataVerificationFailed:
+					reasonInfo = GTLocalizer.GetString(GTStringId.TaskDataVerificationFailed);
+					break;
+			}
+			string errorCodeInfo = errorInfo.ErrorCode.HasValue ? $"{GTLocalizer.GetString(GTStringId.TaskErrorCode)} {errorInfo.ErrorCode.Value}" : string.Empty;
+			string errorTextInfo = string.IsNullOrEmpty(errorInfo.ErrorText) ? string.Empty : string.Format(GTLocalizer.GetString(GTStringId.TaskErrorText), errorInfo.ErrorText);
+
+			return StringUtils.ConcatStrings(", ", reasonInfo, errorCodeInfo, errorTextInfo);
+		}
+	}
+}

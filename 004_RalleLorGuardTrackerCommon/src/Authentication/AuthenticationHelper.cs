@@ -1,0 +1,7 @@
+namespace RalleLor.GuardTracker.Common.Authentication
+{
+    public static class AuthenticationHelper
+    {
+        public const string DefaultAdminLogin = "admin";
+    }
+}

@@ -1,0 +1,9 @@
+namespace RalleLor.GuardTracker.Common.Authentication
+{
+    public enum LoginResult
+    {
+        Success,
+        InvalidLogin,
+        InvalidPassword
+    }
+}

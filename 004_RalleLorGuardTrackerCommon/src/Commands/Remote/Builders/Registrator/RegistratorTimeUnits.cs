@@ -1,0 +1,7 @@
+namespace RalleLor.GuardTracker.Common.Commands.Remote.Builders.Registrator
+{
+    public enum RegistratorTimeUnits
+    {
+        Sec, Min
+    }
+}

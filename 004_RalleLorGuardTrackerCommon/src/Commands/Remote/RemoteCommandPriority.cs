@@ -1,0 +1,8 @@
+namespace RalleLor.GuardTracker.Common.Commands.Remote
+{
+    public enum RemoteCommandPriority
+    {
+        User,
+        Auto,
+    }
+}

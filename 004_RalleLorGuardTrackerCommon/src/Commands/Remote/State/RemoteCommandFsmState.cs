@@ -1,0 +1,13 @@
+namespace RalleLor.GuardTracker.Common.Commands.Remote.State
+{
+    /// <summary>
+    /// A remote command moves from Queued to Executed to Finished; FinishStatus gives the final
+    /// outcome.
+    /// </summary>
+    public enum RemoteCommandFsmState
+    {
+        Queued,
+        Executed,
+        Finished,
+    }
+}

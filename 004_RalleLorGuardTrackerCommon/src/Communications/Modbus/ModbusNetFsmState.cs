@@ -1,0 +1,7 @@
+namespace RalleLor.GuardTracker.Common.Communications.Modbus
+{
+    public enum ModbusNetFsmState
+    {
+        Fail, Init, Opened
+    }
+}

@@ -1,0 +1,7 @@
+namespace RalleLor.GuardTracker.Common.Communications.Tcp
+{
+    public enum TcpServerState
+    {
+        Starting, Started, Stopping, Stopped
+    }
+}

@@ -1,0 +1,7 @@
+namespace RalleLor.GuardTracker.Common.Config
+{
+    public enum FilterKind
+    {
+        None, Count, Time
+    }
+}

@@ -1,0 +1,8 @@
+namespace RalleLor.GuardTracker.Common.Connections
+{
+    public enum GTServerStartupStatus
+    {
+        DBConversion,
+        DBVacuum,
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace RalleLor.GuardTracker.Common.Diagnostics
+{
+    public interface IFaultLogger
+    {
+        void LogFault(Exception ex);
+    }
+}

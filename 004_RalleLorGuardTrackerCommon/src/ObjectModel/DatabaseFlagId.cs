@@ -1,0 +1,11 @@
+namespace RalleLor.GuardTracker.Common.ObjectModel
+{
+    /// <summary>
+    /// Keys of flags stored in the database itself.
+    /// </summary>
+    public enum DatabaseFlagId
+    {
+        DbVersion,
+        ServerState,
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace RalleLor.GuardTracker.Common.Utils
+{
+    /// <summary>
+    /// A delay that ends when the timeout elapses or the outer token cancels, and that can be
+    /// cancelled on its own through Dispose.
+    /// </summary>
+    public class LinkedDelayTaskSource : IDisposable
+    {
+        private readonly CancellationTokenSource cts;
+        private readonly Task task;
+
+        /// <summary>
+        /// An infinite timeout means the task ends only on cancellation or Dispose.
+        /// </summary>
+        public LinkedDelayTaskSource(System.Threading.CancellationToken ct)
+            : this(TimeSpan.FromMilliseconds(System.Threading.Timeout.Infinite), ct)
+        {
+        }
+
+        public LinkedDelayTaskSource(TimeSpan timeout, System.Threading.CancellationToken ct)
+        {
+            cts = CancellationTokenSource.CreateLinkedTokenSource(ct);
+            task = Task.Delay(timeout, cts.Token);
+        }
+
+        public Task Task => task;
+
+        public void Dispose()
+        {
+            // Cancelling before disposing makes the pending delay complete as cancelled instead of
+            // staying pending.
+            cts.Cancel();
+            cts.Dispose();
+        }
+    }
+}

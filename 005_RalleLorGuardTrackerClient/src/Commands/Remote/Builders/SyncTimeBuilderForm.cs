@@ -1,0 +1,99 @@
+using System.ComponentModel;
+using RalleLor.GuardTracker.Common;
+using RalleLor.GuardTracker.Common.Commands.Remote;
+using RalleLor.GuardTracker.Common.Localization;
+using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
+
+namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders
+{
+	/// <summary>
+	/// Dialog that builds a clock synchronisation command for each selected unit.
+	/// </summary>
+	class SyncTimeBuilderForm : BuilderForm
+	{
+		/// <summary>
+		/// Required designer variable.
+		/// </summary>
+		private Container components = null;
+
+		/// <summary>
+		/// Parameterless constructor for the Windows Forms designer only; it sets no units,
+		/// priority or title.
+		/// </summary>
+		public SyncTimeBuilderForm()
+		{
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+		}
+
+        public SyncTimeBuilderForm(IUnit[] units, RemoteCommandPriority priority)
+            : base(units, priority)
+		{
+			//
+			// Required for Windows Form Designer support
+			//
+			InitializeComponent();
+
+			// Set after InitializeComponent, whose ApplyResources on the form could otherwise
+			// replace the localized title.
+			this.Text = GTLocalizer.GetString(GTStringId.CommandSyncTime);
+		}
+
+        internal override RemoteCommandType CommandType
+        {
+            get { return RemoteCommandType.SyncTime; }
+        }
+
+        protected override RemoteCommand CreateCommandCore(IUnit unit)
+        {
+            // Unlike the request commands, no delivery channel is passed here. With no unit, the
+            // command is addressed to ObjectId.DontCare.
+            return new SyncTimeCommand(unit == null ? ObjectId.DontCare : unit.Id, Priority);
+        }
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if (components != null) 
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#region Windows Form Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SyncTimeBuilderForm));
+            ((System.ComponentModel.ISupportInitialize)(this.panelControlCommon)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // panelControlCommon
+            // 
+            this.panelControlCommon.Appearance.BackColor = ((System.Drawing.Color)(resources.GetObject("panelControlCommon.Appearance.BackColor")));
+            this.panelControlCommon.Appearance.Options.UseBackColor = true;
+            resources.ApplyResources(this.panelControlCommon, "panelControlCommon");
+            // 
+            // SyncTimeBuilderForm
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Name = "SyncTimeBuilderForm";
+            ((System.ComponentModel.ISupportInitialize)(this.panelControlCommon)).EndInit();
+            this.ResumeLayout(false);
+
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,6 @@
+namespace RalleLor.GuardTracker.DatabasePacker.Localization {
+   public enum GuardTrackerImageMapPluginStringId {
+      Msg_MapLoadError,
+      Msg_Loading,
+   }
+}

@@ -1,0 +1,11 @@
+using RalleLor.GuardTracker.Common.Maps.Import;
+
+namespace RalleLor.GuardTracker.MapControls.Ingit
+{
+    /// <summary>
+    /// Holds no settings. It exists so that SetupLoading has an IImporterOptions to return.
+    /// </summary>
+    public class IngitMapImporterOptions : IImporterOptions
+    {
+    }
+}
