@@ -61,7 +61,7 @@ internal class GTServer : IServer
         // traffic finds them ready.
         serviceProvider.GetRequiredService<ConnectionManager>().Open();
 
-        serviceProvider.GetRequiredService<IServerLogger>().AddRecord(GTLocalizer.GetString(GTStringId.TextGuardTrackerServerStarted), RecordType.Normal);
+        serviceProvider.GetRequiredService<IServerLogger>().AddRecord(GTLocalizer.GetString(GTStringId.Caption_ServerStartup), RecordType.Normal);
     }
 
     /// <summary>
@@ -79,7 +79,7 @@ internal class GTServer : IServer
 
         // The stop record is written after workers and connections are closed, so it appears only
         // once shutdown has finished without an exception.
-        serviceProvider.GetRequiredService<IServerLogger>().AddRecord(GTLocalizer.GetString(GTStringId.TextGuardTrackerServerStopped), RecordType.Normal);
+        serviceProvider.GetRequiredService<IServerLogger>().AddRecord(GTLocalizer.GetString(GTStringId.Caption_ServerShutdown), RecordType.Normal);
     }
 
     #endregion Public Methods

@@ -9,6 +9,21 @@ namespace RalleLor.GuardTracker.Common
     [TypeConverter(typeof(LocalizedEnumTypeConverter))]
     public enum Transport
     {
-        SMS, CSD, VoiceCall, TCP, Modbus
+        SMS, CSD, VoiceCall, TCP, Modbus,
+        Email,
+        FastSms,
+        GPRS,
+        GSM,
+        Gsm,
+        Push,
+        Udp,
+        CLIP = VoiceCall,
+        Csd = CSD,
+        CsdCall = CSD,
+        MODBUS = Modbus,
+        ModbusRelays = Modbus,
+        ModbusSerial = Modbus,
+        Sms = SMS,
+        Tcp = TCP
     }
 }

@@ -219,7 +219,7 @@ namespace RalleLor.GuardTracker.Client
         private DXMenuItem CreateCopyImeiForLicenseMenuItem()
         {
             // Copying the IMEI is offered only for a single unit whose license is invalid.
-            return isUnary && GetInvalidLicenseUnits().Length > 0 ? CreateMenuItem(GTStringId.COPY_IMEI_FOR_LICENSE, OnCopyImeiForLicense) : null;
+            return isUnary && GetInvalidLicenseUnits().Length > 0 ? CreateMenuItem(GTStringId.Caption_CopyImeiForLicense, OnCopyImeiForLicense) : null;
         }
 
         private void OnCopyImeiForLicense(object sender, EventArgs e)
@@ -248,7 +248,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateArmMenuItem()
         {
-            return IsRemoteCommandSupported(RemoteCommandType.Arm) ? CreateMenuItem(GTStringId.COMMAND_ARM, OnArm, UnitGridViewExplorerImages.Arm) : null;
+            return IsRemoteCommandSupported(RemoteCommandType.Arm) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_Arm, OnArm, UnitGridViewExplorerImages.Arm) : null;
         }
 
         private void OnArm(object sender, EventArgs e)
@@ -258,7 +258,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateDisarmMenuItem()
         {
-            return IsRemoteCommandSupported(RemoteCommandType.Disarm) ? CreateMenuItem(GTStringId.COMMAND_DISARM, OnDisarm) : null;
+            return IsRemoteCommandSupported(RemoteCommandType.Disarm) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_Disarm, OnDisarm) : null;
         }
 
         private void OnDisarm(object sender, EventArgs e)
@@ -270,7 +270,7 @@ namespace RalleLor.GuardTracker.Client
         {
             // Partition arming is limited to a single unit; plain arm and disarm work on any
             // selection.
-            return isUnary && IsRemoteCommandSupported(RemoteCommandType.ArmDisarmPartitions) ? CreateMenuItem(GTStringId.COMMAND_ARM_DISARM_PARTITIONS, OnArmDisarmPartitions, UnitGridViewExplorerImages.Arm) : null;
+            return isUnary && IsRemoteCommandSupported(RemoteCommandType.ArmDisarmPartitions) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_ArmDisarmPartitions, OnArmDisarmPartitions, UnitGridViewExplorerImages.Arm) : null;
         }
 
         private void OnArmDisarmPartitions(object sender, EventArgs e)
@@ -280,7 +280,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateRequestStateMenuItem()
         {
-            return IsRemoteCommandSupported(RemoteCommandType.RequestDeviceState) ? CreateMenuItem(GTStringId.COMMAND_REQUEST_DEVICE_STATE, OnRequestState) : null;
+            return IsRemoteCommandSupported(RemoteCommandType.RequestDeviceState) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_RequestState, OnRequestState) : null;
         }
 
         private void OnRequestState(object sender, EventArgs e)
@@ -290,7 +290,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateRadioSilenceMenuItem()
         {
-            return IsRemoteCommandSupported(RemoteCommandType.RadioSilence) ? CreateMenuItem(GTStringId.COMMAND_RADIO_SILENCE, OnRadioSilence) : null;
+            return IsRemoteCommandSupported(RemoteCommandType.RadioSilence) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_RadioSilence, OnRadioSilence) : null;
         }
 
         private void OnRadioSilence(object sender, EventArgs e)
@@ -300,7 +300,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateTestVoiceCallMenuItem()
         {
-            return IsRemoteCommandSupported(RemoteCommandType.TestVoiceCall) ? CreateMenuItem(GTStringId.COMMAND_TEST_VOICE_CALL, OnTestVoiceCall) : null;
+            return IsRemoteCommandSupported(RemoteCommandType.TestVoiceCall) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_TestVoiceCall, OnTestVoiceCall) : null;
         }
 
         private void OnTestVoiceCall(object sender, EventArgs e)
@@ -310,7 +310,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateControlOutputsMenuItem()
         {
-            return IsRemoteCommandSupported(RemoteCommandType.ControlOutputs) ? CreateMenuItem(GTStringId.COMMAND_CONTROL_OUTPUTS, OnControlOutputs) : null;
+            return IsRemoteCommandSupported(RemoteCommandType.ControlOutputs) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_ControlOutputs, OnControlOutputs) : null;
         }
 
         private void OnControlOutputs(object sender, EventArgs e)
@@ -322,7 +322,7 @@ namespace RalleLor.GuardTracker.Client
         {
             // Locking inputs and requesting input state act on one device's inputs, so both need a
             // single unit.
-            return isUnary && IsRemoteCommandSupported(RemoteCommandType.LockInputs) ? CreateMenuItem(GTStringId.COMMAND_LOCK_INPUTS, OnLockInputs) : null;
+            return isUnary && IsRemoteCommandSupported(RemoteCommandType.LockInputs) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_LockInputs, OnLockInputs) : null;
         }
 
         private void OnLockInputs(object sender, EventArgs e)
@@ -332,7 +332,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateRequestInputsStateMenuItem()
         {
-            return isUnary && IsRemoteCommandSupported(RemoteCommandType.RequestInputsState) ? CreateMenuItem(GTStringId.COMMAND_REQUEST_INPUTS_STATE, OnRequestInputsState) : null;
+            return isUnary && IsRemoteCommandSupported(RemoteCommandType.RequestInputsState) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_RequestInputsState, OnRequestInputsState) : null;
         }
 
         private void OnRequestInputsState(object sender, EventArgs e)
@@ -342,7 +342,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateSyncTimeMenuItem()
         {
-            return IsRemoteCommandSupported(RemoteCommandType.SyncTime) ? CreateMenuItem(GTStringId.COMMAND_SYNC_TIME, OnSyncTime) : null;
+            return IsRemoteCommandSupported(RemoteCommandType.SyncTime) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_SyncTime, OnSyncTime) : null;
         }
 
         private void OnSyncTime(object sender, EventArgs e)
@@ -357,14 +357,14 @@ namespace RalleLor.GuardTracker.Client
             if (!GTClient.Instance.ConnectionManager.InvokeCall(server => server.LicenseService.IsVehiclesEnabled()))
                 return null;
 
-            var parent = CreateSubMenuItem(GTStringId.TRACKING_COMMANDS);
-            AddMenuItem(parent, CreateMenuItem(GTStringId.COMMAND_REQUEST_LOCATION, OnRequestLocation), RemoteCommandType.RequestLocation);
-            AddMenuItem(parent, CreateMenuItem(GTStringId.COMMAND_REQUEST_TRACK, OnRequestTrack), RemoteCommandType.RequestTrack);
-            AddMenuItem(parent, CreateMenuItem(GTStringId.COMMAND_ENABLE_AUTOTRACKING, OnEnableAutotracking, UnitGridViewExplorerImages.AutotrackingEnabled), RemoteCommandType.EnableAutotracking, true);
-            AddMenuItem(parent, CreateMenuItem(GTStringId.COMMAND_DISABLE_AUTOTRACKING, OnDisableAutotracking), RemoteCommandType.DisableAutotracking);
-            AddMenuItem(parent, CreateMenuItem(GTStringId.COMMAND_SET_AUTOTRACKING_PERIOD, OnSetAutotrackingPeriod, UnitGridViewExplorerImages.AutotrackingEnabled), RemoteCommandType.SetAutotrackingPeriod);
-            AddMenuItem(parent, CreateMenuItem(GTStringId.COMMAND_DISABLE_REGISTRATOR, OnDisableRegistrator), RemoteCommandType.DisableRegistrator, true);
-            AddMenuItem(parent, CreateMenuItem(GTStringId.COMMAND_SET_REGISTRATOR_PERIOD, OnSetRegistratorPeriod, UnitGridViewExplorerImages.RegistratorEnabled), RemoteCommandType.SetRegistratorPeriod);
+            var parent = CreateSubMenuItem(GTStringId.MenuCmd_TrackingCommands);
+            AddMenuItem(parent, CreateMenuItem(GTStringId.Caption_RemoteCommand_RequestLocation, OnRequestLocation), RemoteCommandType.RequestLocation);
+            AddMenuItem(parent, CreateMenuItem(GTStringId.Caption_RemoteCommand_RequestTrack, OnRequestTrack), RemoteCommandType.RequestTrack);
+            AddMenuItem(parent, CreateMenuItem(GTStringId.Caption_RemoteCommand_EnableAutotracking, OnEnableAutotracking, UnitGridViewExplorerImages.AutotrackingEnabled), RemoteCommandType.EnableAutotracking, true);
+            AddMenuItem(parent, CreateMenuItem(GTStringId.Caption_RemoteCommand_DisableAutotracking, OnDisableAutotracking), RemoteCommandType.DisableAutotracking);
+            AddMenuItem(parent, CreateMenuItem(GTStringId.Caption_RemoteCommand_SetAutotrackingPeriod, OnSetAutotrackingPeriod, UnitGridViewExplorerImages.AutotrackingEnabled), RemoteCommandType.SetAutotrackingPeriod);
+            AddMenuItem(parent, CreateMenuItem(GTStringId.Caption_RemoteCommand_DisableRegistrator, OnDisableRegistrator), RemoteCommandType.DisableRegistrator, true);
+            AddMenuItem(parent, CreateMenuItem(GTStringId.Caption_RemoteCommand_SetRegistratorPeriod, OnSetRegistratorPeriod, UnitGridViewExplorerImages.RegistratorEnabled), RemoteCommandType.SetRegistratorPeriod);
             // A submenu with no supported commands is dropped entirely instead of showing an empty
             // entry.
             return parent.Items.Count > 0 ? parent : null;
@@ -409,7 +409,7 @@ namespace RalleLor.GuardTracker.Client
         {
             // Firmware and configuration updates are single-unit only. Downloading configuration
             // is allowed for many units.
-            return isUnary && IsRemoteCommandSupported(RemoteCommandType.UpdateFirmware) ? CreateMenuItem(GTStringId.COMMAND_UPDATE_FIRMWARE, OnUpdateFirmware) : null;
+            return isUnary && IsRemoteCommandSupported(RemoteCommandType.UpdateFirmware) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_UpdateFirmware, OnUpdateFirmware) : null;
         }
 
         private void OnUpdateFirmware(object sender, EventArgs e)
@@ -419,7 +419,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateDownloadConfigurationMenuItem()
         {
-            return IsRemoteCommandSupported(RemoteCommandType.DownloadConfiguration) ? CreateMenuItem(GTStringId.COMMAND_DOWNLOAD_CONFIGURATION, OnDownloadConfiguration) : null;
+            return IsRemoteCommandSupported(RemoteCommandType.DownloadConfiguration) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_DownloadConfiguration, OnDownloadConfiguration) : null;
         }
 
         private void OnDownloadConfiguration(object sender, EventArgs e)
@@ -429,7 +429,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateUpdateConfigurationMenuItem()
         {
-            return isUnary && IsRemoteCommandSupported(RemoteCommandType.UpdateConfiguration) ? CreateMenuItem(GTStringId.COMMAND_UPDATE_CONFIGURATION, OnUpdateConfiguration) : null;
+            return isUnary && IsRemoteCommandSupported(RemoteCommandType.UpdateConfiguration) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_UpdateConfiguration, OnUpdateConfiguration) : null;
         }
 
         private void OnUpdateConfiguration(object sender, EventArgs e)
@@ -439,7 +439,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateResetAllAlarmsMenuItem()
         {
-            return IsAlarmsActive(GetAllAlarmTypes()) ? CreateMenuItem(GTStringId.ALARM_RESET_ALL, OnResetAllAlarms) : null;
+            return IsAlarmsActive(GetAllAlarmTypes()) ? CreateMenuItem(GTStringId.MenuCmd_ResetAllAlarms, OnResetAllAlarms) : null;
         }
 
         private void OnResetAllAlarms(object sender, EventArgs e)
@@ -464,7 +464,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateResetInputsAlarmsAndAlarmCallsMenuItem()
         {
-            return IsAlarmsActive(AlarmType.InputsAlarm1, AlarmType.InputsAlarm2) ? CreateMenuItem(GTStringId.ALARM_RESET_INPUTS_ALARMS_AND_ALARM_CALLS, OnResetInputsAlarmsAndAlarmCalls, UnitGridViewExplorerImages.InputAlarm) : null;
+            return IsAlarmsActive(AlarmType.InputsAlarm1, AlarmType.InputsAlarm2) ? CreateMenuItem(GTStringId.Caption_ResetInputsAlarmsAndAlarmCalls, OnResetInputsAlarmsAndAlarmCalls, UnitGridViewExplorerImages.InputAlarm) : null;
         }
 
         private void OnResetInputsAlarmsAndAlarmCalls(object sender, EventArgs e)
@@ -477,7 +477,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateResetTestVoiceCallFailAlarmsMenuItem()
         {
-            return IsAlarmsActive(AlarmType.TestVoiceCallFail) ? CreateMenuItem(GTStringId.ALARM_RESET_TEST_VOICE_CALL_FAIL_ALARMS, OnResetTestVoiceCallFailAlarms, UnitGridViewExplorerImages.TestVoiceCallFailAlarm) : null;
+            return IsAlarmsActive(AlarmType.TestVoiceCallFail) ? CreateMenuItem(GTStringId.MenuCmd_ResetTestVoiceCallFailAlarms, OnResetTestVoiceCallFailAlarms, UnitGridViewExplorerImages.TestVoiceCallFailAlarm) : null;
         }
 
         private void OnResetTestVoiceCallFailAlarms(object sender, EventArgs e)
@@ -487,7 +487,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateResetExternalPowerAlarmsMenuItem()
         {
-            return IsAlarmsActive(AlarmType.ExternalPowerAlarm) ? CreateMenuItem(GTStringId.ALARM_RESET_EXTERNAL_POWER_ALARMS, OnResetExternalPowerAlarms, UnitGridViewExplorerImages.ExternalPowerAlarm) : null;
+            return IsAlarmsActive(AlarmType.ExternalPowerAlarm) ? CreateMenuItem(GTStringId.Caption_ResetExternalPowerAlarms, OnResetExternalPowerAlarms, UnitGridViewExplorerImages.ExternalPowerAlarm) : null;
         }
 
         private void OnResetExternalPowerAlarms(object sender, EventArgs e)
@@ -506,7 +506,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateResetGeoReceiverAlarmsMenuItem()
         {
-            return IsAlarmsActive(AlarmType.GeoReceiverAlarm) ? CreateMenuItem(GTStringId.ALARM_RESET_GEO_RECEIVER_ALARMS, OnResetGeoReceiverAlarms, UnitGridViewExplorerImages.GeoReceiverAlarm) : null;
+            return IsAlarmsActive(AlarmType.GeoReceiverAlarm) ? CreateMenuItem(GTStringId.MenuCmd_ResetGpsReceiverAlarms, OnResetGeoReceiverAlarms, UnitGridViewExplorerImages.GeoReceiverAlarm) : null;
         }
 
         private void OnResetGeoReceiverAlarms(object sender, EventArgs e)
@@ -516,7 +516,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateResetCaseOpenAlarmsMenuItem()
         {
-            return IsAlarmsActive(AlarmType.CaseOpenAlarm) ? CreateMenuItem(GTStringId.ALARM_RESET_CASE_OPEN_ALARMS, OnResetCaseOpenAlarms, UnitGridViewExplorerImages.CaseOpenAlarm) : null;
+            return IsAlarmsActive(AlarmType.CaseOpenAlarm) ? CreateMenuItem(GTStringId.MenuCmd_ResetCaseOpenAlarms, OnResetCaseOpenAlarms, UnitGridViewExplorerImages.CaseOpenAlarm) : null;
         }
 
         private void OnResetCaseOpenAlarms(object sender, EventArgs e)
@@ -526,7 +526,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateEnableAutopollMenuItem()
         {
-            return GetAutopolDisabledUnits().Length > 0 ? CreateMenuItem(GTStringId.ENABLE_AUTOPOLL, OnEnableAutopoll, UnitGridViewExplorerImages.Autopoll) : null;
+            return GetAutopolDisabledUnits().Length > 0 ? CreateMenuItem(GTStringId.MenuCmd_EnableAutopoll, OnEnableAutopoll, UnitGridViewExplorerImages.Autopoll) : null;
         }
 
         private void OnEnableAutopoll(object sender, EventArgs e)
@@ -546,7 +546,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateDisableAutopollMenuItem()
         {
-            return GetAutopolEnabledUnits().Length > 0 ? CreateMenuItem(GTStringId.DISABLE_AUTOPOLL, OnDisableAutopoll) : null;
+            return GetAutopolEnabledUnits().Length > 0 ? CreateMenuItem(GTStringId.MenuCmd_DisableAutopoll, OnDisableAutopoll) : null;
         }
 
         private void OnDisableAutopoll(object sender, EventArgs e)
@@ -567,7 +567,7 @@ namespace RalleLor.GuardTracker.Client
         {
             // Needs a map to be selected. The click handler checks again, because the selection
             // may change while the menu is open.
-            return GTClient.Instance.MainForm.Maps.SelectedMap != null ? CreateMenuItem(GTStringId.UNIT_SHOW_TO_SELECTED_MAP, OnShowOnSelectedMap, UnitGridViewExplorerImages.BelongsToMap) : null;
+            return GTClient.Instance.MainForm.Maps.SelectedMap != null ? CreateMenuItem(GTStringId.MenuCmd_ShowOnMap, OnShowOnSelectedMap, UnitGridViewExplorerImages.BelongsToMap) : null;
         }
 
         private void OnShowOnSelectedMap(object sender, EventArgs e)
@@ -582,7 +582,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateRemoveFromSelectedMapMenuItem()
         {
-            return GetAddedToSelectedMapUnits().Length > 0 ? CreateMenuItem(GTStringId.REMOVE_FROM_SELECTED_MAP, OnRemoveFromSelectedMap) : null;
+            return GetAddedToSelectedMapUnits().Length > 0 ? CreateMenuItem(GTStringId.MenuCmd_RemoveFromMap, OnRemoveFromSelectedMap) : null;
         }
 
         private void OnRemoveFromSelectedMap(object sender, EventArgs e)
@@ -604,7 +604,7 @@ namespace RalleLor.GuardTracker.Client
         {
             // Loading a track needs a single unit, the vehicle licence and a device with the
             // LoadTrack feature.
-            return isUnary && GetUnitForLoadTrack() != null ? CreateMenuItem(GTStringId.UNIT_LOAD_TRACK, OnLoadTrack) : null;
+            return isUnary && GetUnitForLoadTrack() != null ? CreateMenuItem(GTStringId.MenuCmd_LoadTrack, OnLoadTrack) : null;
         }
 
         private void OnLoadTrack(object sender, EventArgs e)
@@ -625,7 +625,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateShowResponsiblesMenuItem()
         {
-            return isUnary && GetUnitForShowResponsibles() != null ? CreateMenuItem(GTStringId.SHOW_RESPONSIBLE, OnShowResponsibles) : null;
+            return isUnary && GetUnitForShowResponsibles() != null ? CreateMenuItem(GTStringId.MenuCmd_ShowResponsibles, OnShowResponsibles) : null;
         }
 
         private void OnShowResponsibles(object sender, EventArgs e)
@@ -644,7 +644,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateEditMenuItem()
         {
-            return isUnary && GetUnitForEdit() != null ? CreateMenuItem(GTStringId.EDIT, OnEdit, MainToolBarImages.DataEditor) : null;
+            return isUnary && GetUnitForEdit() != null ? CreateMenuItem(GTStringId.MenuCmd_EditObject, OnEdit, MainToolBarImages.DataEditor) : null;
         }
 
         private void OnEdit(object sender, EventArgs e)
@@ -672,7 +672,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateCloseTcpConnectionMenuItem()
         {
-            return GetTcpConnectedUnits().Length > 0 ? CreateMenuItem(GTStringId.CLOSE_TCP_CONNECTION, OnCloseTcpConnection) : null;
+            return GetTcpConnectedUnits().Length > 0 ? CreateMenuItem(GTStringId.Caption_CloseTcpConnection, OnCloseTcpConnection) : null;
         }
 
         private void OnCloseTcpConnection(object sender, EventArgs e)
@@ -697,7 +697,7 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateRequestConfiguratorAccessMenuItem()
         {
-            return isUnary && IsRemoteCommandSupported(RemoteCommandType.RequestConfiguratorAccess) ? CreateMenuItem(GTStringId.COMMAND_REQUEST_CONFIGURATOR_ACCESS, OnRequestConfiguratorAccess) : null;
+            return isUnary && IsRemoteCommandSupported(RemoteCommandType.RequestConfiguratorAccess) ? CreateMenuItem(GTStringId.Caption_RemoteCommand_RequestConfiguratorAccess, OnRequestConfiguratorAccess) : null;
         }
 
         private void OnRequestConfiguratorAccess(object sender, EventArgs e)
@@ -710,7 +710,7 @@ namespace RalleLor.GuardTracker.Client
             // Shown only when the device supports requesting configurator access and
             // GetOpenConfiguratorUnit also finds the relay ready. Access can therefore be
             // requested first, while opening waits for a relay connection and login.
-            return isUnary && IsRemoteCommandSupported(RemoteCommandType.RequestConfiguratorAccess) && GetOpenConfiguratorUnit() != null ? CreateMenuItem(GTStringId.OPEN_CONFIGURATOR, OnOpenConfigurator) : null;
+            return isUnary && IsRemoteCommandSupported(RemoteCommandType.RequestConfiguratorAccess) && GetOpenConfiguratorUnit() != null ? CreateMenuItem(GTStringId.Caption_RemoteCommand_OpenConfigurator, OnOpenConfigurator) : null;
         }
 
         private void OnOpenConfigurator(object sender, EventArgs e)

@@ -47,7 +47,7 @@ namespace RalleLor.GuardTracker.Data.DBConversion {
             // Setting the time to MinValue makes the purge time later than the vacuum time and the
             // elapsed time very large, so the next startup check passes.
             ServerStateManager.SetDbLastVacuumTime(dataSessionProvider, DateTime.MinValue);
-            string msg = string.Format(GTLocalizer.GetString(GTStringId.DbVacuumer_ScheduledVacuum));
+            string msg = string.Format(GTLocalizer.GetString(GTStringId.LogFmt_DatabaseVacuumScheduled));
             serverLogger.AddRecord(msg, RecordType.Info);
         }
 
@@ -106,7 +106,7 @@ namespace RalleLor.GuardTracker.Data.DBConversion {
             logger.Info("Vacuumed DB file length {0}. Freed disk space {1}.", newDBSizeString, freedSpaceSizeString);
             using (var sessionProvider = DataSessionProvider.Create(databaseName, false))
             {
-                string msg = string.Format(GTLocalizer.GetString(GTStringId.DbVacuumer_VacuumedDB), newDBSizeString, freedSpaceSizeString);
+                string msg = string.Format(GTLocalizer.GetString(GTStringId.LogFmt_DatabaseVacuumed), newDBSizeString, freedSpaceSizeString);
                 serverLoggerSource(sessionProvider).AddRecord(msg, RecordType.Info);
             }
         }

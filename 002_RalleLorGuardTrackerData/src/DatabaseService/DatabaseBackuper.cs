@@ -103,7 +103,7 @@ namespace RalleLor.GuardTracker.Data.DatabaseService
 			{
 				try
 				{
-					string initiatedString = GTLocalizer.GetString(userInitiated ? GTStringId.MntClientActions_BackupDatabase_UserInitiated : GTStringId.MntClientActions_BackupDatabase_AutoInitiated);
+					string initiatedString = GTLocalizer.GetString(userInitiated ? GTStringId.Log_DatabaseBackupStartedByUser : GTStringId.Log_DatabaseBackupStartedByTimer);
 					svcs.ServerLogger.AddRecord(initiatedString, RecordType.Info);
 
 					//---
@@ -319,12 +319,12 @@ namespace RalleLor.GuardTracker.Data.DatabaseService
 			if (exception == null)
 			{
 				resultText = stopped
-					 ? GTLocalizer.GetString(GTStringId.MntClientActions_BackupDatabase_Stopped)
-					 : string.Format(GTLocalizer.GetString(GTStringId.MntClientActions_BackupDatabase_Successed), backupFileName);
+					 ? GTLocalizer.GetString(GTStringId.Log_DatabaseBackupStopped)
+					 : string.Format(GTLocalizer.GetString(GTStringId.LogFmt_DatabaseBackupSuccess), backupFileName);
 			}
 			else
 			{
-				resultText = string.Format(GTLocalizer.GetString(GTStringId.MntClientActions_BackupDatabase_Failed), exception.Message);
+				resultText = string.Format(GTLocalizer.GetString(GTStringId.LogFmt_DatabaseBackupFailed), exception.Message);
 			}
 
 			string durationText = TextHelper.GetDurationText(DateTime.Now - startTime);

@@ -92,7 +92,7 @@ namespace RalleLor.GuardTracker.Data.DatabaseService {
             bool isAlarmsPurged = false;
             try
             {
-                string msg = GTLocalizer.GetString(userInitiated ? GTStringId.DbPurge_Start_User : GTStringId.DbPurge_Start_SchDur);
+                string msg = GTLocalizer.GetString(userInitiated ? GTStringId.Log_DatabasePurgeStartedByUser : GTStringId.Log_DatabasePurgeStartedByTimer);
                 svcs.ServerLogger.AddRecord(msg, RecordType.Info);
                 // The three tables are purged in turn, one batch each per pass, until every table
                 // returns a short batch. Cancellation is checked only between passes, so a batch
@@ -202,12 +202,12 @@ namespace RalleLor.GuardTracker.Data.DatabaseService {
             string res;
             if (exception == null)
             {
-                res = stopped ? GTLocalizer.GetString(GTStringId.DbPurge_Result_Stopped)
-                              : GTLocalizer.GetString(GTStringId.DbPurge_Result_Ok);
+                res = stopped ? GTLocalizer.GetString(GTStringId.Log_DatabasePurgeStopped)
+                              : GTLocalizer.GetString(GTStringId.Log_DatabasePurgeSuccess);
             }
-            else res = string.Format(GTLocalizer.GetString(GTStringId.DbPurge_Result_Exception), exception.Message);
+            else res = string.Format(GTLocalizer.GetString(GTStringId.LogFmt_DatabasePurgeFailed), exception.Message);
 
-            string str1 = string.Format(GTLocalizer.GetString(GTStringId.DbPurge_Result_PurgedRecords), StringUtils.FormatIntWithGroups(purgedCount));
+            string str1 = string.Format(GTLocalizer.GetString(GTStringId.LogFmt_RecordsDeleted), StringUtils.FormatIntWithGroups(purgedCount));
             var dur = DateTime.Now - startTime;
             string str2 = TextHelper.GetDurationText(dur);
             string msg = StringUtils.ConcatSentences(res, str1, str2);

@@ -250,18 +250,18 @@ namespace RalleLor.GuardTracker.Data.ObjectModel {
             // 5.
             if (number <= 2) {
                 output.Relay = true;
-                output.Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.OutputRelayName), number);
-                output.ActionOnDescription = GTLocalizer.GetString(GTStringId.Output1_ActionOn);
-                output.ActiveStateDescription = GTLocalizer.GetString(GTStringId.Output1_StateActive);
-                output.ActionOffDescription = GTLocalizer.GetString(GTStringId.Output1_ActionOff);
-                output.PassiveStateDescription = GTLocalizer.GetString(GTStringId.Output1_StatePassive);
+                output.Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.Caption_Relay), number);
+                output.ActionOnDescription = GTLocalizer.GetString(GTStringId.Caption_RelayActionOn);
+                output.ActiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_RelayActiveStateDescription);
+                output.ActionOffDescription = GTLocalizer.GetString(GTStringId.Caption_RelayActionOff);
+                output.PassiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_RelayPassiveStateDescription);
             } else {
                 output.Relay = false;
-                output.Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.OutputDefaultName), number - 2);
-                output.ActionOnDescription = GTLocalizer.GetString(GTStringId.Output3_ActionOn);
-                output.ActiveStateDescription = GTLocalizer.GetString(GTStringId.Output3_StateActive);
-                output.ActionOffDescription = GTLocalizer.GetString(GTStringId.Output3_ActionOff);
-                output.PassiveStateDescription = GTLocalizer.GetString(GTStringId.Output3_StatePassive);
+                output.Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.Caption_Output), number - 2);
+                output.ActionOnDescription = GTLocalizer.GetString(GTStringId.Caption_OutputActionOn);
+                output.ActiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_OutputActiveStateDescription);
+                output.ActionOffDescription = GTLocalizer.GetString(GTStringId.Caption_OutputActionOff);
+                output.PassiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_OutputPassiveStateDescription);
             }
             output.SmsIdentifier = DefaultData.GetOutputSmsIdentifier(number);
             return output;
@@ -270,11 +270,11 @@ namespace RalleLor.GuardTracker.Data.ObjectModel {
             XPInput input = new XPInput(Session);
             input.Number = number;
             input.Analog = false;
-            input.Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.Input1_Name), number);
+            input.Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.Caption_Input), number);
             input.ActiveStateSmsIdentifier = "ON";
-            input.ActiveStateDescription = GTLocalizer.GetString(GTStringId.Input1_StateActive);
+            input.ActiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_InputActiveStateDescription);
             input.PassiveStateSmsIdentifier = "OFF";
-            input.PassiveStateDescription = GTLocalizer.GetString(GTStringId.Input1_StatePassive);
+            input.PassiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_InputPassiveStateDescription);
             input.SmsIdentifier = DefaultData.GetInputSmsIdentifier(number);
             input.Hidden = false;
             input.Device = this;
@@ -286,7 +286,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel {
             partition.SmsIdentifier = DefaultData.GetPartitionSmsIdentifier(number);
             // The localized partition name is used as the format string itself, with the number
             // filled into its placeholder.
-            partition.Name = string.Format(GTLocalizer.GetString(GTStringId.DefaultPartitionName), number);
+            partition.Name = string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_DefaultPartitionName), number);
             partition.Hidden = false;
             partition.Device = this;
             return partition;
@@ -465,14 +465,14 @@ namespace RalleLor.GuardTracker.Data.ObjectModel {
             if (IsModbusNetAddressVisible && string.IsNullOrEmpty(MobileNumber)) {
                 return true;
             } else if (!DataValidator.IsMobileValid(MobileNumber)) {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.Validation_InvalidMobileNumber);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidMobile);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             } else if (!IsMobileNumberUnique(out HashSet<XPDevice> deviceSet)) {
                 // Unit.Number and Unit.GetCaption are read for every other device in the set, so
                 // each of them must have a Unit assigned.
                 string[] caption = deviceSet.Where((device) => device != this).OrderBy((device) => device.Unit.Number).Select((device) => device.Unit.GetCaption()).ToArray();
-                info.ErrorText = String.Format(GTLocalizer.GetString(GTStringId.Validation_UniqueMobileNumber), "\r\n" + StringUtils.ConcatStrings("\r\n", caption));
+                info.ErrorText = String.Format(GTLocalizer.GetString(GTStringId.MsgFmt_DuplicateMobile), "\r\n" + StringUtils.ConcatStrings("\r\n", caption));
                 info.ErrorType = ErrorType.Critical;
                 return false;
             } else {
@@ -530,12 +530,12 @@ namespace RalleLor.GuardTracker.Data.ObjectModel {
                 return true;
             }
             if(!DataValidator.IsImeiValid(Imei)) {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.Validation_InvalidImei);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_InvalidImei);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }
             if(!IsImeiUnique()) {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.Validation_UniqueImei);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_DuplicateImei);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }
@@ -575,17 +575,17 @@ namespace RalleLor.GuardTracker.Data.ObjectModel {
             if (!IsModbusNetAddressVisible) {
                 return true;
             } else if (!ModbusNetAddress.HasValue) {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.Validation_ModbusNetAddressRequired);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_ModbusNetAddressEmpty);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             } else if (!DataValidator.IsModbusNetAddressValid(ModbusNetAddress.Value)) {
                 // The allowed Modbus slave address range is 1 to 247. These bounds appear only in
                 // the message; the check itself is IsModbusNetAddressValid.
-                info.ErrorText = String.Format(GTLocalizer.GetString(GTStringId.Validation_ModbusNetAddressInterval), (byte)1, (byte)247);
+                info.ErrorText = String.Format(GTLocalizer.GetString(GTStringId.MsgFmt_ModbusNetAddressInvalid), (byte)1, (byte)247);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             } else if (!IsModbusNetAddressUnique()) {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.Validation_ModbusNetAddressNotUnique);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_DuplicateModbusNetAddress);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             } else {
@@ -609,7 +609,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel {
             if (!IsSmsPasswordVisible) {
                 return true;
             } else if (!DataValidator.IsSmsPasswordValid(SmsPassword)) {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.Validation_InvalidPassword);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_InvalidSmsPassword);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             } else {

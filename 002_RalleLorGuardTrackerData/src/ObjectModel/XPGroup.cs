@@ -83,7 +83,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
     {
       if(string.IsNullOrEmpty(Name))
       {
-        info.ErrorText = GTLocalizer.GetString(GTStringId.SchemesAndGroups_Groups_NameIsRequired);
+        info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidGroupName);
         info.ErrorType = ErrorType.Critical;
         return false;
       }

@@ -400,7 +400,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
       // A bad code is a critical error, and info is changed only on failure.
       if (!DataValidator.IsSmsIdentifierValid(value))
       {
-        info.ErrorText = GTLocalizer.GetString(GTStringId.MsgInvalidSmsIdentifier);
+        info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_InvalidSmsIdentifier);
         info.ErrorType = ErrorType.Critical;
         return false;
       }

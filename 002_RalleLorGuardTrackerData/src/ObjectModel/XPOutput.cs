@@ -92,7 +92,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
             if (!IsSmsIdentifierVisible) return true;
             if (!DataValidator.IsSmsIdentifierValid(SmsIdentifier))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.EDPropertyText_InvalidValue);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_InvalidSmsIdentifier);
                 info.ErrorType = DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical;
                 return false;
             }

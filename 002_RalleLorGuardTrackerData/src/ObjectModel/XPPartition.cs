@@ -217,7 +217,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 
             if (!DataValidator.IsSmsIdentifierValid(SmsIdentifier))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.XPErr_InvalidSmsId);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_InvalidSmsIdentifier);
                 info.ErrorType = DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical;
                 return false;
             }

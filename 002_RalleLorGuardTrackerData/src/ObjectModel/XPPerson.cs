@@ -94,7 +94,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
                 return true;
             if (string.IsNullOrEmpty(Surname))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.XPErr_PersonSurnameEmpty);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidLastName);
                 info.ErrorType = DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical;
                 return false;
             }
@@ -109,7 +109,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
                 return true;
             if (!DataValidator.IsMobileValid(Mobile))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.XPErr_InvalidMobile);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidMobile);
                 info.ErrorType = DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical;
                 return false;
             }

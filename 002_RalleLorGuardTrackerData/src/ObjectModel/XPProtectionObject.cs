@@ -215,7 +215,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
             // Null and empty names both fail as critical; a name made only of spaces passes.
             if (string.IsNullOrEmpty(Name))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.PropertyMustBeSpecified);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidSquadName);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }

@@ -295,7 +295,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 
 			if (!DataValidator.IsTouchKeyCodeValid(TouchKeyCode))
 			{
-				info.ErrorText = GTLocalizer.GetString(GTStringId.DataErrorTouchKeyCodeInvalid);
+				info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidTouchKeyCode);
 				info.ErrorType = ErrorType.Critical;
 				return false;
 			}
@@ -309,7 +309,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 					responsible => responsible.GetCaption()).OrderBy(
 					caption => caption).ToArray();
 				info.ErrorText = string.Format(
-					GTLocalizer.GetString(GTStringId.DataErrorTouchKeyCodeNotUnique),
+					GTLocalizer.GetString(GTStringId.MsgFmt_DuplicateTouchKeyCode),
 					"\r\n" + StringUtils.ConcatStrings("\r\n", responsibleCaptions));
 
 				info.ErrorType = ErrorType.Critical;
@@ -324,7 +324,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 			if (!string.IsNullOrEmpty(TouchKeyName) &&
 				!DataValidator.IsTouchKeyNameValid(TouchKeyName))
 			{
-				info.ErrorText = GTLocalizer.GetString(GTStringId.DataErrorTouchKeyNameInvalid);
+				info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidTouchKeyName);
 				info.ErrorType = ErrorType.Critical;
 				return false;
 			}

@@ -84,7 +84,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 		{
 			if (string.IsNullOrEmpty(Name))
 			{
-				info.ErrorText = GTLocalizer.GetString(GTStringId.DataErrorSensorNameEmpty);
+				info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidSensorName);
 				info.ErrorType = ErrorType.Critical;
 				return false;
 			}
@@ -95,7 +95,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 		{
 			if (string.IsNullOrEmpty(Expression))
 			{
-				info.ErrorText = GTLocalizer.GetString(GTStringId.DataErrorSensorExprEmpty);
+				info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidSensorExpression);
 				info.ErrorType = ErrorType.Critical;
 				return false;
 			}
@@ -103,7 +103,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 			// cannot be evaluated.
 			if (this.CalcExpression(1.0, 1.28575637) == null)
 			{
-				info.ErrorText = GTLocalizer.GetString(GTStringId.DataErrorSensorExprInvalid);
+				info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_ExpressionCalculationError);
 				info.ErrorType = ErrorType.Critical;
 				return false;
 			}

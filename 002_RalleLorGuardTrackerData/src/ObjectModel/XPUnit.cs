@@ -236,7 +236,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 		{
 			if( IsNumberUnique() == false )
 			{
-				info.ErrorText = GTLocalizer.GetString(GTStringId.IDS_MSG_UNIT_NUMBER_MUST_BE_UNIQUE);
+				info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_DuplicateUnitNumber);
 				info.ErrorType = ErrorType.Critical;
 				return false;
 			}

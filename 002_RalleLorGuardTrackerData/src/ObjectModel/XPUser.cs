@@ -122,7 +122,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 		{
 			if( string.IsNullOrEmpty(Password) )
 			{
-				info.ErrorText = GTLocalizer.GetString(GTStringId.IDS_MSG_EMPTY_USER_PASSWORD);
+				info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_PasswordEmpty);
 				info.ErrorType = ErrorType.Critical;
 				return false;
 			}
@@ -134,7 +134,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 		{
 			if( string.IsNullOrEmpty(Login) )
 			{
-				info.ErrorText = GTLocalizer.GetString(GTStringId.IDS_MSG_EMPTY_USER_LOGIN);
+				info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_LoginEmpty);
 				info.ErrorType = ErrorType.Critical;
 				return false;
 			}
@@ -149,7 +149,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 
 					if( user.AreLoginsEquals(Login) )
 					{
-						info.ErrorText = GTLocalizer.GetString(GTStringId.IDS_MSG_USER_LOGIN_ALREADY_EXISTS);
+						info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_DuplicateLogin);
 						info.ErrorType = ErrorType.Critical;
 						return false;
 					}

@@ -60,7 +60,7 @@ namespace RalleLor.GuardTracker.Server.Authentication
 
 						// Only successful logins are logged; a wrong password returns
 						// InvalidPassword without a log record.
-						serverLogger.AddRecord(string.Format(GTLocalizer.GetString(GTStringId.LoginLogUserLogin), user.Login), RecordType.Information);
+						serverLogger.AddRecord(string.Format(GTLocalizer.GetString(GTStringId.LogFmt_Login), user.Login), RecordType.Information);
 					}
 					else
 					{
@@ -102,7 +102,7 @@ namespace RalleLor.GuardTracker.Server.Authentication
 					UserId = user.Id
 				};
 
-				serverLogger.AddRecord(string.Format(GTLocalizer.GetString(GTStringId.LoginLogAutoLogin), user.Login), RecordType.Information);
+				serverLogger.AddRecord(string.Format(GTLocalizer.GetString(GTStringId.LogFmt_AutoLogin), user.Login), RecordType.Information);
 
 				return loginInfo;
 			}

@@ -156,8 +156,8 @@ namespace RalleLor.GuardTracker.Server.Logging
             // Without an IMEI the generic licence error text is used; otherwise the IMEI is
             // included in the message.
             string recordText = string.IsNullOrEmpty(info.Imei)
-                ? string.Format(GTLocalizer.GetString(GTStringId.UnitLicenseError), "support@vendor.example")
-                : string.Format(GTLocalizer.GetString(GTStringId.UnitInvalidLicense), info.Imei, "support@vendor.example");
+                ? string.Format(GTLocalizer.GetString(GTStringId.Caption_InvalidLicense), "support@vendor.example")
+                : string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_InvalidLicenseWithImei), info.Imei, "support@vendor.example");
             serverLogger.AddRecord(unit?.Id ?? ObjectId.DontCare, ObjectId.DontCare, connectionDirection,
                 info.Transport, recordText, RecordType.ControlPacket, info.RawData);
         }

@@ -150,42 +150,42 @@ namespace RalleLor.GuardTracker.Server.Logging
 
         void IEventVisitor.Visit(TestMessageEvent evnt)
         {
-            string text = GTLocalizer.GetString(GTStringId.UnitService_TestMessage);
+            string text = GTLocalizer.GetString(GTStringId.Caption_TestMessageReceived);
 
             recordInfo = new RecordInfo(text, RecordType.MessageTest, true);
         }
 
         void IEventVisitor.Visit(InfoMessageEvent evnt)
         {
-            string text = GTLocalizer.GetString(GTStringId.UnitService_InfoMessage);
+            string text = GTLocalizer.GetString(GTStringId.Caption_InfoMessageReceived);
 
             recordInfo = new RecordInfo(text, RecordType.MessageInfo, true);
         }
 
         void IEventVisitor.Visit(PlateTemperatureLowEvent evnt)
         {
-            string text = GTLocalizer.GetString(GTStringId.UnitService_TemperatureLow);
+            string text = GTLocalizer.GetString(GTStringId.Caption_PlateTemperatureLow);
 
             recordInfo = new RecordInfo(text, RecordType.TemperatureLow, true);
         }
 
         void IEventVisitor.Visit(PlateTemperatureHighEvent evnt)
         {
-            string text = GTLocalizer.GetString(GTStringId.UnitService_TemperatureHigh);
+            string text = GTLocalizer.GetString(GTStringId.Caption_PlateTemperatureHigh);
 
             recordInfo = new RecordInfo(text, RecordType.TemperatureHigh, true);
         }
 
         void IEventVisitor.Visit(PlateTemperatureNormEvent evnt)
         {
-            string text = GTLocalizer.GetString(GTStringId.UnitService_TemperatureNorm);
+            string text = GTLocalizer.GetString(GTStringId.Caption_PlateTemperatureNorm);
 
             recordInfo = new RecordInfo(text, RecordType.TemperatureNorm, true);
         }
 
         void IEventVisitor.Visit(BalansLowEvent evnt)
         {
-            string text = GTLocalizer.GetString(GTStringId.UnitService_BalanceLow);
+            string text = GTLocalizer.GetString(GTStringId.Caption_BalansLow);
 
             recordInfo = new RecordInfo(text, RecordType.BalanceLow, true);
         }
@@ -194,7 +194,7 @@ namespace RalleLor.GuardTracker.Server.Logging
         {
             // The profile number fills the localized format placeholder, for example {0} becoming
             // 3 gives "profile 3".
-            string text = String.Format(GTLocalizer.GetString(GTStringId.UnitService_ProfileActive), evnt.Number);
+            string text = String.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_ProfileActive), evnt.Number);
 
             recordInfo = new RecordInfo(text, RecordType.ProfileActive, true);
             recordInfo.ProfileNumber = evnt.Number;
@@ -277,7 +277,7 @@ namespace RalleLor.GuardTracker.Server.Logging
 
         void IEventVisitor.Visit(FirmwareUpdatedEvent evnt)
         {
-            string text = GTLocalizer.GetString(GTStringId.UnitService_FwUpdate);
+            string text = GTLocalizer.GetString(GTStringId.Caption_FirmwareUpdated);
 
             // This is the only record created with false as its third argument. Every other record
             // passes true.

@@ -60,7 +60,7 @@ namespace RalleLor.GuardTracker.Server.Logging
             if (activeList.Count == 0)
                 return null;
 
-            string recordText = string.Format(GTLocalizer.GetString(GTStringId.InputActivated), 
+            string recordText = string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_InputsState), 
                 StringUtils.ConcatStrings("; ", activeList));
             return new RecordInfo(recordText, RecordType.Hardware);
         }
@@ -79,7 +79,7 @@ namespace RalleLor.GuardTracker.Server.Logging
             string extText = StringUtils.ConcatStrings(": ", stateText, valueText);
             // Locked is nullable, so only an explicit true adds the blocked note; null and false
             // are treated alike.
-            string lockedText = inputInfo.Locked == true ? GTLocalizer.GetString(GTStringId.LongBlocked) : string.Empty;
+            string lockedText = inputInfo.Locked == true ? GTLocalizer.GetString(GTStringId.Caption_InputLockedDuringArmSession) : string.Empty;
             return input.Name + " " + StringUtils.ConcatStrings(", ", extText, lockedText);
         }
 
@@ -98,7 +98,7 @@ namespace RalleLor.GuardTracker.Server.Logging
             if (activeList.Count == 0)
                 return null;
 
-            string recordText = string.Format(GTLocalizer.GetString(GTStringId.OutputActivated),
+            string recordText = string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_OutputsState),
                 StringUtils.ConcatStrings("; ", activeList));
             return new RecordInfo(recordText, RecordType.Hardware);
         }
@@ -139,7 +139,7 @@ namespace RalleLor.GuardTracker.Server.Logging
             if (activeList.Count == 0)
                 return null;
 
-            string recordText = string.Format(GTLocalizer.GetString(GTStringId.BaseStateChanged),
+            string recordText = string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_UnitState),
                 StringUtils.ConcatStrings("; ", activeList));
             return new RecordInfo(recordText, RecordType.Hardware);
         }
@@ -185,13 +185,13 @@ namespace RalleLor.GuardTracker.Server.Logging
                 return string.Empty;
 
             string stateText = info.State ? 
-                GTLocalizer.GetString(GTStringId.ExternalPowerSupplyActive) : 
-                GTLocalizer.GetString(GTStringId.ExternalPowerSupplyAbsence);
+                GTLocalizer.GetString(GTStringId.Caption_ExternalPowerStateOn) : 
+                GTLocalizer.GetString(GTStringId.Caption_ExternalPowerStateOff);
             // Voltage is written with two decimals followed by the localized unit, for example
             // 12.5 becomes "12.50" plus the volt suffix.
             string voltText = !info.Voltage.HasValue
                 ? string.Empty
-                : string.Format(GTLocalizer.GetString(GTStringId.Voltage), (info.Voltage.Value.ToString("f2") + GTLocalizer.GetString(GTStringId.Volt)));
+                : string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_ExternalPowerVoltage), (info.Voltage.Value.ToString("f2") + GTLocalizer.GetString(GTStringId.Caption_Units_VoltShort)));
 
             return StringUtils.ConcatStrings("; ", stateText, voltText);
         }
@@ -205,7 +205,7 @@ namespace RalleLor.GuardTracker.Server.Logging
             // example 80 becomes "80" plus the percent sign.
             string chargeText = !info.Charge.HasValue
                 ? string.Empty
-                : string.Format(GTLocalizer.GetString(GTStringId.ChargeStateMsg), (info.Charge + GTLocalizer.GetString(GTStringId.Percent)));
+                : string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_BatteryCharge), (info.Charge + GTLocalizer.GetString(GTStringId.Caption_Units_PercentShort)));
 
             return chargeText;
         }
@@ -217,7 +217,7 @@ namespace RalleLor.GuardTracker.Server.Logging
             if (!unit.Device.GetFeatures().CaseOpenSensor || !caseState.HasValue)
                 return string.Empty;
 
-            return GTLocalizer.GetString(caseState.Value ? GTStringId.OpenCase : GTStringId.CloseCase);
+            return GTLocalizer.GetString(caseState.Value ? GTStringId.Caption_CaseOpened : GTStringId.Caption_CaseClosed);
         }
 
         private static string GetPlateTemperatureText(TemperatureIncomingInfo info)
@@ -229,7 +229,7 @@ namespace RalleLor.GuardTracker.Server.Logging
             // present.
             string text = !info.Value.HasValue
                 ? string.Empty
-                : string.Format(GTLocalizer.GetString(GTStringId.TemperatureStateMsg), (info.Value + GTLocalizer.GetString(GTStringId.C)));
+                : string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_PlateTemperature), (info.Value + GTLocalizer.GetString(GTStringId.Caption_Units_DegreesСelsius)));
             return text;
         }
 
@@ -241,9 +241,9 @@ namespace RalleLor.GuardTracker.Server.Logging
             // A lost balance is reported without any amount; only a gained balance formats a value
             // with two decimals.
             if (!info.State)
-                return GTLocalizer.GetString(GTStringId.BalanceLossMsg);
+                return GTLocalizer.GetString(GTStringId.Caption_BalansNotDefined);
 
-            return string.Format(GTLocalizer.GetString(GTStringId.BalanceGainMsg), info.Value.Value.ToString("f2"));
+            return string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_Balans), info.Value.Value.ToString("f2"));
         }
     }
 }

@@ -17,7 +17,7 @@ namespace RalleLor.GuardTracker.Server.UnitAlarms
 		protected override string FormatString(string part)
 		{
 			// The localized format takes the alarm message as its single argument.
-			return string.Format(GTLocalizer.GetString(GTStringId.AlarmsAreResetByTimer), part);
+			return string.Format(GTLocalizer.GetString(GTStringId.LogMsgFmt_TimerResetAlarm), part);
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace RalleLor.GuardTracker.Server.UnitAlarms
 		protected override string FormatString(string part)
 		{
 			// The localized format takes the user name first and then the alarm message.
-			return string.Format(GTLocalizer.GetString(GTStringId.AlarmsAreResetByUser), _userName, part);
+			return string.Format(GTLocalizer.GetString(GTStringId.LogMsgFmt_UserResetAlarm), _userName, part);
 		}
 
 		#region fields...

@@ -47,7 +47,7 @@ internal class UnitAlarmService : IUnitAlarmService
 
             // The localized format takes the user name as argument 0 and the alarm message as
             // argument 1.
-            recordText = string.Format(GTLocalizer.GetString(GTStringId.LogRecordAcceptedAlarm),
+            recordText = string.Format(GTLocalizer.GetString(GTStringId.LogMsgFmt_UserAcceptedAlarm),
                 dbUser.GetName(), dbAlarm.Message);
         }
 

@@ -55,12 +55,12 @@ namespace RalleLor.GuardTracker.Server.Units
             // caller's phone number.
             if (unit is null)
             {
-                svcs.ServerLogger.AddRecord(ObjectId.DontCare, ObjectId.DontCare, null, null, string.Format(GTLocalizer.GetString(GTStringId.UnknownCaller), callInfo.Phone, callInfo.Mode.ConvertToString().ToLower()));
+                svcs.ServerLogger.AddRecord(ObjectId.DontCare, ObjectId.DontCare, null, null, string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_CallFromUnknownNumberWithMode), callInfo.Phone, callInfo.Mode.ConvertToString().ToLower()));
                 return null;
             }
             if (unit.Blocked)
             {
-                svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, null, string.Format(GTLocalizer.GetString(GTStringId.CallFromBlockedUnitIgnored), callInfo.Mode.ConvertToString().ToLower()));
+                svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, null, string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_CallFromBlockedUnitWithMode), callInfo.Mode.ConvertToString().ToLower()));
                 return null;
             }
 
@@ -70,7 +70,7 @@ namespace RalleLor.GuardTracker.Server.Units
             // mode is only logged.
             if (callInfo.Mode == CallMode.Voice) await HandleIncomingVoiceCallAsync(unit.Id, modem.VoiceMode, ct);
             else if (callInfo.Mode == CallMode.Data) taskInfo = HandleIncomingCsdCall(unit, modem);
-            else svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, null, string.Format(GTLocalizer.GetString(GTStringId.CallModeNotSupported), callInfo.Mode.ConvertToString().ToLower()));
+            else svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, null, string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_IncompatibleIncomingCallMode), callInfo.Mode.ConvertToString().ToLower()));
             return taskInfo;
         }
 
@@ -108,7 +108,7 @@ namespace RalleLor.GuardTracker.Server.Units
             // Returns null when the modem has incoming data calls disabled. In that case the call
             // is only logged and no task starts.
             if (modem.IncomingCsdCallsEnabled) taskInfo = new InternalTaskInfo(InternalTaskType.IncomingCsdCall, unit.Id);
-            else svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, null, string.Format(GTLocalizer.GetString(GTStringId.IncomingCsdCallsDisabled), GTLocalizer.GetString(GTStringId.EnumCallModeData)));
+            else svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, null, string.Format(GTLocalizer.GetString(GTStringId.Caption_IncomingCsdCallsDisabledOnModem), GTLocalizer.GetString(GTStringId.Caption_CallMode_Data)));
             return taskInfo;
         }
 
@@ -127,12 +127,12 @@ namespace RalleLor.GuardTracker.Server.Units
             IUnit? unit = session.GetElements<IUnit>().GetUnitByMobile(sms.Mobile);
             if (unit is null)
             {
-                svcs.ServerLogger.AddRecord(ObjectId.DontCare, ObjectId.DontCare, null, Transport.Sms, string.Format(GTLocalizer.GetString(GTStringId.UnknownSmsSender), sms.Mobile, sms.Text));
+                svcs.ServerLogger.AddRecord(ObjectId.DontCare, ObjectId.DontCare, null, Transport.Sms, string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_SmsFromUnknownNumber), sms.Mobile, sms.Text));
                 return;
             }
             if (unit.Blocked)
             {
-                svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, Transport.Sms, string.Format(GTLocalizer.GetString(GTStringId.SmsFromBlockedUnitIgnored), sms.Text));
+                svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, Transport.Sms, string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_SmsFromBlockedUnit), sms.Text));
                 return;
             }
 
@@ -196,12 +196,12 @@ namespace RalleLor.GuardTracker.Server.Units
             var unit = session.GetElements<IUnit>().GetUnitByImei(realInfo.DeviceInfo.Imei);
             if (unit is null)
             {
-                svcs.ServerLogger.AddRecord(ObjectId.DontCare, ObjectId.DontCare, null, Transport.Tcp, string.Format(GTLocalizer.GetString(GTStringId.UnknownDevice), realInfo.DeviceInfo.Imei));
+                svcs.ServerLogger.AddRecord(ObjectId.DontCare, ObjectId.DontCare, null, Transport.Tcp, string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_CallFromUnknownUnitWithImei), realInfo.DeviceInfo.Imei));
                 return null;
             }
             if (unit.Blocked)
             {
-                svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, Transport.Tcp, GTLocalizer.GetString(GTStringId.DeviceSendTcpHelloMessageButBlocked));
+                svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, Transport.Tcp, GTLocalizer.GetString(GTStringId.Caption_CallFromBlockedUnit));
                 return null;
             }
 
@@ -233,12 +233,12 @@ namespace RalleLor.GuardTracker.Server.Units
             var unit = session.GetElements<IUnit>().GetUnitByImei(realInfo.DeviceInfo.Imei);
             if (unit is null)
             {
-                svcs.ServerLogger.AddRecord(ObjectId.DontCare, ObjectId.DontCare, null, Transport.Tcp, string.Format(GTLocalizer.GetString(GTStringId.UnknownDevice), realInfo.DeviceInfo.Imei));
+                svcs.ServerLogger.AddRecord(ObjectId.DontCare, ObjectId.DontCare, null, Transport.Tcp, string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_CallFromUnknownUnitWithImei), realInfo.DeviceInfo.Imei));
                 return null;
             }
             if (unit.Blocked)
             {
-                svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, Transport.Tcp, GTLocalizer.GetString(GTStringId.DeviceSendTcpHelloMessageButBlocked));
+                svcs.ServerLogger.AddRecord(unit.Id, ObjectId.DontCare, null, Transport.Tcp, GTLocalizer.GetString(GTStringId.Caption_CallFromBlockedUnit));
                 return null;
             }
 

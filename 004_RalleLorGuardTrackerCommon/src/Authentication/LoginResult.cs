@@ -4,6 +4,7 @@ namespace RalleLor.GuardTracker.Common.Authentication
     {
         Success,
         InvalidLogin,
-        InvalidPassword
+        InvalidPassword,
+        UserNotFound = InvalidLogin
     }
 }

@@ -4,5 +4,9 @@ namespace RalleLor.GuardTracker.Common.Connections
     {
         DBConversion,
         DBVacuum,
+        CreateData,
+        LoadData,
+        ConvertingDatabaseStructure = DBConversion,
+        VacuumingDatabase = DBVacuum,
     }
 }

@@ -45,7 +45,7 @@ namespace RalleLor.GuardTracker.Common.Localization
             // For example, a finder in this namespace with "LocalizationRes" gives
             // "RalleLor.GuardTracker.Common.Localization.LocalizationRes".
             var fullName = $"{resourceFinder.Namespace}.{resourceFileName}";
-            var resourceManager = resourceManagerDict.GetOrAdd(fullName, key => new ResourceManager(key, resourceFinder.Assembly));
+            var resourceManager = resourceManagerDict.GetOrAdd(fullName, key => new ResourceManager(key, resourceFinder.Assembly) { IgnoreCase = true });
             // Looks up by the calling thread's current UI culture and returns null when the name
             // is absent.
             var result = resourceManager.GetString(resourceName);
@@ -90,12 +90,18 @@ namespace RalleLor.GuardTracker.Common.Localization
             var cultureInfoType = typeof(CultureInfo);
 
             // The field name differs between runtime builds, so the "s_" name is tried first and
-            // then the "m_" name; if neither exists, fieldInfo is null and SetValue throws.
+            // then the "m_" name; where neither exists (Mono), the public defaults are set instead.
             FieldInfo fieldInfo = GetFieldInfo("s_userDefaultCulture", cultureInfoType) ?? GetFieldInfo("m_userDefaultCulture", cultureInfoType);
-            fieldInfo.SetValue(cultureInfo.CurrentCulture, cultureInfo.CurrentCulture);
+            if (fieldInfo == null)
+                CultureInfo.DefaultThreadCurrentCulture = cultureInfo.CurrentCulture;
+            else
+                fieldInfo.SetValue(cultureInfo.CurrentCulture, cultureInfo.CurrentCulture);
 
             fieldInfo = GetFieldInfo("s_userDefaultUICulture", cultureInfoType) ?? GetFieldInfo("m_userDefaultUICulture", cultureInfoType);
-            fieldInfo.SetValue(cultureInfo.CurrentUICulture, cultureInfo.CurrentUICulture);
+            if (fieldInfo == null)
+                CultureInfo.DefaultThreadCurrentUICulture = cultureInfo.CurrentUICulture;
+            else
+                fieldInfo.SetValue(cultureInfo.CurrentUICulture, cultureInfo.CurrentUICulture);
         }
 
         private static FieldInfo GetFieldInfo(string name, Type type)

@@ -13,6 +13,11 @@ namespace RalleLor.GuardTracker.Common.Logging
         private readonly RecordType recordType;
         private readonly bool extUnread;
 
+        public RecordInfo(string text, RecordType recordType)
+            : this(text, recordType, false)
+        {
+        }
+
         public RecordInfo(string text, RecordType recordType, bool extUnread)
         {
             this.text = text;

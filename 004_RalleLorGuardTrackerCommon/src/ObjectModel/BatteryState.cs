@@ -11,5 +11,18 @@ namespace RalleLor.GuardTracker.Common.ObjectModel
         Low2,
         Low1,
         OK,
+        ChargeError,
+        Charging,
+        Corrupted,
+        LowCharge,
+        Missing,
+        Valid,
+        Absent = NotUsed,
+        Error = Corrupted,
+        LowLevel1 = Low1,
+        LowLevel2 = Low2,
+        Norm = OK,
+        NotInstalled = NotUsed,
+        Ok = OK,
     }
 }

@@ -7,5 +7,6 @@ namespace RalleLor.GuardTracker.Common.ObjectModel
     {
         DbVersion,
         ServerState,
+        ServerStateData = ServerState,
     }
 }

@@ -7,5 +7,9 @@ namespace RalleLor.GuardTracker.Common.ObjectModel
     {
         Incoming,
         Outgoing,
+        In = Incoming,
+        Out = Outgoing,
+        ServerSend = Outgoing,
+        UnitToServer = Incoming,
     }
 }

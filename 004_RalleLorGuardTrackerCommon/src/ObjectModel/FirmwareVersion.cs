@@ -21,5 +21,7 @@ namespace RalleLor.GuardTracker.Common.ObjectModel
         v0505 = 0x0505,
         v0506 = 0x0506,
         v0612 = 0x0612,
+        v0111 = 0x0111,
+        v0112 = 0x0112,
     }
 }

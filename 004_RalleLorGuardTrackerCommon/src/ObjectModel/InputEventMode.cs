@@ -11,5 +11,9 @@ namespace RalleLor.GuardTracker.Common.ObjectModel
     {
         Alarm,
         Info,
+        None,
+        Fast = Alarm,
+        Normal = Info,
+        Off = None,
     }
 }

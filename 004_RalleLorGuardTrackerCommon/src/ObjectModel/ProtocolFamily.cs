@@ -14,5 +14,18 @@ namespace RalleLor.GuardTracker.Common.ObjectModel
         CsdBinary = 8,
         TcpBinary = 16,
         ModbusBinary = 32,
+        Binary = SmsBinary | CsdBinary,
+        CSD = CsdLegacy,
+        FamilyBinary = TcpBinary,
+        FamilyBinaryCsd = CsdBinary,
+        Gsm = SmsLegacy | SmsBinary,
+        Legacy = SmsLegacy | CsdLegacy,
+        Mobile = SmsLegacy | SmsBinary,
+        Modbus = ModbusBinary,
+        Protocol1 = SmsLegacy,
+        Sms = SmsLegacy | SmsBinary,
+        Special = CsdLegacy,
+        Tq102 = SmsLegacy | SmsBinary,
+        TrueTrack = SmsLegacy | SmsBinary,
     }
 }

@@ -4,6 +4,7 @@ namespace RalleLor.GuardTracker.Common.ObjectModel
 	using System.Collections.Generic;
 	using System.Linq;
 
+	using RalleLor.GuardTracker.Common.Communications.Gsm;
 	using RalleLor.GuardTracker.Common.Extensions;
 	using RalleLor.GuardTracker.Common.Localization;
 	using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
@@ -125,7 +126,7 @@ namespace RalleLor.GuardTracker.Common.ObjectModel
 		}
 
 
-		public static string GetModbusNetCaption(IModbusNet net)
+		public static string GetModbusNetCaption(this IModbusNet net)
 		{
 			return StringUtils.ConcatStrings(": ", net.PortName, net.Name);
 		}

@@ -7,5 +7,8 @@ namespace RalleLor.GuardTracker.Common.ObjectModel
     {
         Building,
         Vehicle,
+        Car = Vehicle,
+        OnBoard = Building,
+        Patrol = Vehicle,
     }
 }

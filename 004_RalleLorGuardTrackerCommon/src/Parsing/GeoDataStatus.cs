@@ -15,6 +15,11 @@ namespace RalleLor.GuardTracker.Common.Parsing
         /// </summary>
         No,
         Valid,
-        LastValid
+        LastValid,
+        actual = Valid,
+        Invalid = LastValid,
+        Off = No,
+        old = LastValid,
+        unavailable = No
     }
 }

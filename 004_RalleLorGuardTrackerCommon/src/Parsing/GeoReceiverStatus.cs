@@ -12,6 +12,13 @@ namespace RalleLor.GuardTracker.Common.Parsing
         No,
         On,
         Off,
-        Lost
+        Lost,
+        Invalid,
+        LowSignal,
+        Shutdown,
+        StartupError,
+        StartupInProgress,
+        off = Off,
+        on = On
     }
 }

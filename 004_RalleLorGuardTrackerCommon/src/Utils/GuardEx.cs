@@ -36,6 +36,10 @@ namespace RalleLor.GuardTracker.Common.Utils {
                 throw new InternalException("The variable '" + name + "' is null!");
         }
 
+        public static void GuardNotNull<T>(this T variable, string name) {
+            VariableIsNotNull(variable, name);
+        }
+
         /// <summary>
         /// Проверка, что ссылка NULL
         /// </summary>

@@ -29,6 +29,13 @@ namespace RalleLor.GuardTracker.Common.Utils
 
         public Task Task => task;
 
+        public CancellationToken Token => cts.Token;
+
+        /// <summary>
+        /// True when the delay ran to its end rather than being cancelled.
+        /// </summary>
+        public bool IsDelayExpired => task.Status == TaskStatus.RanToCompletion;
+
         public void Dispose()
         {
             // Cancelling before disposing makes the pending delay complete as cancelled instead of

@@ -77,7 +77,7 @@ namespace RalleLor.GuardTracker.Common.Utils
 			return result;
 		}
 
-		public static string LowFirstLetter(string str)
+		public static string LowFirstLetter(this string str)
 		{
 			if (string.IsNullOrEmpty(str))
 				return str;
@@ -101,14 +101,14 @@ namespace RalleLor.GuardTracker.Common.Utils
 			return ConcatSentences(list.ToArray());
 		}
 
-		public static string AddColon(string text)
+		public static string AddColon(this string text)
 		{
 			if (string.IsNullOrEmpty(text))
 				return text;
 			return text + ":";
 		}
 
-		public static string AddDot(string text)
+		public static string AddDot(this string text)
 		{
 			if (string.IsNullOrEmpty(text))
 				return text;

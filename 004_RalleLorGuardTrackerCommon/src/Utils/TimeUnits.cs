@@ -11,6 +11,12 @@ namespace RalleLor.GuardTracker.Common.Utils
     {
         Sec,
         Min,
-        Hour
+        Hour,
+        Days,
+        Hours = Hour,
+        Minute = Min,
+        Minutes = Min,
+        Second = Sec,
+        Seconds = Sec
     }
 }

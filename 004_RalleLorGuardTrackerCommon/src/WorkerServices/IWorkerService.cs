@@ -35,6 +35,13 @@ namespace RalleLor.GuardTracker.Common.WorkerServices
         TcpChannel,
         TcpChannelTask,
         TcpServer,
+        DatabaseBackuper = DatabaseBackup,
+        DatabasePurger = DatabasePurge,
+        DataReceiver = PortDataReader,
+        HTTP_SERVER = HttpServer,
+        NetTask = TcpChannelTask,
+        Queued = UdpNotifier,
+        TaskProcessing = Modem,
     }
 
     public enum WorkerServiceState
@@ -43,6 +50,7 @@ namespace RalleLor.GuardTracker.Common.WorkerServices
         Started,
         Stopping,
         Stopped,
+        Running = Started,
     }
 
     /// <summary>
@@ -55,5 +63,15 @@ namespace RalleLor.GuardTracker.Common.WorkerServices
         Disable,
         Cancel,
         Error,
+        DISABLED = Disable,
+        Disabled = Disable,
+        Disposing = Cancel,
+        Explicitly = Disable,
+        NONE = None,
+        NoRightsToStart = Disable,
+        NoStopReason = None,
+        NotStopped = None,
+        StartFailed = Error,
+        Unknown = None,
     }
 }

@@ -60,7 +60,7 @@ namespace RalleLor.GuardTracker.Client.Diagnostics
 				base.DialogResult = DialogResult.OK;
 			else
 			{
-				string msg = string.Format(GTLocalizer.GetString(GTStringId.UnhandledExceptionMessagesSendingFailed), "support@vendor.example", fileName);
+				string msg = string.Format(GTLocalizer.GetString(GTStringId.MsgFmt_CrashReportSendFailed), "support@vendor.example", fileName);
 				MsgHelper.Error(this, msg);	
 			}
 		}

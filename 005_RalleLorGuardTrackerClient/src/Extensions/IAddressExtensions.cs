@@ -11,10 +11,10 @@ namespace RalleLor.GuardTracker.Client.Extensions
         {
             // The prefix is added only when a city is present, so an empty city contributes an
             // empty string rather than a bare prefix; ConcatStrings then skips it.
-            string city = (string.IsNullOrEmpty(address.City) ? string.Empty : GTLocalizer.GetString(GTStringId.EventRecord_IsIncluded_CityPrefix)
+            string city = (string.IsNullOrEmpty(address.City) ? string.Empty : GTLocalizer.GetString(GTStringId.Caption_AddressCityPrefix)
                                            + address.City);
 
-            string street = (string.IsNullOrEmpty(address.Street) ? string.Empty : GTLocalizer.GetString(GTStringId.EventRecord_IsIncluded_StreetPrefix)
+            string street = (string.IsNullOrEmpty(address.Street) ? string.Empty : GTLocalizer.GetString(GTStringId.Caption_AddressStreetPrefix)
                                            + address.Street);
             // Building and flat numbers are joined with a dash.
             string streetNo = StringUtils.ConcatStrings("-", address.BuildingNo, address.FlatNo);

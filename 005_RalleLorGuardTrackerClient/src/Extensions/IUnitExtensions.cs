@@ -33,11 +33,11 @@ namespace RalleLor.GuardTracker.Client.Extensions
             }
             if (unit.Blocked)
             {
-                superTip.AddToolTipItem(null, GTLocalizer.GetString(GTStringId.UnitIsBlocked));
+                superTip.AddToolTipItem(null, GTLocalizer.GetString(GTStringId.Caption_ObjectBlocked));
                 superTip.AddSeparator();
             }
             superTip.AddToolTipItem(unit.GetUnitTypeHeader(), unit.GetCaption());
-            superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.GeoDataToolTipHeaderText), geoDataText);
+            superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.Caption_GeoData), geoDataText);
 
             // Only buildings carry an address; vehicles get an empty address row so the detailed
             // layout keeps the same rows.
@@ -46,21 +46,21 @@ namespace RalleLor.GuardTracker.Client.Extensions
                 // Address.
                 IAddress address = unit.UnitType == UnitType.Building ? ((IBuilding)unit).Address : null;
                 string addressString = (address == null) ? String.Empty : address.GetCaption();
-                superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.UnitDetailedToolTipAddressHeader), addressString);
+                superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.Caption_Address), addressString);
 
                 // Arm state.
-                superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.UnitDetailedToolTipArmStateHeader), UnitHelper.GetArmToolTipText(unit));
+                superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.Caption_ArmState), UnitHelper.GetArmToolTipText(unit));
 
                 // Balance state.
-                superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.UnitDetailedToolTipBalanceHeader), UnitHelper.GetBalanceToolTipText(unit));
+                superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.Caption_Balans), UnitHelper.GetBalanceToolTipText(unit));
 
                 // Comments (unit description).
                 if (!String.IsNullOrEmpty(unit.Comments))
-                    superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.UnitDetailedToolTipCommentsHeader), unit.Comments);
+                    superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.Caption_Comments), unit.Comments);
 
                 // Alarms.
                 string alarmsText = unit.GetAlarmsToolTipText(alarm => unit.IsAlarmSupported(alarm.AlarmType), String.Empty, (AlarmType[])Enum.GetValues(typeof(AlarmType)));
-                superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.UnitDetailedToolTipAlarmsHeader), alarmsText);
+                superTip.AddToolTipItem(GTLocalizer.GetString(GTStringId.Caption_Alarms), alarmsText);
             }
 
             return superTip;
@@ -111,8 +111,8 @@ namespace RalleLor.GuardTracker.Client.Extensions
             string typeText = null;
             switch (unit.UnitType)
             {
-                case UnitType.Building: typeText = GTLocalizer.GetString(GTStringId.UnitTypeBuilding); break;
-                case UnitType.Vehicle: typeText = GTLocalizer.GetString(GTStringId.UnitTypeVehicle); break;
+                case UnitType.Building: typeText = GTLocalizer.GetString(GTStringId.Caption_StationaryObject); break;
+                case UnitType.Vehicle: typeText = GTLocalizer.GetString(GTStringId.Caption_MovableObject); break;
                 // Only buildings and vehicles have a header; any other unit type throws
                 // InternalException.
                 default: throw new InternalException();

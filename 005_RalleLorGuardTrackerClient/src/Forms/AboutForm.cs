@@ -36,10 +36,10 @@ namespace RalleLor.GuardTracker.Client.Forms
             pictureEditGSLogo.Image = CommonImages.GsLogo;
             // The localized format receives the year range and the holder name as its two
             // arguments.
-            labelCopyright.Text = string.Format(GTLocalizer.GetString(GTStringId.FABOUT_Copyright), "2008-2026", "Northwind Devices");
+            labelCopyright.Text = string.Format(GTLocalizer.GetString(GTStringId.Caption_Copyright), "2008-2026", "Northwind Devices");
             // Same program caption as the splash screen title.
             labelProgramName.Text = AppHelper.AppInfo;
-            labelControlPoweredBy.Text = GTLocalizer.GetString(GTStringId.FABOUT_PoweredBy);
+            labelControlPoweredBy.Text = GTLocalizer.GetString(GTStringId.Caption_PoweredBy);
         }
 
         #endregion Constructors

@@ -142,7 +142,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 			biPurgeDB.Visibility = administratorVisibility;
 			biBackupDB.Visibility = administratorVisibility;
 
-			barStaticItemLoggedOnUser.Caption = string.Format(GTLocalizer.GetString(GTStringId.MainForm_Status_StaticTextLoggedOnUser),
+			barStaticItemLoggedOnUser.Caption = string.Format(GTLocalizer.GetString(GTStringId.Caption_LoginStatusBarFormat),
 				GTClient.Instance.LoggedOnUser.Login);
 		}
 
@@ -325,7 +325,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 		private void ConfirmClosing(object sender, CancelEventArgs e)
 		{
 			if (!e.Cancel)
-				e.Cancel = !MsgHelper.YesNo(GTLocalizer.GetString(GTStringId.Global_Message_ConfirmExitApp));
+				e.Cancel = !MsgHelper.YesNo(GTLocalizer.GetString(GTStringId.Msg_QuitProgramQuestion));
 		}
 
 		/// <summary>
@@ -424,7 +424,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 			int purgedCount = GTClient.Instance.DatabasePurgerCallback.PurgedCount;
 			// A negative purged count means no purge is running, and the panel is hidden.
 			string text = purgedCount < 0 ? string.Empty :
-				string.Format(GTLocalizer.GetString(GTStringId.MainForm_Status_Purging), StringUtils.FormatIntWithGroups(purgedCount));
+				string.Format(GTLocalizer.GetString(GTStringId.Caption_CleanupStatusBarFormat), StringUtils.FormatIntWithGroups(purgedCount));
 			SetStatusBarPanelText(barStaticItemDatabasePurger, text);
 		}
 
@@ -439,7 +439,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 			// Null progress hides the panel. "P0" renders a fraction as a whole percent, so 0.427
 			// shows as about 43 %.
 			string text = !progress.HasValue ? string.Empty :
-				string.Format(GTLocalizer.GetString(GTStringId.MainForm_Status_Backup), progress.Value.ToString("P0"));
+				string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_DatabaseBackupProgress), progress.Value.ToString("P0"));
 			SetStatusBarPanelText(barStaticItemDatabaseBackupProgress, text);
 		}
 
@@ -454,21 +454,21 @@ namespace RalleLor.GuardTracker.Client.Forms
 			int connectedCount = GTClient.Instance.TcpServerCallback.ConnectedUnitsCount;
 			string text;
 			if (stateInfo == null)
-				text = string.Format(GTLocalizer.GetString(GTStringId.MainForm_Status_Tcp), GTLocalizer.GetString(GTStringId.MainForm_TcpServerState_Missing));
+				text = string.Format(GTLocalizer.GetString(GTStringId.CaptionFmt_TcpServer), GTLocalizer.GetString(GTStringId.MainForm_TcpServerState_Missing));
 			else
 			{
 				// A start fault is reported only while the state is Stopping. Any other state
 				// shows its own name.
 				string textServerState =
 					(stateInfo.State == TcpServerState.Stopping) && stateInfo.StartFault ?
-					GTLocalizer.GetString(GTStringId.MainForm_TcpServerState_StartFault) :
+					GTLocalizer.GetString(GTStringId.Phr_StartFault) :
 					stateInfo.State.ConvertToString();
-				string textServerStateExt = string.Format(GTLocalizer.GetString(GTStringId.MainForm_Status_Tcp), textServerState);
+				string textServerStateExt = string.Format(GTLocalizer.GetString(GTStringId.CaptionFmt_TcpServer), textServerState);
 				// The connected-unit count is appended only in Starting or Listening. Other states
 				// show the state text alone.
 				string textConnectedCountExt =
 					((stateInfo.State == TcpServerState.Starting) || (stateInfo.State == TcpServerState.Listening)) ?
-					string.Format(GTLocalizer.GetString(GTStringId.MainForm_Status_TcpConnected), connectedCount) : string.Empty;
+					string.Format(GTLocalizer.GetString(GTStringId.CaptionFmt_TcpServerUnitsCount), connectedCount) : string.Empty;
 				text = StringUtils.ConcatStrings(" / ", textServerStateExt, textConnectedCountExt);
 			}
 			SetStatusBarPanelText(barStaticItemTcpServer, text);
@@ -520,9 +520,9 @@ namespace RalleLor.GuardTracker.Client.Forms
 				// For HTTP, the listener fault is reported while Starting, unlike TCP, where the
 				// fault is shown while Stopping. The TCP fault string is reused for the text.
 				string textState = (stateInfo.State == WorkerServiceState.Starting) && stateInfo.StartListenerFault ?
-					GTLocalizer.GetString(GTStringId.MainForm_TcpServerState_StartFault) :
+					GTLocalizer.GetString(GTStringId.Phr_StartFault) :
 					stateInfo.State.ConvertToString();
-				string text = string.Format(GTLocalizer.GetString(GTStringId.MainForm_Status_Http), textState);
+				string text = string.Format(GTLocalizer.GetString(GTStringId.CaptionFmt_HttpServer), textState);
 				SetStatusBarPanelText(barStaticItemHttpServer, text);
 				barStaticItemHttpServer.Appearance.ForeColor = GetHttpServerTextColor(stateInfo);
 			}
@@ -572,7 +572,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 			else
 			{
 				var textState = stateInfo.State.ConvertToString();
-				string text = string.Format(GTLocalizer.GetString(GTStringId.MainForm_Status_Udp), textState);
+				string text = string.Format(GTLocalizer.GetString(GTStringId.CaptionFmt_UdpNotifier), textState);
 				SetStatusBarPanelText(barStaticItemUdpNotifier, text);
 				barStaticItemUdpNotifier.Appearance.ForeColor = GetUdpNotifierTextColor(stateInfo);
 			}
@@ -790,7 +790,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 				var textDemoReason = LicenseHelper.GetDemoReasonText(licenseInfo);
 				if (!string.IsNullOrEmpty(textDemoReason))
 					textDemoReason = string.Format("({0})", textDemoReason);
-				var textLicensingDemo = GTLocalizer.GetString(GTStringId.Global_Licensing_DemoMode);
+				var textLicensingDemo = GTLocalizer.GetString(GTStringId.Caption_DemoMode);
 				textDemoExt = StringUtils.ConcatStrings(" ", textLicensingDemo, textDemoReason);
 			}
 			Text = StringUtils.ConcatStrings(" - ", AppHelper.AppInfo, textDemoExt);
@@ -803,7 +803,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 			if (DateTime.Now + licenseExpirationReminderSpan > licenseInfo.ExpirationDate)
 			{
 				var timeSpanLeft = licenseInfo.ExpirationDate - DateTime.Now;
-				barStaticItemLicense.Caption = string.Format(GTLocalizer.GetString(GTStringId.MainForm_Status_Message_LicenseExpire), (int)Math.Max(0, timeSpanLeft.TotalDays));
+				barStaticItemLicense.Caption = string.Format(GTLocalizer.GetString(GTStringId.Caption_LicenseExpirationStatusBarFormat), (int)Math.Max(0, timeSpanLeft.TotalDays));
 				barStaticItemLicense.Appearance.ForeColor = Color.OrangeRed;
 				barStaticItemLicense.Visibility = BarItemVisibility.Always;
 			}
@@ -943,7 +943,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 					splashForm.Dispose();
 				};
 				splashForm.Shown += onShown;
-				splashForm.SetDescription(GTLocalizer.GetString(GTStringId.FormSplash_Label_SavingData));
+				splashForm.SetDescription(GTLocalizer.GetString(GTStringId.Msg_ChangesSaving));
 				splashForm.ShowDialog();
 			}
 		}

@@ -15,7 +15,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 			if (endPointInfo == null)
 				return string.Empty;
 
-			var ipText = string.Format(GTLocalizer.GetString(GTStringId.FSTB_IP), endPointInfo.IP);
+			var ipText = string.Format(GTLocalizer.GetString(GTStringId.CaptionFmt_IP), endPointInfo.IP);
 			var portText = GetPortTextCore(endPointInfo.Port);
 
 			return StringUtils.ConcatStrings("\r\n", ipText, portText);
@@ -31,7 +31,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 		/// </summary>
 		private static string GetPortTextCore(int port)
 		{
-			return string.Format(GTLocalizer.GetString(GTStringId.FSTB_Port), port);
+			return string.Format(GTLocalizer.GetString(GTStringId.CaptionFmt_Port), port);
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace RalleLor.GuardTracker.Client.Licensing
 
 		public static void ShowLicenseExpiredMessage()
 		{
-			MsgHelper.Error(GTLocalizer.GetString(GTStringId.LicenseExpiredText));
+			MsgHelper.Error(GTLocalizer.GetString(GTStringId.Msg_LicenseExpired));
 		}
 
 		public static void ShowDemoMessage()
@@ -34,7 +34,7 @@ namespace RalleLor.GuardTracker.Client.Licensing
 				if (!string.IsNullOrEmpty(demoReason))
 					demoReason = string.Format("({0})", demoReason);
 
-				string demoMessage = StringUtils.ConcatStrings(" ", GTLocalizer.GetString(GTStringId.RunningInDemoModeText), demoReason);
+				string demoMessage = StringUtils.ConcatStrings(" ", GTLocalizer.GetString(GTStringId.Caption_RunningInDemoMode), demoReason);
 				demoMessage = StringUtils.ConcatStrings(" ", AppHelper.AppInfo, demoMessage);
 				demoMessage += ".";
 				MsgHelper.Info(demoMessage);
@@ -45,13 +45,13 @@ namespace RalleLor.GuardTracker.Client.Licensing
 		{
 			string demoReason = string.Empty;
 			if (licenseInfo.IsLicenseEmpty)
-				demoReason = GTLocalizer.GetString(GTStringId.ReasonLicenseNotFound);
+				demoReason = GTLocalizer.GetString(GTStringId.Msg_DemoReasonNoLicense);
 			// Expired takes precedence over not-found because it is assigned later. Units-exceeded
 			// is used only when the licence is not expired.
 			if (licenseInfo.IsLicenseExpired)
-				demoReason = GTLocalizer.GetString(GTStringId.ReasonLicenseExpired);
+				demoReason = GTLocalizer.GetString(GTStringId.Msg_DemoReasonLicenseExpired);
 			else if (licenseInfo.IsUnitsCountExceeded)
-				demoReason = GTLocalizer.GetString(GTStringId.ReasonUnitsCountExceeded);
+				demoReason = GTLocalizer.GetString(GTStringId.Msg_DemoReasonUnitsLimitExceeded);
 			return demoReason;
 		}
 

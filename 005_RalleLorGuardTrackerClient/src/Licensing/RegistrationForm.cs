@@ -70,7 +70,7 @@ namespace RalleLor.GuardTracker.Client.Licensing
 			LicenseInfo licenseInfo = GTClient.Instance.ConnectionManager.InvokeCall(server => server.LicenseService.GetLicenseInfo(data));
 			if (licenseInfo.IsEmpty)
 			{
-				MsgHelper.Error(GTLocalizer.GetString(GTStringId.IncorrectLicense));
+				MsgHelper.Error(GTLocalizer.GetString(GTStringId.Msg_InvalidKey));
 				return;
 			}
 			else

@@ -18,7 +18,7 @@ namespace RalleLor.GuardTracker.Client.Maps
         public static string LatitudeUnitString
         {
             // Latitude, longitude and course all share the localized degree unit.
-            get { return GTLocalizer.GetString(GTStringId.AngleDegreeUnit); }
+            get { return GTLocalizer.GetString(GTStringId.Caption_Units_DegreesShort); }
         }
 
         /// <summary>
@@ -26,7 +26,7 @@ namespace RalleLor.GuardTracker.Client.Maps
         /// </summary>
         public static string LongitudeUnitString
         {
-            get { return GTLocalizer.GetString(GTStringId.AngleDegreeUnit); }
+            get { return GTLocalizer.GetString(GTStringId.Caption_Units_DegreesShort); }
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace RalleLor.GuardTracker.Client.Maps
         /// </summary>
         public static string SpeedUnitString
         {
-            get { return GTLocalizer.GetString(GTStringId.SpeedUnit); }
+            get { return GTLocalizer.GetString(GTStringId.Caption_Units_KmPerHour); }
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace RalleLor.GuardTracker.Client.Maps
         /// </summary>
         public static string CourseUnitString
         {
-            get { return GTLocalizer.GetString(GTStringId.AngleDegreeUnit); }
+            get { return GTLocalizer.GetString(GTStringId.Caption_Units_DegreesShort); }
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace RalleLor.GuardTracker.Client.Maps
         public static string AltitudeUnitString
         {
             // Altitude uses the kilometre unit string, and AltitudeToString appends it as-is.
-            get { return GTLocalizer.GetString(GTStringId.DistanceKilometerUnit); }
+            get { return GTLocalizer.GetString(GTStringId.Caption_Units_Km); }
         }
         #endregion
 

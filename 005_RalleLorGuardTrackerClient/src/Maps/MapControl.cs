@@ -280,10 +280,10 @@ namespace RalleLor.GuardTracker.Client.Maps
 			biShowTracks.ImageIndex = imageRepository.GetImageIndex(MapToolBarImages.Track);
 
 			biMeasurer.ImageIndex = imageRepository.GetImageIndex(MapToolBarImages.Measurer);
-			biMeasurer.SuperTip = ToolTipHelper.GetSuperTip(biMeasurer.Caption, GTStringId.MapMeasurerToolTip);
+			biMeasurer.SuperTip = ToolTipHelper.GetSuperTip(biMeasurer.Caption, GTStringId.SuperTip_Contents_Measurer);
 
 			biFastDrawing.ImageIndex = imageRepository.GetImageIndex(MapToolBarImages.FastDrawing);
-			biFastDrawing.SuperTip = ToolTipHelper.GetSuperTip(biFastDrawing.Caption, GTStringId.MapFastDrawingToolTip);
+			biFastDrawing.SuperTip = ToolTipHelper.GetSuperTip(biFastDrawing.Caption, GTStringId.SuperTip_Contents_FastDrawing);
 			biLockOn.ImageIndex = imageRepository.GetImageIndex(MapToolBarImages.LockOn);
 			biFilter.ImageIndex = imageRepository.GetImageIndex(CommonImages.Filter);
 
@@ -395,10 +395,10 @@ namespace RalleLor.GuardTracker.Client.Maps
 		private void FillZoomLevelItems()
 		{
 			popupMenuZoomLevel.ClearLinks();
-			CreateZoomLevelItem(GTLocalizer.GetString(GTStringId.MapZoomLeveLowest0), 0.001);
-			CreateZoomLevelItem(GTLocalizer.GetString(GTStringId.MapZoomLeveLow1), 0.01);
-			CreateZoomLevelItem(GTLocalizer.GetString(GTStringId.MapZoomLeveMiddle2), 0.1);
-			CreateZoomLevelItem(GTLocalizer.GetString(GTStringId.MapZoomLeveHigh3), 1);
+			CreateZoomLevelItem(GTLocalizer.GetString(GTStringId.Caption_ZoomLevel_Country), 0.001);
+			CreateZoomLevelItem(GTLocalizer.GetString(GTStringId.Caption_ZoomLevel_City), 0.01);
+			CreateZoomLevelItem(GTLocalizer.GetString(GTStringId.Caption_ZoomLevel_Street), 0.1);
+			CreateZoomLevelItem(GTLocalizer.GetString(GTStringId.Caption_ZoomLevel_Building), 1);
 		}
 		private void UpdateZoomLevelVisibility()
 		{
@@ -673,29 +673,29 @@ namespace RalleLor.GuardTracker.Client.Maps
 		}
 		private void SetLatitudeText(double? latitude)
 		{
-			biStatusLat.Caption = GTLocalizer.GetString(GTStringId.Latitude)+ ": " +  GTClient.Instance.Config.Settings.Map.CoordinateDisplayStrategy.LatitudeToString(latitude);
+			biStatusLat.Caption = GTLocalizer.GetString(GTStringId.Caption_Latitude)+ ": " +  GTClient.Instance.Config.Settings.Map.CoordinateDisplayStrategy.LatitudeToString(latitude);
 		}
 		private void SetLongitudeText(double? longitude)
 		{
-			biStatusLon.Caption = GTLocalizer.GetString(GTStringId.Longitude)+ ": " + GTClient.Instance.Config.Settings.Map.CoordinateDisplayStrategy.LongitudeToString(longitude);
+			biStatusLon.Caption = GTLocalizer.GetString(GTStringId.Caption_Longitude)+ ": " + GTClient.Instance.Config.Settings.Map.CoordinateDisplayStrategy.LongitudeToString(longitude);
 		}
 		private void SetCourseText(double? course)
 		{
-			biStatusCourse.Caption = GTLocalizer.GetString(GTStringId.MapItemCourse) + ": " + GeoPointUtils.CourseToString(course, true);
+			biStatusCourse.Caption = GTLocalizer.GetString(GTStringId.Caption_Direction) + ": " + GeoPointUtils.CourseToString(course, true);
 		}
 		private void SetSpeedText(double? speed)
 		{
-			biStatusSpeed.Caption = GTLocalizer.GetString(GTStringId.MapItemSpeed) + ": " + GeoPointUtils.SpeedToString(speed, true);
+			biStatusSpeed.Caption = GTLocalizer.GetString(GTStringId.Caption_Speed) + ": " + GeoPointUtils.SpeedToString(speed, true);
 		}
 		private void SetAltitudeText(double? altitude)
 		{
-			biStatusAltitude.Caption = GTLocalizer.GetString(GTStringId.MapItemAltitude) + ": " + GeoPointUtils.AltitudeToString(altitude, true);
+			biStatusAltitude.Caption = GTLocalizer.GetString(GTStringId.Caption_Altitude) + ": " + GeoPointUtils.AltitudeToString(altitude, true);
 		}
 		private void SetDistanceText(double? distance)
 		{
-			string stringValue = GTLocalizer.GetString(GTStringId.Distance) + ": ";
+			string stringValue = GTLocalizer.GetString(GTStringId.Caption_Distance) + ": ";
 			if(distance != null)
-				stringValue += (distance / 1000).Value.ToString("f3") + GTLocalizer.GetString(GTStringId.MeasurementUnitsKilometer);
+				stringValue += (distance / 1000).Value.ToString("f3") + GTLocalizer.GetString(GTStringId.Caption_Units_Km);
 
 			biStatusDistance.Caption = stringValue;
 		}

@@ -97,22 +97,22 @@ namespace RalleLor.GuardTracker.Client.Maps
             // The time is left out when MiscUtils does not consider the time stamp valid.
             string time =
                 MiscUtils.IsDateTimeValid(point.TimeStamp)
-                    ? string.Format(format, GTLocalizer.GetString(GTStringId.EventTimePropertyName), point.TimeStamp.ToString())
+                    ? string.Format(format, GTLocalizer.GetString(GTStringId.Caption_Time), point.TimeStamp.ToString())
                     : string.Empty;
 
             string speed =
                 point.Speed.HasValue
-                    ? string.Format(format, GTLocalizer.GetString(GTStringId.SpeedPropertyName), GeoPointUtils.SpeedToString(point.Speed, true))
+                    ? string.Format(format, GTLocalizer.GetString(GTStringId.Caption_Speed), GeoPointUtils.SpeedToString(point.Speed, true))
                     : string.Empty;
 
             string course =
                 point.Course.HasValue
-                    ? string.Format(format, GTLocalizer.GetString(GTStringId.CoursePropertyName), GeoPointUtils.CourseToString(point.Course, true))
+                    ? string.Format(format, GTLocalizer.GetString(GTStringId.Caption_Direction), GeoPointUtils.CourseToString(point.Course, true))
                     : string.Empty;
 
             string altitude =
                 point.Altitude.HasValue
-                    ? string.Format(format, GTLocalizer.GetString(GTStringId.AltitudePropertyName), GeoPointUtils.AltitudeToString(point.Altitude, true))
+                    ? string.Format(format, GTLocalizer.GetString(GTStringId.Caption_Altitude), GeoPointUtils.AltitudeToString(point.Altitude, true))
                     : string.Empty;
 
             // Lines are joined with CRLF in the fixed order time, speed, course, altitude.

@@ -168,7 +168,7 @@ namespace RalleLor.GuardTracker.Client.Settings
                 FormSettings.ServerConfig.LanguageId = item.Value.Name;
                 if (isCultureChanged)
                 {
-                    var message = string.Format(GTLocalizer.GetString(GTStringId.SettingsRestartAppMsg), AppHelper.AppInfo);
+                    var message = string.Format(GTLocalizer.GetString(GTStringId.Msg_RestartApplicationToApplyLanguageSettings), AppHelper.AppInfo);
                     MsgHelper.Info(message);
                 }
             }

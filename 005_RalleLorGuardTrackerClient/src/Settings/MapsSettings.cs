@@ -125,17 +125,17 @@ namespace RalleLor.GuardTracker.Client.Settings {
         /// </summary>
         void ISettingsControl.Restore() {
             this.colorItemList = new List<MapColorItem>();
-            this.colorItemList.Add(new MapColorItem(MapColorId.Arrow, GTStringId.MapColorArrow));
-            this.colorItemList.Add(new MapColorItem(MapColorId.MeasurerLine, GTStringId.MapColorMeasurerLine));
-            this.colorItemList.Add(new MapColorItem(MapColorId.MeasurerPoint, GTStringId.MapColorMeasurerPoint));
-            this.colorItemList.Add(new MapColorItem(MapColorId.Line, GTStringId.MapColorLine));
-            this.colorItemList.Add(new MapColorItem(MapColorId.OutsideUnitMarker, GTStringId.MapColorOutsideUnitMarker));
-            this.colorItemList.Add(new MapColorItem(MapColorId.Point, GTStringId.MapColorPoint));
-            this.colorItemList.Add(new MapColorItem(MapColorId.SelectedArrow, GTStringId.MapColorSelectedArrow));
-            this.colorItemList.Add(new MapColorItem(MapColorId.SelectedLine, GTStringId.MapColorSelectedLine));
-            this.colorItemList.Add(new MapColorItem(MapColorId.SelectedPoint, GTStringId.MapColorSelectedPoint));
-            this.colorItemList.Add(new MapColorItem(MapColorId.SelectedUnitMarker, GTStringId.MapColorSelectedUnitMarker));
-            this.colorItemList.Add(new MapColorItem(MapColorId.UnitMarker, GTStringId.MapColorUnitMarker));
+            this.colorItemList.Add(new MapColorItem(MapColorId.Arrow, GTStringId.Caption_ColorArrow));
+            this.colorItemList.Add(new MapColorItem(MapColorId.MeasurerLine, GTStringId.Caption_ColorMeasurerLine));
+            this.colorItemList.Add(new MapColorItem(MapColorId.MeasurerPoint, GTStringId.Caption_ColorMeasurerPoint));
+            this.colorItemList.Add(new MapColorItem(MapColorId.Line, GTStringId.Caption_ColorLine));
+            this.colorItemList.Add(new MapColorItem(MapColorId.OutsideUnitMarker, GTStringId.Caption_ColorOutsideUnitMarker));
+            this.colorItemList.Add(new MapColorItem(MapColorId.Point, GTStringId.Caption_ColorPoint));
+            this.colorItemList.Add(new MapColorItem(MapColorId.SelectedArrow, GTStringId.Caption_ColorSelectedArrow));
+            this.colorItemList.Add(new MapColorItem(MapColorId.SelectedLine, GTStringId.Caption_ColorSelectedLine));
+            this.colorItemList.Add(new MapColorItem(MapColorId.SelectedPoint, GTStringId.Caption_ColorSelectedPoint));
+            this.colorItemList.Add(new MapColorItem(MapColorId.SelectedUnitMarker, GTStringId.Caption_ColorSelectedUnitMarker));
+            this.colorItemList.Add(new MapColorItem(MapColorId.UnitMarker, GTStringId.Caption_ColorUnitMarker));
             this.gridControl.DataSource = this.colorItemList;
             MapSettingsConfig sendLimits = GTClient.Instance.Config.Settings.Map;
             this.textBoxCorrectionLat.Text = sendLimits.CorrectionLatitude.ToString(System.Globalization.CultureInfo.CurrentCulture);

@@ -28,18 +28,18 @@ namespace RalleLor.GuardTracker.Client.Settings
         {
             // The list is rebuilt on every Restore, and the order here is the display order.
             soundItemList = new List<SoundItem>();
-            soundItemList.Add(new SoundItem(SoundId.InputsAlarm, GTStringId.AlarmCommonInputs));
-            soundItemList.Add(new SoundItem(SoundId.GeoReceiverAlarm, GTStringId.AlarmCommonGeoreceiver));
-            soundItemList.Add(new SoundItem(SoundId.ExternalPowerOffAlarm, GTStringId.AlarmCommonExternalPwrOff));
-            soundItemList.Add(new SoundItem(SoundId.BatteryLowAlarm, GTStringId.AlarmCommonBatteryLow));
-            soundItemList.Add(new SoundItem(SoundId.TestVoiceCallFailAlarm, GTStringId.AlarmCommonTestVoiceCallFail));
-            soundItemList.Add(new SoundItem(SoundId.CaseOpenAlarm, GTStringId.AlarmCommonCaseOpen));
-            soundItemList.Add(new SoundItem(SoundId.ModemFail, GTStringId.AlarmCommonModemError));
-            soundItemList.Add(new SoundItem(SoundId.ModbusNetFail, GTStringId.AlarmCommonModbusError));
-            soundItemList.Add(new SoundItem(SoundId.ModbusConnectionLost, GTStringId.AlarmCommonModbusConnLost));
-            soundItemList.Add(new SoundItem(SoundId.CommandFail, GTStringId.AlarmCommonCommandOperationError));
-            soundItemList.Add(new SoundItem(SoundId.Arm, GTStringId.AlarmMinimalizedSystemArmed));
-            soundItemList.Add(new SoundItem(SoundId.Disarm, GTStringId.AlarmMinimalizedSystemDisarmed));
+            soundItemList.Add(new SoundItem(SoundId.InputsAlarm, GTStringId.Caption_SoundInputsAlarm));
+            soundItemList.Add(new SoundItem(SoundId.GeoReceiverAlarm, GTStringId.Caption_SoundGeoRecieverAlarm));
+            soundItemList.Add(new SoundItem(SoundId.ExternalPowerOffAlarm, GTStringId.Caption_SoundExternalPowerOffAlarm));
+            soundItemList.Add(new SoundItem(SoundId.BatteryLowAlarm, GTStringId.Caption_SoundBatteryLowAlarm));
+            soundItemList.Add(new SoundItem(SoundId.TestVoiceCallFailAlarm, GTStringId.Caption_SoundTestVoiceCallFailAlarm));
+            soundItemList.Add(new SoundItem(SoundId.CaseOpenAlarm, GTStringId.Caption_SoundCaseOpenAlarm));
+            soundItemList.Add(new SoundItem(SoundId.ModemFail, GTStringId.Caption_SoundModemFail));
+            soundItemList.Add(new SoundItem(SoundId.ModbusNetFail, GTStringId.Caption_SoundModbusNetFail));
+            soundItemList.Add(new SoundItem(SoundId.ModbusConnectionLost, GTStringId.Caption_SoundModbusConnectionLost));
+            soundItemList.Add(new SoundItem(SoundId.CommandFail, GTStringId.Caption_SoundCommandFail));
+            soundItemList.Add(new SoundItem(SoundId.Arm, GTStringId.Caption_SoundArm));
+            soundItemList.Add(new SoundItem(SoundId.Disarm, GTStringId.Caption_SoundDisarm));
 
             listSounds.Items.Clear();
             foreach (SoundItem soundItem in soundItemList)

@@ -148,7 +148,7 @@ namespace RalleLor.GuardTracker.Client.UnitAlarms {
         public static SuperToolTip GetTestVoiceCallFailAlarmToolTip(IUnit unit) {
             return ToolTipHelper.GetSimpleSuperTip(
                 GetAlarmsToolTipText(
-                    unit, GTLocalizer.GetString(GTStringId.ToolTipNoAlarmsTestVoiceCall), AlarmType.TestVoiceCall));
+                    unit, GTLocalizer.GetString(GTStringId.Caption_NoTestVoiceCallFailAlarms), AlarmType.TestVoiceCall));
         }
 
         #endregion
@@ -171,11 +171,11 @@ namespace RalleLor.GuardTracker.Client.UnitAlarms {
         /// </summary>
         public static SuperToolTip GetCaseOpenAlarmsToolTip(IUnit unit) {
             if (!unit.Device.GetFeatures().CaseOpenSensor)
-                return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTipNoCaseOpenSensor);
+                return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_CaseOpenSensorNotSupported);
 
             return ToolTipHelper.GetSimpleSuperTip(
                 GetAlarmsToolTipText(
-                    unit, GTLocalizer.GetString(GTStringId.ToolTipNoAlarmsCaseOpen), AlarmType.CaseOpen));
+                    unit, GTLocalizer.GetString(GTStringId.Caption_NoCaseOpenAlarms), AlarmType.CaseOpen));
         }
 
         #endregion
@@ -192,10 +192,10 @@ namespace RalleLor.GuardTracker.Client.UnitAlarms {
             // With no power alarms this returns the same text that GetAlarmsToolTipText would
             // return as its empty-list text.
             if (!ContainsAlarms(unit, alarmTypes))
-                return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTipNoAlarmsExternalPower);
+                return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_NoExternalPowerAlarms);
 
             return ToolTipHelper.GetSimpleSuperTip(
-                GetAlarmsToolTipText(unit, GTLocalizer.GetString(GTStringId.ToolTipNoAlarmsExternalPower), alarmTypes));
+                GetAlarmsToolTipText(unit, GTLocalizer.GetString(GTStringId.Caption_NoExternalPowerAlarms), alarmTypes));
         }
 
         #endregion
@@ -211,11 +211,11 @@ namespace RalleLor.GuardTracker.Client.UnitAlarms {
 
         public static SuperToolTip GetGeoReceiverAlarmToolTip(IUnit unit) {
             if (!unit.Device.GetFeatures().GeoReceiver)
-                return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTipNoGeoReceiverDescription);
+                return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_GpsReceiverNotSupported);
 
             return ToolTipHelper.GetSimpleSuperTip(
                 GetAlarmsToolTipText(
-                    unit, GTLocalizer.GetString(GTStringId.ToolTipNoAlarmsWarningM65Zone), AlarmType.GeoReceiver));
+                    unit, GTLocalizer.GetString(GTStringId.Caption_NoGpsReceiverAlarms), AlarmType.GeoReceiver));
         }
 
         #endregion
@@ -230,7 +230,7 @@ namespace RalleLor.GuardTracker.Client.UnitAlarms {
             return ToolTipHelper.GetSimpleSuperTip(
                 GetAlarmsToolTipText(
                     unit,
-                    GTLocalizer.GetString(GTStringId.ToolTipNoAlarmsInputsAndAlarmCalls),
+                    GTLocalizer.GetString(GTStringId.Caption_NoInputsAlarmsAndAlarmCalls),
                     AlarmType.Input,
                     AlarmType.AlarmCall));
         }
@@ -250,7 +250,7 @@ namespace RalleLor.GuardTracker.Client.UnitAlarms {
             return ToolTipHelper.GetSimpleSuperTip(
                 GetAlarmsToolTipText(
                     partition.Device.Unit, alarm => alarm.ContainsPartition(partition.Number),
-                    GTLocalizer.GetString(GTStringId.ToolTipNoAlarmsPartition), AlarmType.Input));
+                    GTLocalizer.GetString(GTStringId.Caption_NoPartitionAlarms), AlarmType.Input));
         }
 
         public static bool GetInputAlarmsValue(IInput input) {
@@ -263,7 +263,7 @@ namespace RalleLor.GuardTracker.Client.UnitAlarms {
             return ToolTipHelper.GetSimpleSuperTip(
                 GetAlarmsToolTipText(
                     input.Device.Unit, alarm => alarm.InputNumber.Value == input.Number,
-                    GTLocalizer.GetString(GTStringId.ToolTipNoAlarmsInput), AlarmType.Input));
+                    GTLocalizer.GetString(GTStringId.Caption_NoInputAlarms), AlarmType.Input));
         }
 
         #endregion

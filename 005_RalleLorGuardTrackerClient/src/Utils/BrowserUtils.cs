@@ -31,7 +31,7 @@ namespace RalleLor.GuardTracker.Client.Utils
 
 			if(string.IsNullOrEmpty(path) || (!path.Contains("chrome") && !path.Contains("yandex")))
 			{
-				MsgHelper.Error(GTLocalizer.GetString(GTStringId.MsgWrongBrowserToChangePassword));
+				MsgHelper.Error(GTLocalizer.GetString(GTStringId.Msg_NoDefaultCompatibleBrowser));
 				return;
 			}
 			

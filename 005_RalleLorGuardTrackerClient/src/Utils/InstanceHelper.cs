@@ -23,7 +23,7 @@ namespace RalleLor.GuardTracker.Client.Utils
 			if(createdNew)
 				return true;
 
-			var message = string.Format(GTLocalizer.GetString(GTStringId.MsgAlreadyRunning), AppHelper.AppInfo);
+			var message = string.Format(GTLocalizer.GetString(GTStringId.MsgFmt_CantRunSecondApplicationInstance), AppHelper.AppInfo);
 			MsgHelper.Info(message);
 			
 			return false;

@@ -14,17 +14,17 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ListToListEditor
 
 		public override string FormCaption
 		{
-			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.BuildingsEditorForm); }
+			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.Caption_AssignBuildings); }
 		}
 
 		public override string LeftListCaption
 		{
-			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.BuildingsEditorForm_AllBuildingsListCaption); }
+			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.Caption_NotAssignedBuildings); }
 		}
 
 		public override string RightListCaption
 		{
-			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.BuildingsEditorForm_SelectedBuildingsListCaption); }
+			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.Caption_AssignedBuildings); }
 		}
 
 		protected override IComparer Comparer 

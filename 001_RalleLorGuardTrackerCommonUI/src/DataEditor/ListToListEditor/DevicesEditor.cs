@@ -15,17 +15,17 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ListToListEditor
 
 		public override string FormCaption
 		{
-			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.DevicesEditorForm); }
+			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.Caption_AssignDevices); }
 		}
 
 		public override string LeftListCaption
 		{
-			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.DevicesEditorForm_AllDevicesListCaption); }
+			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.Caption_NotAssignedDevices); }
 		}
 
 		public override string RightListCaption
 		{
-			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.DevicesEditorForm_SelectedDevicesListCaption); }
+			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.Caption_AssignedDevices); }
 		}
 
 		protected override bool CustomToString

@@ -13,17 +13,17 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ListToListEditor
 
 		public override string FormCaption
 		{
-			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.GroupsEditorForm); } 
+			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.Caption_AssignGroups); } 
 		}
 
 		public override string LeftListCaption
 		{
-			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.GroupsEditorForm_AllGroupsListCaption); } 
+			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.Caption_NotAssignedGroups); } 
 		}
 
 		public override string RightListCaption
 		{
-			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.GroupsEditorForm_SelectedGroupsListCaption); }
+			get { return Localization.GTLocalizer.GetString(Localization.GTStringId.Caption_AssignedGroups); }
 		}
 
 		protected override IComparer Comparer

@@ -9,9 +9,9 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ListToListEditor;
 /// </summary>
 public class NotificationsEditor : ListToListEditorBase<INotification>
 {
-  public override string FormCaption => GTLocalizer.GetString(GTStringId.NotificationsEditorFormCaption);
-  public override string LeftListCaption => GTLocalizer.GetString(GTStringId.NotificationsEditorLeftListCaption);
-  public override string RightListCaption => GTLocalizer.GetString(GTStringId.NotificationsEditorRightListCaption);
+  public override string FormCaption => GTLocalizer.GetString(GTStringId.Caption_AssignNotifications);
+  public override string LeftListCaption => GTLocalizer.GetString(GTStringId.Caption_NotAssignedNotifications);
+  public override string RightListCaption => GTLocalizer.GetString(GTStringId.Caption_AssignedNotifications);
   
   protected override IComparer Comparer => new NotificationsComparer();
 }

@@ -9,9 +9,9 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ListToListEditor;
 /// </summary>
 public class ResponsiblesEditor : ListToListEditorBase<IResponsible>
 {
-  public override string FormCaption => GTLocalizer.GetString(GTStringId.ResponsiblesEditorFormCaption);
-  public override string LeftListCaption => GTLocalizer.GetString(GTStringId.ResponsiblesEditorLeftListCaption);
-  public override string RightListCaption => GTLocalizer.GetString(GTStringId.ResponsiblesEditorRightListCaption);
+  public override string FormCaption => GTLocalizer.GetString(GTStringId.Caption_AssignResponsibles);
+  public override string LeftListCaption => GTLocalizer.GetString(GTStringId.Caption_NotAssignedResponsibles);
+  public override string RightListCaption => GTLocalizer.GetString(GTStringId.Caption_AssignedResponsibles);
   
   protected override IComparer Comparer => new ResponsibleComparer();
 }

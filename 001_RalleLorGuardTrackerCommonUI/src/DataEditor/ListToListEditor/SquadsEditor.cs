@@ -9,9 +9,9 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ListToListEditor;
 /// </summary>
 public class SquadsEditor : ListToListEditorBase<ISquad>
 {
-  public override string FormCaption => GTLocalizer.GetString(GTStringId.SquadsEditorFormCaption);
-  public override string LeftListCaption => GTLocalizer.GetString(GTStringId.SquadsEditorLeftListCaption);
-  public override string RightListCaption => GTLocalizer.GetString(GTStringId.SquadsEditorRightListCaption);
+  public override string FormCaption => GTLocalizer.GetString(GTStringId.Caption_AssignSquads);
+  public override string LeftListCaption => GTLocalizer.GetString(GTStringId.Caption_NotAssignedSquads);
+  public override string RightListCaption => GTLocalizer.GetString(GTStringId.Caption_AssignedSquads);
 
   protected override IComparer Comparer => new SquadsComparer();
 }

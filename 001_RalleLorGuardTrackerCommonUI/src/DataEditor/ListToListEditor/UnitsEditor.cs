@@ -9,9 +9,9 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ListToListEditor
   /// </summary>
   public class UnitsEditor : ListToListEditorBase<IUnit>
   {
-    public override string FormCaption => GTLocalizer.GetString(GTStringId.UnitsEditorFormCaption);
-    public override string LeftListCaption => GTLocalizer.GetString(GTStringId.UnitsEditorLeftListCaption);
-    public override string RightListCaption => GTLocalizer.GetString(GTStringId.UnitsEditorRightListCaption);
+    public override string FormCaption => GTLocalizer.GetString(GTStringId.Caption_AssignUnits);
+    public override string LeftListCaption => GTLocalizer.GetString(GTStringId.Caption_NotAssignedUnits);
+    public override string RightListCaption => GTLocalizer.GetString(GTStringId.Caption_AssignedUnits);
     
     protected override IComparer Comparer => new UnitsComparer();
   }

@@ -305,20 +305,20 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
             if (number <= 2)
             {
                 output.Relay = true;
-                output.Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.DefaultData_RelayCaptionBase), number);
-                output.ActionOnDescription = GTLocalizer.GetString(GTStringId.DefaultData_RelayActionOnDescription);
-                output.ActiveStateDescription = GTLocalizer.GetString(GTStringId.DefaultData_RelayActiveStateDescription);
-                output.ActionOffDescription = GTLocalizer.GetString(GTStringId.DefaultData_RelayActionOffDescription);
-                output.PassiveStateDescription = GTLocalizer.GetString(GTStringId.DefaultData_RelayPassiveStateDescription);
+                output.Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.Caption_Relay), number);
+                output.ActionOnDescription = GTLocalizer.GetString(GTStringId.Caption_RelayActionOn);
+                output.ActiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_RelayActiveStateDescription);
+                output.ActionOffDescription = GTLocalizer.GetString(GTStringId.Caption_RelayActionOff);
+                output.PassiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_RelayPassiveStateDescription);
             }
             else
             {
                 output.Relay = false;
-                output.Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.DefaultData_OutputCaptionBase), number - 2);
-                output.ActionOnDescription = GTLocalizer.GetString(GTStringId.DefaultData_OutputActionOnDescription);
-                output.ActiveStateDescription = GTLocalizer.GetString(GTStringId.DefaultData_OutputActiveStateDescription);
-                output.ActionOffDescription = GTLocalizer.GetString(GTStringId.DefaultData_OutputActionOffDescription);
-                output.PassiveStateDescription = GTLocalizer.GetString(GTStringId.DefaultData_OutputPassiveStateDescription);
+                output.Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.Caption_Output), number - 2);
+                output.ActionOnDescription = GTLocalizer.GetString(GTStringId.Caption_OutputActionOn);
+                output.ActiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_OutputActiveStateDescription);
+                output.ActionOffDescription = GTLocalizer.GetString(GTStringId.Caption_OutputActionOff);
+                output.PassiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_OutputPassiveStateDescription);
             }
             output.SmsIdentifier = DefaultData.GetOutputSmsIdentifier(number);
             return output;
@@ -330,11 +330,11 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
             {
                 Number = number,
                 Analog = false,
-                Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.DefaultData_InputCaptionBase), number),
+                Name = string.Format("{0} {1}", GTLocalizer.GetString(GTStringId.Caption_Input), number),
                 ActiveStateSmsIdentifier = "ON",
-                ActiveStateDescription = GTLocalizer.GetString(GTStringId.DefaultData_InputActiveStateDescription),
+                ActiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_InputActiveStateDescription),
                 PassiveStateSmsIdentifier = "OFF",
-                PassiveStateDescription = GTLocalizer.GetString(GTStringId.DefaultData_InputPassiveStateDescription),
+                PassiveStateDescription = GTLocalizer.GetString(GTStringId.Caption_InputPassiveStateDescription),
                 SmsIdentifier = DefaultData.GetInputSmsIdentifier(number),
                 Hidden = false,
                 Device = this
@@ -348,7 +348,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
             {
                 Number = number,
                 SmsIdentifier = DefaultData.GetPartitionSmsIdentifier(number),
-                Name = string.Format(GTLocalizer.GetString(GTStringId.DefaultData_PartitionCaptionFormat), number),
+                Name = string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_DefaultPartitionName), number),
                 Hidden = false,
                 Device = this
             };
@@ -430,7 +430,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
                 return true;
             if (!DataValidator.IsMobileValid(MobileNumber))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.DataValidator_MobileInvalid);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidMobile);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }
@@ -443,7 +443,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
                     // unit number. Every one of them must have a Unit.
                     var deviceCaptions = deviceSet.Where(device => device != this)
                         .OrderBy(device => device.Unit.Number).Select(device => device.Unit.GetCaption()).ToArray();
-                    info.ErrorText = string.Format(GTLocalizer.GetString(GTStringId.DataValidator_MobileNotUnique), "\r\n" + StringUtils.ConcatStrings("\r\n", deviceCaptions));
+                    info.ErrorText = string.Format(GTLocalizer.GetString(GTStringId.MsgFmt_DuplicateMobile), "\r\n" + StringUtils.ConcatStrings("\r\n", deviceCaptions));
                     info.ErrorType = ErrorType.Critical;
                     return false;
                 }
@@ -498,13 +498,13 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
                 return true;
             if (!DataValidator.IsImeiValid(Imei))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.DataValidator_DeviceImeiInvalid);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_InvalidImei);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }
             else if (!IsImeiUnique())
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.DataValidator_DeviceImeiNotUnique);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_DuplicateImei);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }
@@ -517,7 +517,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
                 return true;
             if (!DataValidator.IsSmsPasswordValid(SmsPassword))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.DataValidator_SmsPasswordInvalid);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_InvalidSmsPassword);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }

@@ -72,7 +72,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
         {
             if(String.IsNullOrEmpty(Name))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.CommonPropIsNotSpecified);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidGroupName);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }

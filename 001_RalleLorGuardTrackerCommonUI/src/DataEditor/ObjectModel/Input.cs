@@ -189,7 +189,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
             {
                 // The message text is the same for all three fields, so the error does not say
                 // which one failed.
-                info.ErrorText = GTLocalizer.GetString(GTStringId.InputInvalidSmsIDFormat);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_InvalidSmsIdentifier);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }

@@ -133,7 +133,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
             {
                 // This reuses the input's message ID. Outputs and inputs show the same text for a
                 // bad SMS identifier.
-                info.ErrorText = GTLocalizer.GetString(GTStringId.InputInvalidSmsIDFormat);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_InvalidSmsIdentifier);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }

@@ -101,7 +101,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
 
             if (!DataValidator.IsSmsIdentifierValid(SmsIdentifier))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.SmsNumberIncorrect);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Sentence_InvalidSmsIdentifier);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }

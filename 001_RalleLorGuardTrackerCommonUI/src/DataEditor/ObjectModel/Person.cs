@@ -93,7 +93,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
 
             if (string.IsNullOrEmpty(Surname))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.SurnameMustBeNotEmpty);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidLastName);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }
@@ -112,7 +112,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
 
             if (!DataValidator.IsMobileValid(Mobile))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.IncorrectMobileFormat);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidMobile);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }

@@ -36,7 +36,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
         {
             if (string.IsNullOrEmpty(Name))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.NameMustBeNotEmpty);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidSensorName);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }
@@ -51,7 +51,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
         {
             if (string.IsNullOrEmpty(Expression))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.ExpressionMustBeNotEmpty);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidSensorExpression);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }
@@ -60,7 +60,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
             // computable.
             if (!this.CalcExpression(1, 1.28575637).HasValue)
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.ExpressionNotValid);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_ExpressionCalculationError);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }

@@ -108,7 +108,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
         {
             if (string.IsNullOrEmpty(Name))
             {
-                info.ErrorText = GTLocalizer.GetString(GTStringId.CompanyMustHaveName);
+                info.ErrorText = GTLocalizer.GetString(GTStringId.Msg_InvalidSquadName);
                 info.ErrorType = ErrorType.Critical;
                 return false;
             }

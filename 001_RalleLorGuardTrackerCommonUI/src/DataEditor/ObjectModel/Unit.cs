@@ -282,7 +282,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
 		{
 			if (!IsNumberUnique())
 			{
-				info.ErrorText = RalleLor.GuardTracker.Common.Localization.GTLocalizer.GetString(RalleLor.GuardTracker.Common.Localization.GTStringId.ValidationMessage_UniqueVybavenie);
+				info.ErrorText = RalleLor.GuardTracker.Common.Localization.GTLocalizer.GetString(RalleLor.GuardTracker.Common.Localization.GTStringId.Msg_DuplicateUnitNumber);
 				info.ErrorType = DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical;
 				return false;
 			}

@@ -32,7 +32,7 @@ namespace RalleLor.GuardTracker.Common.UI.Maps.Import
         /// </summary>
         protected void ThrowUnsupportedFormatException()
         {
-            throw new Exception(GTLocalizer.GetString(GTStringId.ExceptionMapLoader));
+            throw new Exception(GTLocalizer.GetString(GTStringId.Msg_UnsupportedFormatException));
         }
     }
 }

@@ -121,7 +121,7 @@ namespace RalleLor.GuardTracker.Common.UI.Maps.Import
         {
             // Collects the extensions of every importer into one dialog entry.
             FileDialogFilter allImportFilter = new FileDialogFilter();
-            allImportFilter.Description = GTLocalizer.GetString(GTStringId.ImportXlsCaption);
+            allImportFilter.Description = GTLocalizer.GetString(GTStringId.FileFilterDescription_AllSupportedFiles);
             FileDialogFilterCollection fileFilters = new FileDialogFilterCollection();
             int count = filters.Count;
             for (int i = 0; i < count; i++)

@@ -86,7 +86,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm
 						IModem dbModem = session.GetElement<IModem>(modem.ModemId);
 						modemCaption = TextHelper.GetModemCaption(dbModem);
 					}
-					string message = string.Format(GTLocalizer.GetString(GTStringId.MdmFmtModemHasBeenFailed), modemCaption);
+					string message = string.Format(GTLocalizer.GetString(GTStringId.CaptionFormat_ModemFailure), modemCaption);
 					svcs.ServerLogger.AddRecord(message, RecordType.Normal);
 		
 					svcs.ClientInvoker.InvokeCall(client => client.ModemPoolCallback.OnModemFailed(modem.ModemId));
@@ -98,7 +98,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm
 				case ModemFsmState.Idle:
 				{
 					CsdConnectionInfo csdConnectionInfo = modem.CsdConnectionInfo;
-					string message = GTLocalizer.GetString(GTStringId.MdmCsdConnectionHasBeenClosed);
+					string message = GTLocalizer.GetString(GTStringId.Msg_ConnectionClosed);
 					svcs.ServerLogger.AddRecord(csdConnectionInfo.UnitId, ObjectId.DontCare, csdConnectionInfo.Direction,
 						Transport.Csd, message, RecordType.Normal);
 		

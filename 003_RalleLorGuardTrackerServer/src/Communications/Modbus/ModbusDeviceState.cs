@@ -175,7 +175,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
         #region Привязка к журналу
         private void LogConnected()
         {
-            string sC = GTLocalizer.GetString(GTStringId.CONNECTED);
+            string sC = GTLocalizer.GetString(GTStringId.Msg_ConnectionEstablished);
             AddLogRecord(sC);
         }
 
@@ -183,7 +183,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
         {
             string part1 = GTLocalizer.GetString(repeat ? GTStringId.CONNECTION_PROBLEM_REPEAT : GTStringId.CONNECTION_PROBLEM);
 
-            string part2 = String.Format(GTLocalizer.GetString(GTStringId.REASON_FMT),
+            string part2 = String.Format(GTLocalizer.GetString(GTStringId.MsgFmt_Reason),
                 GetDisconnectReasonText(reason, errorInfo));
 
             string msg = StringUtils.ConcatSentences(part1, part2);
@@ -202,14 +202,14 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
             switch (reason)
             {
                 case DisconnectReason.TaskDemand:
-                    return GTLocalizer.GetString(GTStringId.STOP_TASK);
+                    return GTLocalizer.GetString(GTStringId.Phrase_ModbusDisconnectReason_TaskDemand);
 
                 case DisconnectReason.TaskError:
                     // Uses the error description when one was supplied, otherwise a generic
                     // task-error text.
                     return errorInfo != null
                         ? ErrorInfo.GetDescription(errorInfo.Value)
-                        : GTLocalizer.GetString(GTStringId.TASK_ERROR);
+                        : GTLocalizer.GetString(GTStringId.Phrase_ModbusDisconnectReason_TaskError);
 
                 default:
                     // Any other reason throws. This happens after the state above has been changed

@@ -124,7 +124,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
 						caption = dbModbusNet.GetModbusNetCaption();
 					}
 
-					string logText = string.Format(GTLocalizer.GetString(GTStringId.ModbusNetConnectFailed), caption);
+					string logText = string.Format(GTLocalizer.GetString(GTStringId.LogMsgFmt_ModbusNetFailure), caption);
 
 					svcs.ServerLogger.AddRecord(logText, RecordType.System);
 

@@ -255,7 +255,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp
 			// carry the device identity.
 			packetReader.PushImei(channelId.Imei);
 			if (LogTcpConnStatuses)
-				AddLogRecord(channelId.UnitId, GTLocalizer.GetString(GTStringId.TcpChannelAuthenricated));
+				AddLogRecord(channelId.UnitId, GTLocalizer.GetString(GTStringId.Msg_ConnectionEstablished));
 		}
 
 		/// <summary>
@@ -300,7 +300,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp
 		private void LogChannelResult(TcpChannelResult tcpChannelResult)
 		{
 			ObjectId unitId = channelId?.UnitId ?? ObjectId.DontCare;
-			string channelStopReasonText = GTLocalizer.GetString(channelId == null ? GTStringId.TcpChannelStoppedNoneAutheticated : GTStringId.TcpChannelStopped);
+			string channelStopReasonText = GTLocalizer.GetString(channelId == null ? GTStringId.Msg_HandshakeFailed : GTStringId.Msg_ConnectionClosed);
 			// startTime.Value is set in DoWorkAsync. This assumes the stop path only runs after
 			// work has started.
 			string workingDurationText = TextHelper.GetDurationText(DateTime.Now - startTime.Value);
@@ -335,7 +335,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp
 					throw GuardEx.GetDefaultSwitchEnum(tcpChannelResult.DisconnectReason);
 			}
 
-			string eventText = string.Format(GTLocalizer.GetString(GTStringId.TcpChannelStopReason), disconnectReasonText);
+			string eventText = string.Format(GTLocalizer.GetString(GTStringId.MsgFmt_Reason), disconnectReasonText);
 			string recordText = StringUtils.ConcatSentences(channelStopReasonText, eventText, workingDurationText);
 			AddLogRecord(unitId, recordText);
 		}

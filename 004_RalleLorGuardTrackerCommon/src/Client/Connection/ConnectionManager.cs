@@ -2,8 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
-using RalleLor.GuardTracker.Common.Client.Utils.ServiceModel;
-using RalleLor.GuardTracker.Common.Exceptions;
 using RalleLor.GuardTracker.Common.ServiceModel;
 using RalleLor.GuardTracker.Common.Utils;
 

@@ -4,5 +4,9 @@ namespace RalleLor.GuardTracker.Common.Commands.Remote
     {
         User,
         Auto,
+        High = User,
+        Low = Auto,
+        Normal = User,
+        UserAction = User,
     }
 }

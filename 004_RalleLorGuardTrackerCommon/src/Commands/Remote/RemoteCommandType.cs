@@ -27,5 +27,12 @@ namespace RalleLor.GuardTracker.Common.Commands.Remote
         RequestInputsState,
         SendNotificationSms,
         RequestConfiguratorAccess,
+        Arm = ArmUnit,
+        ArmDisarm = ArmDisarmPartitions,
+        Disarm = DisarmUnit,
+        Location = RequestLocation,
+        RequestDeviceState = RequestState,
+        State = RequestState,
+        Track = RequestTrack,
     }
 }

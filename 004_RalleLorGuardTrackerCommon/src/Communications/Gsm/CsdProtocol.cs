@@ -10,6 +10,10 @@ namespace RalleLor.GuardTracker.Common.Communications.Gsm
     public enum CsdProtocol
     {
         V110,
-        V32
+        V32,
+        AT = V110,
+        Default = V110,
+        G711 = V32,
+        Unknown = V110
     }
 }

@@ -9,6 +9,18 @@ namespace RalleLor.GuardTracker.Common.Communications.Gsm
     [TypeConverter(typeof(LocalizedEnumTypeConverter))]
     public enum ModemFsmState
     {
-        Fail, Init, Offline, Online
+        Fail, Init, Offline, Online,
+        ConnectedCsd = Online,
+        Disabled = Fail,
+        Failed = Fail,
+        Gsm = Offline,
+        Idle = Offline,
+        Initialization = Init,
+        Normal = Offline,
+        OnLine = Online,
+        Restarting = Online,
+        Running = Offline,
+        Starting = Init,
+        Stopped = Fail
     }
 }

@@ -9,6 +9,9 @@ namespace RalleLor.GuardTracker.Common.Communications.Gsm
     [TypeConverter(typeof(LocalizedEnumTypeConverter))]
     public enum ModemVoiceMode
     {
-        None, Arm, Disarm, Alarm, Test
+        None, Arm, Disarm, Alarm, Test,
+        Disable = None,
+        Off = Test,
+        VoiceCall = Test
     }
 }

@@ -2,6 +2,7 @@ namespace RalleLor.GuardTracker.Common.Communications.Modbus
 {
     public enum ModbusNetFsmState
     {
-        Fail, Init, Opened
+        Fail, Init, Opened,
+        Work = Opened
     }
 }

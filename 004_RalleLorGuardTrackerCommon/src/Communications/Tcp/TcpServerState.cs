@@ -2,6 +2,7 @@ namespace RalleLor.GuardTracker.Common.Communications.Tcp
 {
     public enum TcpServerState
     {
-        Starting, Started, Stopping, Stopped
+        Starting, Started, Stopping, Stopped,
+        Listening = Started
     }
 }

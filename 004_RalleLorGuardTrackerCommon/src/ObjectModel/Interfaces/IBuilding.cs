@@ -1,6 +1,4 @@
 using RalleLor.GuardTracker.Common.DataEditor;
-using RalleLor.GuardTracker.Common.DataEditor.Editors;
-using RalleLor.GuardTracker.Common.LocalizationSupport;
 using RalleLor.GuardTracker.Common.Utils;
 
 namespace RalleLor.GuardTracker.Common.ObjectModel.Interfaces

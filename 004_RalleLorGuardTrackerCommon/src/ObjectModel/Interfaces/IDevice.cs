@@ -1,11 +1,7 @@
 using System;
 using RalleLor.GuardTracker.Common.Communications.Gsm;
-using RalleLor.GuardTracker.Common.DataEditor.Editors;
 using RalleLor.GuardTracker.Common.DataEditor.TypeConverters;
-using RalleLor.GuardTracker.Common.DataEditort.Editors;
 using RalleLor.GuardTracker.Common.DataEditort.TypeConverters;
-using RalleLor.GuardTracker.Common.FirmwareUpdating;
-using RalleLor.GuardTracker.Common.LocalizationSupport;
 using RalleLor.GuardTracker.Common.Utils;
 
 namespace RalleLor.GuardTracker.Common.ObjectModel.Interfaces

@@ -1,7 +1,5 @@
 using System;
-using RalleLor.GuardTracker.Common.DataEditor.Editors;
 using RalleLor.GuardTracker.Common.DataEditor.TypeConverters;
-using RalleLor.GuardTracker.Common.LocalizationSupport;
 using RalleLor.GuardTracker.Common.Utils;
 
 namespace RalleLor.GuardTracker.Common.ObjectModel.Interfaces

@@ -1,6 +1,4 @@
 using System;
-using RalleLor.GuardTracker.Common.DataEditor.Editors;
-using RalleLor.GuardTracker.Common.LocalizationSupport;
 using RalleLor.GuardTracker.Common.Parsing;
 using RalleLor.GuardTracker.Common.Utils;
 

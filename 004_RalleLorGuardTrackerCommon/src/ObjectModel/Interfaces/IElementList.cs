@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
-using RalleLor.GuardTracker.Common.LocalizationSupport;
 using RalleLor.GuardTracker.Common.Logging;
 
 namespace RalleLor.GuardTracker.Common.ObjectModel.Interfaces

@@ -1,5 +1,4 @@
 using System;
-using RalleLor.GuardTracker.Common.LocalizationSupport;
 using RalleLor.GuardTracker.Common.Utils;
 
 namespace RalleLor.GuardTracker.Common.ObjectModel.Interfaces

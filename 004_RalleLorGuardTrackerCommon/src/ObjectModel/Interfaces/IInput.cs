@@ -1,5 +1,4 @@
 using RalleLor.GuardTracker.Common.DataEditor.TypeConverters;
-using RalleLor.GuardTracker.Common.LocalizationSupport;
 using RalleLor.GuardTracker.Common.Utils;
 
 namespace RalleLor.GuardTracker.Common.ObjectModel.Interfaces

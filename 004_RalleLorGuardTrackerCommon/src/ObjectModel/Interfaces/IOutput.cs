@@ -1,4 +1,3 @@
-using RalleLor.GuardTracker.Common.LocalizationSupport;
 using RalleLor.GuardTracker.Common.Utils;
 
 namespace RalleLor.GuardTracker.Common.ObjectModel.Interfaces

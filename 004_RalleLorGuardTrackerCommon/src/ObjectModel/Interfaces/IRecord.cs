@@ -1,6 +1,5 @@
 using System;
 using RalleLor.GuardTracker.Common.DataEditor.TypeConverters;
-using RalleLor.GuardTracker.Common.LocalizationSupport;
 using RalleLor.GuardTracker.Common.Parsing;
 using RalleLor.GuardTracker.Common.Utils;
 using RalleLor.GuardTracker.Common.Logging;

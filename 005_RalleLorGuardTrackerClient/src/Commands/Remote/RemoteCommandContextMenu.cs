@@ -29,12 +29,12 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote
         {
             this.commandData = commandData;
 
-            this.cancelCommandItem = new DXMenuItem(GTLocalizer.GetString(GTStringId.RemoteCommandContextMenuCancelCommand), this.OnCancelCommand);
-            this.cancelAllCommandsItem = new DXMenuItem(GTLocalizer.GetString(GTStringId.RemoteCommandContextMenuCancelAllCommands), this.OnCancelAllCommands);
+            this.cancelCommandItem = new DXMenuItem(GTLocalizer.GetString(GTStringId.Caption_MenuCmd_CancelCommand), this.OnCancelCommand);
+            this.cancelAllCommandsItem = new DXMenuItem(GTLocalizer.GetString(GTStringId.Caption_MenuCmd_CancelAllCommands), this.OnCancelAllCommands);
             
-            this.executeCommandItem = new DXMenuItem(GTLocalizer.GetString(GTStringId.RemoteCommandContextMenuExecuteCommand), this.OnExecuteCommand);
-            this.deleteCommandItem = new DXMenuItem(GTLocalizer.GetString(GTStringId.RemoteCommandContextMenuDeleteCommand), this.OnDeleteCommand);
-            this.deleteAllCommandsItem = new DXMenuItem(GTLocalizer.GetString(GTStringId.RemoteCommandContextMenuDeleteAllCommands), this.OnDeleteAllCommands);
+            this.executeCommandItem = new DXMenuItem(GTLocalizer.GetString(GTStringId.Caption_MenuCmd_ExecuteCommand), this.OnExecuteCommand);
+            this.deleteCommandItem = new DXMenuItem(GTLocalizer.GetString(GTStringId.Caption_MenuCmd_DeleteCommand), this.OnDeleteCommand);
+            this.deleteAllCommandsItem = new DXMenuItem(GTLocalizer.GetString(GTStringId.Caption_MenuCmd_DeleteAllCommands), this.OnDeleteAllCommands);
 
             // Items are chosen on every popup, not once here, because the unit's lists can change
             // after the menu is built.

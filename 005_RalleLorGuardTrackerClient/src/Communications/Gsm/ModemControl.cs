@@ -277,17 +277,17 @@ namespace RalleLor.GuardTracker.Client.Communications.Gsm
         AllowHtmlText = DefaultBoolean.True
       };
 
-      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.LabelPortName), GetPortNameText());
-      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.LabelModemName), GetModemNameText());
+      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.Caption_TooltipPortNameHeader), GetPortNameText());
+      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.Caption_TooltipModemNameHeader), GetModemNameText());
       ToolTipHelper.AddSeparator(superToolTip);
-      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.LabelFsmState), GetFsmStateText());
-      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.LabelNetState), GetNetStateText());
-      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.LabelSignalLevel), GetSignalLevelText());
+      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.Caption_TooltipModemFsmStateHeader), GetFsmStateText());
+      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.Caption_TooltipNetStateHeader), GetNetStateText());
+      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.Caption_TooltipSignalLevelHeader), GetSignalLevelText());
       ToolTipHelper.AddSeparator(superToolTip);
-      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.LabelVoiceMode), GetVoiceModeText());
-      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.LabelSmsMode), GetSmsModeText());
-      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.LabelCsdMode), GetCsdModeText());
-      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.LabelUnitBindingsMode), GetUnitBindingsModeText());
+      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.Caption_TooltipVoiceModeHeader), GetVoiceModeText());
+      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.Caption_TooltipSmsModeHeader), GetSmsModeText());
+      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.Caption_TooltipCsdModeHeader), GetCsdModeText());
+      ToolTipHelper.AddToolTipItem(superToolTip, GTLocalizer.GetString(GTStringId.Caption_TooltipUnitBindingsModeHeader), GetUnitBindingsModeText());
 
       return superToolTip;
     }
@@ -299,7 +299,7 @@ namespace RalleLor.GuardTracker.Client.Communications.Gsm
         AllowHtmlText = DefaultBoolean.True
       };
 
-      superToolTip.Items.Add(GetToolTipItem(GTLocalizer.GetString(GTStringId.MessageModemDeleteSmsCheckBoxTip)));
+      superToolTip.Items.Add(GetToolTipItem(GTLocalizer.GetString(GTStringId.Caption_TooltipModemDeleteSms)));
 
       return superToolTip;
     }
@@ -316,21 +316,21 @@ namespace RalleLor.GuardTracker.Client.Communications.Gsm
         return GTLocalizer.GetString(GTStringId.ValueUnknown);
 
       if (modemState.SignalLevel == SignalLevel.NotDetectable)
-        return GTLocalizer.GetString(GTStringId.ValueNotDetectable);
+        return GTLocalizer.GetString(GTStringId.Caption_SignalLevel_NotDetectable);
 
       // SignalLevel is converted to dBm as -113 + 2 * MeaningfulValue, so 0 gives -113 dBm, 16
       // gives -81 dBm and 31 gives -51 dBm. NotDetectable is handled before this step, so its
       // value never reaches the formula.
       int offset = -113;
       int dBm = offset + (modemState.SignalLevel.Value.MeaningfulValue * 2);
-      return dBm + GTLocalizer.GetString(GTStringId.UnitsDecibelMilliwatts);
+      return dBm + GTLocalizer.GetString(GTStringId.Caption_Units_dBm);
     }
     private string GetVoiceModeText() => Modem.VoiceMode.ConvertToString();
     private string GetSmsModeText()
     {
       // Incoming SMS always appears, and the outgoing part is added only when it is enabled.
-      string incomingSmsEnabledText = GTLocalizer.GetString(GTStringId.ModemModeSmsIn);
-      string outgoingSmsEnabledText = Modem.OutgoingSmsEnabled ? GTLocalizer.GetString(GTStringId.ModemModeSmsOut) : String.Empty;
+      string incomingSmsEnabledText = GTLocalizer.GetString(GTStringId.Caption_SmsModeIncoming);
+      string outgoingSmsEnabledText = Modem.OutgoingSmsEnabled ? GTLocalizer.GetString(GTStringId.Caption_SmsModeOutgoing) : String.Empty;
       return StringUtils.ConcatStrings("/", incomingSmsEnabledText, outgoingSmsEnabledText);
     }
     private string GetCsdModeText()
@@ -338,14 +338,14 @@ namespace RalleLor.GuardTracker.Client.Communications.Gsm
       // This special text is needed for the case where both directions are off, which would
       // otherwise give no text at all.
       if ((!Modem.IncomingCsdCallsEnabled) && (!Modem.OutgoingCsdCallsEnabled))
-        return GTLocalizer.GetString(GTStringId.ModemModeCsdInOutNone);
+        return GTLocalizer.GetString(GTStringId.Caption_CsdModeDisabled);
 
-      string incomingCsdEnabledText = Modem.IncomingCsdCallsEnabled ? GTLocalizer.GetString(GTStringId.ModemModeCsdIn) : String.Empty;
-      string outgoingCsdEnabledText = Modem.OutgoingCsdCallsEnabled ? GTLocalizer.GetString(GTStringId.ModemModeCsdOut) : String.Empty;
+      string incomingCsdEnabledText = Modem.IncomingCsdCallsEnabled ? GTLocalizer.GetString(GTStringId.Caption_CsdModeIncoming) : String.Empty;
+      string outgoingCsdEnabledText = Modem.OutgoingCsdCallsEnabled ? GTLocalizer.GetString(GTStringId.Caption_CsdModeOutgoing) : String.Empty;
       return StringUtils.ConcatStrings("/", incomingCsdEnabledText, outgoingCsdEnabledText);
     }
     private string GetUnitBindingsModeText() =>
-      GTLocalizer.GetString(Modem.UnitBindingsEnabled ? GTStringId.ModemModeUnitBindingsEnabled : GTStringId.ModemModeUnitBindingsDisabled);
+      GTLocalizer.GetString(Modem.UnitBindingsEnabled ? GTStringId.Caption_UnitBindingsModeEnabled : GTStringId.Caption_UnitBindingsModeDisabled);
 
 
     #region Component Designer generated code

@@ -17,7 +17,7 @@ namespace RalleLor.GuardTracker.Client.Maps.CoordinatePresentation
 
 		public override string DisplayName
 		{
-			get { return GTLocalizer.GetString(GTStringId.MapCoordinateDisplayFormatDegrees); }
+			get { return GTLocalizer.GetString(GTStringId.Caption_Units_Degrees); }
 		}
 
 		public override string LatitudeToString(double? latitude)

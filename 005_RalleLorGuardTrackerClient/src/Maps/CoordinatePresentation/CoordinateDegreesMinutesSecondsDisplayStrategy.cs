@@ -18,7 +18,7 @@ namespace RalleLor.GuardTracker.Client.Maps.CoordinatePresentation
 
 		public override string DisplayName
 		{
-			get { return GTLocalizer.GetString(GTStringId.MapCoordinateDisplayFormatDegreesMinutesSeconds); }
+			get { return GTLocalizer.GetString(GTStringId.Caption_Units_DegreesMinutesSeconds); }
 		}
 
 		public override string LatitudeToString(double? latitude)

@@ -60,22 +60,22 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // blocked variant. Each kind has its own icon, so these three states can be told apart
             // in the grid by icon alone.
             repositoryItemImageComboBoxVisualUnitType.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewVisualUnitTypeBuilding), VisualUnitType.Building,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_StationaryObject), VisualUnitType.Building,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.Building)));
             repositoryItemImageComboBoxVisualUnitType.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewVisualUnitTypeBuildingInvalidLicense), VisualUnitType.BuildingInvalidLicense,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_StationaryObjectInvalidLicense), VisualUnitType.BuildingInvalidLicense,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.BuildingInvalidLicense)));
             repositoryItemImageComboBoxVisualUnitType.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewVisualUnitTypeBuildingBlocked), VisualUnitType.BuildingBlocked,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_StationaryObjectBlocked), VisualUnitType.BuildingBlocked,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.BuildingBlocked)));
             repositoryItemImageComboBoxVisualUnitType.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewVisualUnitTypeVehicle), VisualUnitType.Vehicle,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_MovableObject), VisualUnitType.Vehicle,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.Vehicle)));
             repositoryItemImageComboBoxVisualUnitType.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewVisualUnitTypeVehicleInvalidLicense), VisualUnitType.VehicleInvalidLicense,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_MovableObjectInvalidLicense), VisualUnitType.VehicleInvalidLicense,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.VehicleInvalidLicense)));
             repositoryItemImageComboBoxVisualUnitType.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewVisualUnitTypeVehicleBlocked), VisualUnitType.VehicleBlocked,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_MovableObjectBlocked), VisualUnitType.VehicleBlocked,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.VehicleBlocked)));
 
             // formát pro arm state
@@ -84,19 +84,19 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // when InitGrid runs more than once.
             repositoryItemImageComboBoxArm.Items.Clear();
             repositoryItemImageComboBoxArm.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateNoData), DeviceArmState.NoData,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoData), DeviceArmState.NoData,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.NoData)));
             // An image index of -1 shows no image, so a disarmed unit shows only its caption. The
             // other arm states draw an icon.
             repositoryItemImageComboBoxArm.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewArmDisarm), DeviceArmState.Disarm, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_DisarmedStateDescription), DeviceArmState.Disarm, -1));
             repositoryItemImageComboBoxArm.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewArmArm), DeviceArmState.Arm,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_ArmedStateDescription), DeviceArmState.Arm,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.Arm)));
             // Partial arm gets its own icon, apart from full arm, so a unit with only some
             // partitions armed stands out.
             repositoryItemImageComboBoxArm.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewArmArmPartially), DeviceArmState.ArmPartially,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_PartiallyArmedStateDescription), DeviceArmState.ArmPartially,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.ArmPartially)));
 
             // formát pro tetra autotracking
@@ -106,33 +106,33 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // NotSupported and NoData share their icons with the other columns that use those
             // states.
             repositoryItemImageComboBoxAutotracking.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateNotSupported), TetraState.NotSupported,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NotSupported), TetraState.NotSupported,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.NotSupported)));
             repositoryItemImageComboBoxAutotracking.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateNoData), TetraState.NoData,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoData), TetraState.NoData,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.NoData)));
             // Off has no image, so only units with autotracking on, unsupported or without data
             // draw an icon in this column.
             repositoryItemImageComboBoxAutotracking.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateOff), TetraState.Off, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_Off), TetraState.Off, -1));
             repositoryItemImageComboBoxAutotracking.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateOn), TetraState.On, imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.AutotrackingEnabled)));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_On), TetraState.On, imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.AutotrackingEnabled)));
 
             // formát pro tetra registrator
             gridColumnRegistrator.ImageIndex = imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.RegistratorHeader);
             repositoryItemImageComboBoxRegistrator.Items.Clear();
             repositoryItemImageComboBoxRegistrator.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateNotSupported), TetraState.NotSupported,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NotSupported), TetraState.NotSupported,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.NotSupported)));
             repositoryItemImageComboBoxRegistrator.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateNoData), TetraState.NoData,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoData), TetraState.NoData,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.NoData)));
             // Registrator uses its own on and off captions, but shares the NotSupported and NoData
             // captions with autotracking.
             repositoryItemImageComboBoxRegistrator.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewRegistratorOff), TetraState.Off, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_RegistratorStateDescriptionOff), TetraState.Off, -1));
             repositoryItemImageComboBoxRegistrator.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewRegistratorOn), TetraState.On, imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.RegistratorEnabled)));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_RegistratorStateDescriptionOn), TetraState.On, imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.RegistratorEnabled)));
 
             // formát pro input alarm calls
             gridColumnInputsAlarmsAndAlarmCalls.ImageIndex = imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.InputAlarmHeader);
@@ -149,16 +149,16 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             gridColumnInputsState.ImageIndex = imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.InputStateIndicatorHeader);
             repositoryItemImageComboBoxInputsState.Items.Clear();
             repositoryItemImageComboBoxInputsState.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewInputsStateNoAlarm), false, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoActiveInputs), false, -1));
             repositoryItemImageComboBoxInputsState.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewInputsStateActive), true,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_HasActiveInputs), true,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.InputActive)));
 
             // formát pro test voice call alarms
             gridColumnTestVoiceCallFailAlarms.ImageIndex = imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.TestVoiceCallFailAlarmHeader);
             repositoryItemImageComboBoxTestVoiceCallFailAlarms.Items.Clear();
             repositoryItemImageComboBoxTestVoiceCallFailAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTestVoiceCallAlarmNoAlarm), false, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoTestVoiceCallFailAlarms), false, -1));
             repositoryItemImageComboBoxTestVoiceCallFailAlarms.Items.Add(
                 new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTestVoiceCallAlarmActive), true,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.TestVoiceCallFailAlarm)));
@@ -167,18 +167,18 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             gridColumnExternalPowerAlarms.ImageIndex = imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.ExternalPowerAlarmHeader);
             repositoryItemImageComboBoxExternalPowerAlarms.Items.Clear();
             repositoryItemImageComboBoxExternalPowerAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewExternalPowerAlarmNoAlarm), false, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoExternalPowerAlarms), false, -1));
             repositoryItemImageComboBoxExternalPowerAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewExternalPowerAlarmActive), true,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_ExternalPowerAlarms), true,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.ExternalPowerAlarm)));
 
             // formát pro battery alarms
             gridColumnBatteryAlarms.ImageIndex = imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.BatteryAlarmHeader);
             repositoryItemImageComboBoxBatteryAlarms.Items.Clear();
             repositoryItemImageComboBoxBatteryAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewBatteryAlarmNoAlarm), false, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoBatteryAlarms), false, -1));
             repositoryItemImageComboBoxBatteryAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewBatteryAlarmActive), true,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_BatteryAlarms), true,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.BatteryAlarm)));
 
             // formát pro georeceiver alarms
@@ -188,12 +188,12 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // NotSupported. This list has items only for NotSupported, Off and On, and none for
             // NoData.
             repositoryItemImageComboBoxGeoReceiverAlarm.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateNotSupported), TetraState.NotSupported,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NotSupported), TetraState.NotSupported,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.NotSupported)));
             repositoryItemImageComboBoxGeoReceiverAlarm.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewGeoReceiverAlarmNoAlarm), TetraState.Off, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoGpsReceiverAlarms), TetraState.Off, -1));
             repositoryItemImageComboBoxGeoReceiverAlarm.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewGeoReceiverAlarmActive), TetraState.On,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_GpsReceiverAlarms), TetraState.On,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.GeoReceiverAlarm)));
 
 
@@ -203,10 +203,10 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // The case open column has the same three TetraState items as the georeceiver column,
             // with its own captions.
             repositoryItemImageComboBoxCaseOpenAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewCaseOpenAlarmNotSupported), TetraState.NotSupported,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_CaseOpenSensorNotSupported), TetraState.NotSupported,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.NotSupported)));
             repositoryItemImageComboBoxCaseOpenAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewCaseOpenAlarmNoAlarm), TetraState.Off, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoCaseOpenAlarms), TetraState.Off, -1));
             repositoryItemImageComboBoxCaseOpenAlarms.Items.Add(
                 new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewCaseOpenAlarmActive), TetraState.On,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.CaseOpenAlarm)));
@@ -218,9 +218,9 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // This column shows whether the unit exists on the map that is loaded. Only units that
             // are on that map get an icon.
             repositoryItemImageComboBoxExistsOnSelectedMap.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewExistsOnSelectedMapNo), false, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_DoesNotExistOnSelectedMap), false, -1));
             repositoryItemImageComboBoxExistsOnSelectedMap.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewExistsOnSelectedMapYes), true,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_ExistsOnSelectedMap), true,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.BelongsToMap)));
 
             // formát pro autopoll indikaci
@@ -229,9 +229,9 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // This column has only two states, off and on. The icon appears only when autopoll is
             // enabled.
             repositoryItemImageComboBoxAutopoll.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewAutopollDisabled), false, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_AutopollDisabled), false, -1));
             repositoryItemImageComboBoxAutopoll.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewAutopollEnabled), true,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_AutopollEnabled), true,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.Autopoll)));
 
             // formát pro typ spojení
@@ -276,13 +276,13 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // False and true show the passive and active icons. Both false and true draw an icon,
             // unlike the alarm columns.
             repositoryItemImageComboBoxInputStateIndicator.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateNoData), null,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoData), null,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.NoData)));
             repositoryItemImageComboBoxInputStateIndicator.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewInputStatePassive), false,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_InputPassiveStateDescription), false,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.InputPassive)));
             repositoryItemImageComboBoxInputStateIndicator.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewInputStateActive), true,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_InputActiveStateDescription), true,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.InputActive)));
 
             // formát pro input alarm indikátor
@@ -291,9 +291,9 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // The input alarm column reuses the InputAlarm header and item icon of the combined
             // inputs column above, but has its own captions.
             repositoryItemImageComboBoxInputAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewIputAlarmNoAlarm), false, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoInputAlarms), false, -1));
             repositoryItemImageComboBoxInputAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewInputAlarmActive), true,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_InputAlarms), true,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.InputAlarm)));
 
             // formát pro output state indikátor
@@ -302,13 +302,13 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // The output state column works like the input state column: null means no data, and
             // false and true show the passive and active icons.
             repositoryItemImageComboBoxOutputStateIndicator.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateNoData), null,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoData), null,
                                       imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.NoData)));
             repositoryItemImageComboBoxOutputStateIndicator.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewOutputStatePassive), false,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_OutputPassiveStateDescription), false,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.OutputPassive)));
             repositoryItemImageComboBoxOutputStateIndicator.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewOutputStateActive), true,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_OutputActiveStateDescription), true,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.OutputActive)));
             // partition arm
             gridColumnPartitionArm.ImageIndex = imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.ArmHeader);
@@ -316,21 +316,21 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             // Partition arm is a nullable bool, not DeviceArmState. This means it has no partial
             // state. Null shows NoData, false shows disarm with no image, and true shows arm.
             repositoryItemImageComboBoxPartitionArm.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewTetraStateNoData), null,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoData), null,
                                         imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.NoData)));
             repositoryItemImageComboBoxPartitionArm.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewArmDisarm), false, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_DisarmedStateDescription), false, -1));
             repositoryItemImageComboBoxPartitionArm.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewArmArm), true, imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.Arm)));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_ArmedStateDescription), true, imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.Arm)));
 
             // partition alarms
             gridColumnPartitionAlarms.ImageIndex = imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.InputAlarmHeader);
             // Partition alarms reuse the input alarm header and item icons.
             repositoryItemImageComboBoxPartitionAlarms.Items.Clear();
             repositoryItemImageComboBoxPartitionAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewPartitionAlarmNoAlarm), false, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_NoPartitionAlarms), false, -1));
             repositoryItemImageComboBoxPartitionAlarms.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewPartitionAlarmActive), true,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_PartitionAlarms), true,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.InputAlarm)));
 
             // With FormatType.Custom, the grid passes the cell value to the given format provider
@@ -355,15 +355,15 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
             gridColumnRemoteCommandsState.ImageIndex = imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.RemoteCommandsStateHeader);
             repositoryItemImageComboBoxRemoteCommandsState.Items.Clear();
             repositoryItemImageComboBoxRemoteCommandsState.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewRemoteCommandsStateEmpty), RemoteCommandsState.Empty, -1));
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_RemoteCommandsState_Empty), RemoteCommandsState.Empty, -1));
             repositoryItemImageComboBoxRemoteCommandsState.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewRemoteCommandsStateWaiting), RemoteCommandsState.Waiting,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_RemoteCommandsState_Waiting), RemoteCommandsState.Waiting,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.RemoteCommandsStateWaiting)));
             repositoryItemImageComboBoxRemoteCommandsState.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewRemoteCommandsStateRunning), RemoteCommandsState.Running,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_RemoteCommandsState_Running), RemoteCommandsState.Running,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.RemoteCommandsStateRunning)));
             repositoryItemImageComboBoxRemoteCommandsState.Items.Add(
-                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.ObjectExplorerGridViewRemoteCommandsStateFailed), RemoteCommandsState.Failed,
+                new ImageComboBoxItem(GTLocalizer.GetString(GTStringId.Caption_RemoteCommandsState_Failed), RemoteCommandsState.Failed,
                           imageRepository_16x16.GetImageIndex(UnitGridViewExplorerImages.RemoteCommandsStateFailed)));
         }
     }

@@ -72,8 +72,8 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
 
             currentRootType = GTClient.Instance.Config.Explorer.GridViewRootType;
 
-            gridViewQueuedRemoteCommands.ViewCaption = GTLocalizer.GetString( GTStringId.AdditionalData_QueuedRemoteCommands );
-            gridViewFailedRemoteCommands.ViewCaption = GTLocalizer.GetString( GTStringId.AdditionalData_FailedRemoteCommands );
+            gridViewQueuedRemoteCommands.ViewCaption = GTLocalizer.GetString( GTStringId.Caption_QueuedCommands );
+            gridViewFailedRemoteCommands.ViewCaption = GTLocalizer.GetString( GTStringId.Caption_FailedCommands );
 
             imageRepository_16x16 = new ImageRepository( imageList_16x16 );
 

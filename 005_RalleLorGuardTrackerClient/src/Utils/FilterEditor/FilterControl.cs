@@ -130,11 +130,11 @@ namespace RalleLor.GuardTracker.Client.Utils.FilterEditor
                 switch (filterKind)
                 {
                     case FilterKind.None:
-                        return GTLocalizer.GetString(GTStringId.filter_kind_none);
+                        return GTLocalizer.GetString(GTStringId.Caption_FilterTypeAll);
                     case FilterKind.Count:
-                        return GTLocalizer.GetString(GTStringId.filter_kind_count);
+                        return GTLocalizer.GetString(GTStringId.Caption_FilterTypeLastN);
                     case FilterKind.Interval:
-                        return GTLocalizer.GetString(GTStringId.filter_kind_interval);
+                        return GTLocalizer.GetString(GTStringId.Caption_FilterTimeInterval);
                     default:
                         // Any other FilterKind value throws here when the item is displayed.
                         throw new NotSupportedException();

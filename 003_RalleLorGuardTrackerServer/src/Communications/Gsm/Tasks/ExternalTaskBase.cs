@@ -166,7 +166,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Tasks
         {
             // Устанавливаем соединение.
             if (!await ConnectCsdAsync(ct))
-                return TaskResult.GetFailed(Common.Localization.GTLocalizer.GetString(Common.Localization.GTStringId.IDS_TASK_FAILED_REASON_CSD_CONNECTION_ERROR));
+                return TaskResult.GetFailed(Common.Localization.GTLocalizer.GetString(Common.Localization.GTStringId.Phrase_ModemFailedReason_CsdConnectFailed));
 
             // The CSD link is dropped even if the action throws or is cancelled, so a held call is
             // not left open.
@@ -175,7 +175,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Tasks
                 // Выполняем действие.
                 return await DoActionCsdCoreAsync(ct) ?
                     TaskResult.GetSuccess() :
-                    TaskResult.GetFailed(Common.Localization.GTLocalizer.GetString(Common.Localization.GTStringId.IDS_TASK_FAILED_REASON_COMMAND_ERROR));
+                    TaskResult.GetFailed(Common.Localization.GTLocalizer.GetString(Common.Localization.GTStringId.Phrase_ModemFailedReason_CsdExchangeFailed));
             }
             finally
             {
@@ -269,7 +269,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Tasks
 
             return await Modem.SendSmsAsync(pdu, ct) ?
                 TaskResult.GetSuccess() :
-                TaskResult.GetFailed(Common.Localization.GTLocalizer.GetString(Common.Localization.GTStringId.IDS_TASK_FAILED_REASON_SMS_SEND_ERROR));
+                TaskResult.GetFailed(Common.Localization.GTLocalizer.GetString(Common.Localization.GTStringId.Phrase_ModemFailedReason_SmsSendFailed));
         }
 
         /// <summary>

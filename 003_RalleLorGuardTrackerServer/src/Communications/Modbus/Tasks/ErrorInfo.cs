@@ -45,44 +45,44 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus.Tasks
 					switch (errorInfo.WriteReadRC.Value)
 					{
 						case WriteReadRC.ModbusNetError:
-							reasonInfo = GTLocalizer.GetString(GTStringId.TaskWriteReadFail_ModbusNetError);
+							reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusWriteReadRC_ModbusNetError);
 							break;
 						case WriteReadRC.WriteAndReadRegistersError:
-							reasonInfo = GTLocalizer.GetString(GTStringId.TaskWriteReadFail_WriteAndReadRegistersError);
+							reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusWriteReadRC_WriteReadError);
 							break;
 						case WriteReadRC.TimeoutExpired:
-							reasonInfo = GTLocalizer.GetString(GTStringId.TaskWriteReadFail_TimeoutExpired);
+							reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusWriteReadRC_TimeoutExpired);
 							break;
 						case WriteReadRC.InvalidData:
-							reasonInfo = GTLocalizer.GetString(GTStringId.TaskInvalidData);
+							reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusWriteReadRC_InvalidData);
 							break;
 						case WriteReadRC.UnpackDataError:
-							reasonInfo = GTLocalizer.GetString(GTStringId.TaskUnpackDataError);
+							reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusWriteReadRC_UnpackDataError);
 							break;
 						default:
 							throw new InternalException();
 					}
 					break;
 				case ErrorReason.InvalidResponse:
-					reasonInfo = GTLocalizer.GetString(GTStringId.TaskInvalidResponse);
+					reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusErrorReason_InvalidResponse);
 					break;
 				case ErrorReason.AuthorizationError:
-					reasonInfo = GTLocalizer.GetString(GTStringId.TaskAuthorizationError);
+					reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusErrorReason_AuthorizationError);
 					break;
 				case ErrorReason.UnhandledException:
-					reasonInfo = GTLocalizer.GetString(GTStringId.TaskUnhandledException);
+					reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusErrorReason_UnhandledException);
 					break;
 				case ErrorReason.MessagesLimitExceeded:
-					reasonInfo = GTLocalizer.GetString(GTStringId.TaskMessagesLimitExceeded);
+					reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusErrorReason_MessagesLimitExceeded);
 					break;
 				case ErrorReason.ParseMessageError:
-					reasonInfo = GTLocalizer.GetString(GTStringId.TaskParseMessageError);
+					reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusErrorReason_ParseMessageError);
 					break;
 				case ErrorReason.IncompatibleDevice:
-					reasonInfo = GTLocalizer.GetString(GTStringId.TaskIncompatibleDevice);
+					reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusErrorReason_IncompatibleDevice);
 					break;
 				case ErrorReason.DataVerificationFailed:
-					reasonInfo = GTLocalizer.GetString(GTStringId.TaskDataVerificationFailed);
+					reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusErrorReason_DataVerificationFailed);
 					break;
 			}
 			string errorCodeInfo = errorInfo.ErrorCode.HasValue ? $"{GTLocalizer.GetString(GTStringId.TaskErrorCode)} {errorInfo.ErrorCode.Value}" : string.Empty;

@@ -4,6 +4,11 @@ namespace RalleLor.GuardTracker.Common.Commands.Remote.State
     {
         Ok,
         Cancelled,
-        Failed
+        Failed,
+        NotFinished,
+        Cancel = Cancelled,
+        Completed = Ok,
+        Error = Failed,
+        Successfully = Ok
     }
 }

@@ -9,5 +9,8 @@ namespace RalleLor.GuardTracker.Common.Commands.Remote.State
         Queued,
         Executed,
         Finished,
+        Running = Executed,
+        Started = Executed,
+        Waiting = Queued,
     }
 }

@@ -13,6 +13,11 @@ namespace RalleLor.GuardTracker.Common.Communications.Gsm.Hardware
         /// The order sets the numeric values, which must match the network registration codes the
         /// modem reports, so members must not be reordered.
         /// </summary>
-        NotRegisteredNotSearching, RegisteredHome, NotRegisteredSearching, Denied, Unknown, RegisteredRoaming
+        NotRegisteredNotSearching, RegisteredHome, NotRegisteredSearching, Denied, Unknown, RegisteredRoaming,
+        NotRegistered_Denied = Denied,
+        NotRegistered_NoSearch = NotRegisteredNotSearching,
+        NotRegistered_Searching = NotRegisteredSearching,
+        NotRegistered_Unknown = Unknown,
+        RegisteredHomeNetwork = RegisteredHome
     }
 }

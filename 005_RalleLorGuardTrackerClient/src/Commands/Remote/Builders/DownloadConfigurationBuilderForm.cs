@@ -24,7 +24,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders
         {
             this.InitializeComponent();
 
-            this.Text = GTLocalizer.GetString(GTStringId.FormTitleDownloadConfiguration);
+            this.Text = GTLocalizer.GetString(GTStringId.Caption_RemoteCommand_DownloadConfiguration);
         }
 
         #endregion

@@ -22,7 +22,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders
         {
             this.InitializeComponent();
 
-            this.Text = GTLocalizer.GetString(GTStringId.FormTitleRequestConfiguratorAccess);
+            this.Text = GTLocalizer.GetString(GTStringId.Caption_RemoteCommand_RequestConfiguratorAccess);
         }
 
         #endregion

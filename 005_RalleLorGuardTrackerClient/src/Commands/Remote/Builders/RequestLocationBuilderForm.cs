@@ -38,7 +38,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders
 
 			// Set after InitializeComponent, whose ApplyResources on the form could otherwise
 			// replace the localized title.
-			this.Text = GTLocalizer.GetString(GTStringId.CommandRequestLocation);
+			this.Text = GTLocalizer.GetString(GTStringId.Caption_RemoteCommand_RequestLocation);
 		}
 
         internal override RemoteCommandType CommandType

@@ -38,7 +38,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders
 			//
 			InitializeComponent();
 
-			this.Text = GTLocalizer.GetString(GTStringId.CommandRequestTrack);
+			this.Text = GTLocalizer.GetString(GTStringId.Caption_RemoteCommand_RequestTrack);
 		}
         private void checkBoxLimit_CheckedChanged(object sender, System.EventArgs e)
         {

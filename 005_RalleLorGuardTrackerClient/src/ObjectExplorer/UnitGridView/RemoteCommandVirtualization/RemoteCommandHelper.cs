@@ -82,7 +82,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.RemoteCommand
     /// </summary>
     private static string GetQueuedText(RemoteCommandState state)
     {
-      return GTLocalizer.GetString(GTStringId.RemoteCommandFsmStateQueued);
+      return GTLocalizer.GetString(GTStringId.Caption_RemoteCommandState_Waiting);
     }
 
     private static string GetExecutedText(RemoteCommandState state)
@@ -91,11 +91,11 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.RemoteCommand
       // An executing command that is being cancelled shows the cancelling text in place of the
       // executing text.
       if (state.Cancelling)
-        statusText = GTLocalizer.GetString(GTStringId.RemoteCommandFsmStateCancelling);
+        statusText = GTLocalizer.GetString(GTStringId.Caption_RemoteCommandState_Cancelling);
       else
-        statusText = GTLocalizer.GetString(GTStringId.RemoteCommandFsmStateExecuted);
+        statusText = GTLocalizer.GetString(GTStringId.Caption_RemoteCommandState_Executing);
       // Online and progress parts may be empty; ConcatSentences joins whatever parts are present.
-      string onlineStatusText = state.Online ? GTLocalizer.GetString(GTStringId.RemoteCommandExecutedOnline) : string.Empty;
+      string onlineStatusText = state.Online ? GTLocalizer.GetString(GTStringId.Caption_RemoteCommandState_Online) : string.Empty;
       string progressText = RemoteCommandTextHelper.GetProgressText(state);
 
       return StringUtils.ConcatSentences(statusText, onlineStatusText, progressText);
@@ -103,19 +103,19 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.RemoteCommand
 
     private static string GetCompletedText(RemoteCommandState state)
     {
-      string text = GTLocalizer.GetString(GTStringId.RemoteCommandFinishStatusCompleted);
+      string text = GTLocalizer.GetString(GTStringId.Caption_RemoteCommandState_Completed);
       return RemoteCommandTextHelper.GetCompletedText(state, text);
     }
 
     private static string GetCancelledText(RemoteCommandState state)
     {
-      string text = GTLocalizer.GetString(GTStringId.RemoteCommandFinishStatusCancelled);
+      string text = GTLocalizer.GetString(GTStringId.Caption_RemoteCommandState_Cancelled);
       return RemoteCommandTextHelper.GetCancelledText(state, text);
     }
 
     private static string GetFailedText(RemoteCommandState state)
     {
-      string text = GTLocalizer.GetString(GTStringId.RemoteCommandFinishStatusFailed);
+      string text = GTLocalizer.GetString(GTStringId.Caption_RemoteCommandState_Failed);
       return RemoteCommandTextHelper.GetFailedText(state, text);
     }
 

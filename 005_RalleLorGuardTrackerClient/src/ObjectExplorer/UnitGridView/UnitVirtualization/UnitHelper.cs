@@ -110,7 +110,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
             if (!features.GeoReceiver)
                 return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_UnitLocationNotSupported);
             if (!features.Autotracking)
-                return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_AutotrackingNotSupported);
+                return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_AutotrackingNotSupported);
             if (unit.Device.State.AutotrackingEnabled == null)
                 return ToolTipHelper.GetSimpleSuperTip(GTStringId.UnkownValue);
 
@@ -118,18 +118,18 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
 
             if (unit.Device.State.AutotrackingEnabled.Value)
             {
-                text = GTLocalizer.GetString(GTStringId.ToolTip_Autotracking_Enabled);
+                text = GTLocalizer.GetString(GTStringId.Caption_AutotrackingOnStateDescription);
 
                 // Period and time units are read only when autotracking is enabled; when it is
                 // disabled the tooltip shows a single line.
-                var newPeriodText = string.Format(GTLocalizer.GetString(GTStringId.ToolTip_Autotracking_Period), unit.Device.State.AutotrackingPeriod, unit.Device.State.AutotrackingTimeUnits.ConvertToString());
-                var atTransport = string.Format(GTLocalizer.GetString(GTStringId.ToolTip_Autotracking_Transport), unit.Device.State.AutotrackingTransport.ConvertToString());
+                var newPeriodText = string.Format(GTLocalizer.GetString(GTStringId.Caption_AutotrackingPeriod), unit.Device.State.AutotrackingPeriod, unit.Device.State.AutotrackingTimeUnits.ConvertToString());
+                var atTransport = string.Format(GTLocalizer.GetString(GTStringId.Caption_AutotrackingTransport), unit.Device.State.AutotrackingTransport.ConvertToString());
 
                 text = StringUtils.ConcatStrings("\r\n", text, newPeriodText, atTransport);
             }
             else
             {
-                text = GTLocalizer.GetString(GTStringId.ToolTip_Autotracking_Disabled);
+                text = GTLocalizer.GetString(GTStringId.Caption_AutotrackingOffStateDescription);
             }
 
             return ToolTipHelper.GetSimpleSuperTip(text);
@@ -185,9 +185,9 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
                     var connectionTimeStr = u.TcpConnectTime == null ? String.Empty : TextHelper.GetDurationText(DateTime.Now - u.TcpConnectTime.Value);
 
                     var fullText = StringUtils.ConcatStrings("\r\n",
-                        GTLocalizer.GetString(GTStringId.ToolTip_ConnectionType_Tcp),
+                        GTLocalizer.GetString(GTStringId.Caption_IncomingTcpConnection),
                         connectionTimeStr,
-                        relay ? GTLocalizer.GetString(GTStringId.ToolTip_ConnectionType_Tcp_Relay) : String.Empty
+                        relay ? GTLocalizer.GetString(GTStringId.Caption_RelayConnection) : String.Empty
                         );
 
                     return ToolTipHelper.GetSimpleSuperTip(fullText);
@@ -197,19 +197,19 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
             switch (type)
             {
                 case ConnectionType.None:
-                    return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_ConnectionType_None);
+                    return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_NoConnection);
                 case ConnectionType.NotSupported:
-                    return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_ConnectionType_NotSupported);
+                    return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_ConnectionNotSupported);
                 case ConnectionType.CsdIncoming:
-                    return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_ConnectionType_Csd_Incoming);
+                    return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_IncomingCsdConnection);
                 case ConnectionType.CsdOutgoing:
-                    return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_ConnectionType_Csd_Outgoing);
+                    return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_OutgoingCsdConnection);
                 case ConnectionType.TcpIncoming:
                     return tcpToolTip.Invoke(false);
                 case ConnectionType.TcpIncomingRelay:
                     return tcpToolTip.Invoke(true);
                 case ConnectionType.ModbusOutgoing:
-                    return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_ConnectionType_Modbus_Outgoing);
+                    return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_OugoingModbusConnection);
                 default:
                     throw new InternalException();
             }
@@ -235,7 +235,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
             if (!features.GeoReceiver)
                 return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_UnitLocationNotSupported);
             if (!features.Registrator)
-                return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_RegistratorNotSupported);
+                return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_RegistratorNotSupported);
             if (unit.Device.State.RegistratorEnabled == null)
                 return ToolTipHelper.GetSimpleSuperTip(GTStringId.UnkownValue);
 
@@ -243,12 +243,12 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
 
             if (!unit.Device.State.RegistratorEnabled.Value)
             {
-                text = GTLocalizer.GetString(GTStringId.ToolTip_Registrator_Disabled);
+                text = GTLocalizer.GetString(GTStringId.Caption_RegistratorStateDescriptionOff);
             }
             else
             {
-                text = GTLocalizer.GetString(GTStringId.ToolTip_Registrator_Enabled);
-                var newPeriodText = String.Format(GTLocalizer.GetString(GTStringId.ToolTip_Registrator_Period), unit.Device.State.RegistratorPeriod, unit.Device.State.RegistratorTimeUnits.ConvertToString());
+                text = GTLocalizer.GetString(GTStringId.Caption_RegistratorStateDescriptionOn);
+                var newPeriodText = String.Format(GTLocalizer.GetString(GTStringId.Caption_RegistratorPeriod), unit.Device.State.RegistratorPeriod, unit.Device.State.RegistratorTimeUnits.ConvertToString());
                 text = StringUtils.ConcatStrings("\r\n", text, newPeriodText);
             }
 
@@ -290,11 +290,11 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
 
         public static SuperToolTip GetAutopollToolTip(IUnit unit)
         {
-            return unit.Device.State.AutopollEnabled ? ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_Autopoll_Enabled) : ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_Autopoll_Disabled);
+            return unit.Device.State.AutopollEnabled ? ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_AutopollEnabled) : ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_AutopollDisabled);
         }
         public static SuperToolTip GetExistsOnSelectedMapToolTip(IUnit unit)
         {
-            return GTClient.Instance.MainForm.Maps.IsOnSelectedMap(unit.GetMapItem()) ? ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_ExistsOnSelectedMap) : ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_DoesNotExistOnSelectedMap);
+            return GTClient.Instance.MainForm.Maps.IsOnSelectedMap(unit.GetMapItem()) ? ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_ExistsOnSelectedMap) : ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_DoesNotExistOnSelectedMap);
         }
 
         #region State
@@ -355,11 +355,11 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
 
             if (input == null)
             {
-                header = string.Format("{0} {1}:", GTLocalizer.GetString(GTStringId.InputCaption), number);
+                header = string.Format("{0} {1}:", GTLocalizer.GetString(GTStringId.Caption_Input), number);
                 // A missing input whose number is within the device's input count is shown as not
                 // configured; a higher number is shown as not supported. For example, with 4
                 // inputs, number 3 is not configured and number 6 is not supported.
-                text = GTLocalizer.GetString(number <= unit.Device.GetFeatures().InputsCount ? GTStringId.NotConfigured : GTStringId.NotSupported);
+                text = GTLocalizer.GetString(number <= unit.Device.GetFeatures().InputsCount ? GTStringId.NotConfigured : GTStringId.Caption_NotSupported);
             }
             else
             {
@@ -394,7 +394,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
 
             if (output == null)
             {
-                header = string.Format("{0} {1}:", GTLocalizer.GetString(GTStringId.OutputCaption), number);
+                header = string.Format("{0} {1}:", GTLocalizer.GetString(GTStringId.Caption_Output), number);
                 // Unlike inputs, a missing output is always shown as not configured, with no check
                 // against a count.
                 text = GTLocalizer.GetString(GTStringId.NotConfigured);
@@ -440,7 +440,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
             // Empty means nothing is queued and nothing failed. Otherwise at least one of the two
             // sections below is filled.
             if (GetRemoteCommandsState(unit) == RemoteCommandsState.Empty)
-                return ToolTipHelper.GetSimpleSuperTip(GTStringId.ToolTip_RemoteCommandsStatus_Empty);
+                return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_RemoteCommandsState_Empty);
 
             var u = GTClient.Instance.ObjectManager.GetUnitData(unit);
 
@@ -448,7 +448,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
 
             if (u.QueuedCommands.Count > 0)
             {
-                ToolTipHelper.AddTitleItem(superTip, GTLocalizer.GetString(GTStringId.ToolTip_QueuedCommands_Title));
+                ToolTipHelper.AddTitleItem(superTip, GTLocalizer.GetString(GTStringId.Caption_QueuedCommands));
                 ToolTipHelper.AddSeparator(superTip);
 
                 // Each section lists at most the first 15 commands, which keeps the tooltip's
@@ -464,7 +464,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualiz
                 if (u.QueuedCommands.Count > 0)
                     ToolTipHelper.AddLineBreak(superTip);
 
-                ToolTipHelper.AddTitleItem(superTip, GTLocalizer.GetString(GTStringId.ToolTip_FailedCommands_Title));
+                ToolTipHelper.AddTitleItem(superTip, GTLocalizer.GetString(GTStringId.Caption_FailedCommands));
                 ToolTipHelper.AddSeparator(superTip);
 
                 for (int i = 0; i < u.FailedCommands.Count && i < 15; i++)

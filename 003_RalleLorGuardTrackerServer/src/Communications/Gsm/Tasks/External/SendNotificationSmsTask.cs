@@ -37,7 +37,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Tasks.External
                     return TaskResult.GetFailed(GTLocalizer.GetString(GTStringId.TR_NoMobileSelected));
 
                 if (!DataValidator.IsMobileValid(responsible.Person.Mobile))
-                    return TaskResult.GetFailed(GTLocalizer.GetString(GTStringId.TR_InvalidMobileSelected));
+                    return TaskResult.GetFailed(GTLocalizer.GetString(GTStringId.Phrase_ResponsibleMobileInvalid));
 
                 // Copied out while the session is still open. The session ends at the closing
                 // brace.
@@ -51,7 +51,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Tasks.External
             {
                 bool success = await this.Modem.SendSmsAsync(pdu, ct);
                 if (!success)
-                    return TaskResult.GetFailed(GTLocalizer.GetString(GTStringId.TR_SmsFailed));
+                    return TaskResult.GetFailed(GTLocalizer.GetString(GTStringId.Phrase_ModemFailedReason_SmsSendFailed));
             }
 
             return TaskResult.GetSuccess();

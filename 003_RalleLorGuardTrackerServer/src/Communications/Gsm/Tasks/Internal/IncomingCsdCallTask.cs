@@ -55,7 +55,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Tasks.Internal
             // начинаем телефонную сессию
             if (!await ConnectCsdAsync(ct))
                 // не удалось поднять физическое соединение
-                return TaskResult.GetFailed(GTLocalizer.GetString(GTStringId.TR_CsdAnswerFailed));
+                return TaskResult.GetFailed(GTLocalizer.GetString(GTStringId.Phrase_ModemFailedReason_CsdConnectFailed));
 
             // These bound the session: 3 failed exchanges in a row, or 100 successful ones.
             int errorsCount = 0, packetsCount = 0;
@@ -100,7 +100,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Tasks.Internal
 
                 // Success needs at least one good exchange, even if that exchange was only the
                 // empty packet.
-                return packetsCount > 0 ? TaskResult.GetSuccess() : TaskResult.GetFailed(GTLocalizer.GetString(GTStringId.TR_ProtocolConnectionFailed));
+                return packetsCount > 0 ? TaskResult.GetSuccess() : TaskResult.GetFailed(GTLocalizer.GetString(GTStringId.Phrase_ModemFailedReason_CsdExchangeFailed));
             }
             finally
             {

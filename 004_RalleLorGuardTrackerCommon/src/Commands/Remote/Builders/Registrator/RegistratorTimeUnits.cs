@@ -2,6 +2,8 @@ namespace RalleLor.GuardTracker.Common.Commands.Remote.Builders.Registrator
 {
     public enum RegistratorTimeUnits
     {
-        Sec, Min
+        Sec, Min,
+        Minutes = Min,
+        Seconds = Sec
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 
+using RalleLor.GuardTracker.Common.ObjectModel;
 using RalleLor.GuardTracker.Common.Utils;
 
 namespace RalleLor.GuardTracker.Common.Commands.Remote.UpdateFirmware.Parsing

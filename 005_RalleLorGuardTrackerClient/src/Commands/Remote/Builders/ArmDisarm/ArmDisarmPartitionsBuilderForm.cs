@@ -41,7 +41,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.ArmDisarm
 			: base(new[] { unit }, priority)
 		{
 			InitializeComponent();
-			Text = GTLocalizer.GetString(GTStringId.RemoteCommand_ArmDisarmPartitions_Caption);
+			Text = GTLocalizer.GetString(GTStringId.Caption_RemoteCommand_ArmDisarmPartitions);
 
 			imageRepository_16x16 = new ImageRepository(imageList_16x16);
 

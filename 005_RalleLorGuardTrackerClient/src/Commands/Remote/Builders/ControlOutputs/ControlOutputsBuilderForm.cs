@@ -66,7 +66,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.ControlOutputs
             // InitializeComponent must run first: every statement below uses controls it creates.
             InitializeComponent ();
 
-            Text = GTLocalizer.GetString (GTStringId.CommandName_ControlOutputs);
+            Text = GTLocalizer.GetString (GTStringId.Caption_RemoteCommand_ControlOutputs);
 
             imageRepository_16x16 = new ImageRepository (imageList_16x16);
 

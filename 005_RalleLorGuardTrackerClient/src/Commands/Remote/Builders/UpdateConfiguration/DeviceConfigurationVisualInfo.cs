@@ -25,7 +25,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateConfigurat
 
 		public string InfoSource
 		{
-			get { return GTLocalizer.GetString(GTStringId.RU_DeviceConfiguration); }
+			get { return GTLocalizer.GetString(GTStringId.Caption_InfoSourceDevice); }
 		}
 
 		public string ConfigurationVersion

@@ -79,7 +79,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateConfigurat
 				return true;
 
 			info.ErrorType = ErrorType.Critical;
-			info.ErrorText = GTLocalizer.GetString(GTStringId.UpdateConfigurationInfoSourceNotSelected);
+			info.ErrorText = GTLocalizer.GetString(GTStringId.Caption_InfoSourceFileNotOpened);
 			return false;
 		}
 
@@ -110,7 +110,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateConfigurat
 
 		public string InfoSource
 		{
-			get { return dataInfo == null ? GTLocalizer.GetString(GTStringId.UpdateConfigurationInfoSourceNotSelected) : fileName; }
+			get { return dataInfo == null ? GTLocalizer.GetString(GTStringId.Caption_InfoSourceFileNotOpened) : fileName; }
 		}
 
 		public string ConfigurationVersion

@@ -50,7 +50,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateConfigurat
 		{
 			InitializeComponent();
 
-			Text = GTLocalizer.GetString(GTStringId.RemoteCommand_UpdateConfiguration);
+			Text = GTLocalizer.GetString(GTStringId.Caption_RemoteCommand_UpdateConfiguration);
 
 			visualFileInfo = new FileConfigurationVisualInfo(Unit.Device.DeviceInfo);
 			var deviceVisualInfo = new DeviceConfigurationVisualInfo(Unit.Device.DeviceInfo);
@@ -224,7 +224,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateConfigurat
 		}
 		private void simpleButtonOpenFile_Click(object sender, EventArgs e)
 		{
-			openFileDialog.Filter = GTLocalizer.GetString(GTStringId.UpdateConfigurationFileOpenDialogFilter);
+			openFileDialog.Filter = GTLocalizer.GetString(GTStringId.Caption_ConfigurationFilesFilter);
 			if (openFileDialog.ShowDialog(this) != DialogResult.OK)
 				return;
 

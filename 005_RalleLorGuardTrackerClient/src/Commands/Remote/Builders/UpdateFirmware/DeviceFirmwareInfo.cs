@@ -40,7 +40,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateFirmware
         /// <value>
         /// The firmware source.
         /// </value>
-        public string FirmwareSource => GTLocalizer.GetString (GTStringId.CommonDevice);
+        public string FirmwareSource => GTLocalizer.GetString (GTStringId.Caption_InfoSourceDevice);
 
         /// <summary>
         /// Gets the type of the device.

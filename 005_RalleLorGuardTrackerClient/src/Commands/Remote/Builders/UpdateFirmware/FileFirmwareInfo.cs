@@ -46,7 +46,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateFirmware
         /// With no file, this row shows the "no file" text and every other field shows an empty
         /// string.
         /// </summary>
-        public string FirmwareSource { get { return UserInfo == null ? GTLocalizer.GetString(GTStringId.UpdateFirmwareBuilderFirmwareSourceFileNone) : source.FileName; } }
+        public string FirmwareSource { get { return UserInfo == null ? GTLocalizer.GetString(GTStringId.Caption_InfoSourceFileNotOpened) : source.FileName; } }
         public string DeviceType { get { return UserInfo == null ? string.Empty : UserInfo.DeviceType; } }
         public string DeviceModification { get { return UserInfo == null ? string.Empty : UserInfo.DeviceModification; } }
         public string HardwareVersion { get { return UserInfo == null ? string.Empty : UserInfo.HardwareVersion; } }
@@ -139,7 +139,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateFirmware
             if (CheckInfo != null) return true;
 
             info.ErrorType = ErrorType.Critical;
-            info.ErrorText = GTLocalizer.GetString(GTStringId.UpdateFirmwareBuilderFirmwareSourceFileNone);
+            info.ErrorText = GTLocalizer.GetString(GTStringId.Caption_InfoSourceFileNotOpened);
             return false;
         }
 

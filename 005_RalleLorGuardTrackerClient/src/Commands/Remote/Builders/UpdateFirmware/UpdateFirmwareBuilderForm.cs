@@ -41,7 +41,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateFirmware
         {
             InitializeComponent();
 
-            Text = GTLocalizer.GetString(GTStringId.UpdateFirmwareBuilderTitle);
+            Text = GTLocalizer.GetString(GTStringId.Caption_RemoteCommand_UpdateFirmware);
 
             IFirmwareInfo deviceFirmwareInfo = new DeviceFirmwareInfo(Unit.Device.DeviceInfo);
             IFirmwareInfo fileFirmwareInfo = new FileFirmwareInfo(this, Unit.Device.DeviceInfo);
@@ -191,7 +191,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateFirmware
 
         private void simpleButtonOpenFile_Click(object sender, EventArgs e)
         {
-            openFileDialog.Filter = GTLocalizer.GetString(GTStringId.UpdateFirmwareBuilderFileFilter);
+            openFileDialog.Filter = GTLocalizer.GetString(GTStringId.Caption_FirmwareFilesFilter);
             if (openFileDialog.ShowDialog(this) != DialogResult.OK) return;
 
             Stream stream;

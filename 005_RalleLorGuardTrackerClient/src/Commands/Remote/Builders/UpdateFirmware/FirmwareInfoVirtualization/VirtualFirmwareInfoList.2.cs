@@ -72,7 +72,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateFirmware.F
 
 		protected override string GetValueCore(IFirmwareInfo item)
 		{
-			return string.IsNullOrEmpty(item.CountryCode) ? RalleLor.GuardTracker.Common.Localization.GTLocalizer.GetString(RalleLor.GuardTracker.Common.Localization.GTStringId.NotSet) : item.CountryCode;
+			return string.IsNullOrEmpty(item.CountryCode) ? RalleLor.GuardTracker.Common.Localization.GTLocalizer.GetString(RalleLor.GuardTracker.Common.Localization.GTStringId.Caption_NotSet) : item.CountryCode;
 		}
 	}
 
@@ -89,7 +89,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateFirmware.F
 
 		protected override string GetValueCore(IFirmwareInfo item)
 		{
-			return string.IsNullOrEmpty(item.DeviceModification) ? RalleLor.GuardTracker.Common.Localization.GTLocalizer.GetString(RalleLor.GuardTracker.Common.Localization.GTStringId.NotSet) : item.DeviceModification;
+			return string.IsNullOrEmpty(item.DeviceModification) ? RalleLor.GuardTracker.Common.Localization.GTLocalizer.GetString(RalleLor.GuardTracker.Common.Localization.GTStringId.Caption_NotSet) : item.DeviceModification;
 		}
 	}
 
@@ -106,7 +106,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateFirmware.F
 
 		protected override string GetValueCore(IFirmwareInfo item)
 		{
-			return string.IsNullOrEmpty(item.DeviceType) ? RalleLor.GuardTracker.Common.Localization.GTLocalizer.GetString(RalleLor.GuardTracker.Common.Localization.GTStringId.NotSet) : item.DeviceType;
+			return string.IsNullOrEmpty(item.DeviceType) ? RalleLor.GuardTracker.Common.Localization.GTLocalizer.GetString(RalleLor.GuardTracker.Common.Localization.GTStringId.Caption_NotSet) : item.DeviceType;
 		}
 	}
 
@@ -123,7 +123,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.UpdateFirmware.F
 
 		protected override string GetValueCore(IFirmwareInfo item)
 		{
-			return string.IsNullOrEmpty(item.FirmwareBuildDate) ? RalleLor.GuardTracker.Common.Localization.GTLocalizer.GetString(RalleLor.GuardTracker.Common.Localization.GTStringId.NotSet) : item.FirmwareBuildDate;
+			return string.IsNullOrEmpty(item.FirmwareBuildDate) ? RalleLor.GuardTracker.Common.Localization.GTLocalizer.GetString(RalleLor.GuardTracker.Common.Localization.GTStringId.Caption_NotSet) : item.FirmwareBuildDate;
 		}
 	}
 

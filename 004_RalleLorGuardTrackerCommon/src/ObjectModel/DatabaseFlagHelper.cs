@@ -1,12 +1,12 @@
 using System.Linq;
 using RalleLor.GuardTracker.Common.ObjectModel;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
+using RalleLor.GuardTracker.Common.ObjectFactory;
 using RalleLor.GuardTracker.Common.Utils;
-using RalleLor.GuardTracker.Data.ObjectFactory;
 
-namespace RalleLor.GuardTracker.Server.ObjectModel
+namespace RalleLor.GuardTracker.Common.ObjectModel
 {
-    internal static class DatabaseFlagHelper
+    public static class DatabaseFlagHelper
     {
         /// <summary>
         /// Returns the flag row for flagId, creating it in this session when absent. A created row
@@ -23,7 +23,7 @@ namespace RalleLor.GuardTracker.Server.ObjectModel
             return dbFlag;
         }
 
-        public static int GetDbVersion(DataSessionProvider dataSessionProvider)
+        public static int GetDbVersion(IDataSessionProvider dataSessionProvider)
         {
             using (var session = dataSessionProvider.CreateServerSession())
             {
@@ -34,7 +34,7 @@ namespace RalleLor.GuardTracker.Server.ObjectModel
             }
         }
 
-        public static void SetDbVersion(DataSessionProvider dataSessionProvider, int version)
+        public static void SetDbVersion(IDataSessionProvider dataSessionProvider, int version)
         {
             using (var session = dataSessionProvider.CreateServerSession())
             {
@@ -44,7 +44,7 @@ namespace RalleLor.GuardTracker.Server.ObjectModel
             }
         }
 
-        public static byte[] GetServerStateData(DataSessionProvider dataSessionProvider)
+        public static byte[] GetServerStateData(IDataSessionProvider dataSessionProvider)
         {
             using (var session = dataSessionProvider.CreateServerSession())
             {
@@ -54,7 +54,7 @@ namespace RalleLor.GuardTracker.Server.ObjectModel
             }
         }
 
-        public static void SetServerStateData(DataSessionProvider dataSessionProvider, byte[] data)
+        public static void SetServerStateData(IDataSessionProvider dataSessionProvider, byte[] data)
         {
             using (var session = dataSessionProvider.CreateServerSession())
             {

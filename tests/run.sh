@@ -1,0 +1,18 @@
+#!/usr/bin/env bash
+# Builds the whole solution and runs the NUnit tests under Mono (with Xvfb for the UI tests).
+# Ends with one line "N passed, N failed".
+set -euo pipefail
+cd "$(dirname "$0")/.."
+dotnet build GuardTracker.sln -nologo -v:q -clp:ErrorsOnly
+export MONO_IOMAP=all LANG=en_US.UTF-8
+export HOME="$(mktemp -d)" XDG_CONFIG_HOME= XDG_DATA_HOME=
+runner=$(ls ~/.nuget/packages/nunit.consolerunner/3.16.3/tools/nunit3-console.exe 2>/dev/null || ls "${NUGET_PACKAGES:-/root/.nuget/packages}"/nunit.consolerunner/3.16.3/tools/nunit3-console.exe)
+result="$(mktemp -d)/TestResult.xml"
+status=0
+xvfb-run -a mono "$runner" tests/bin/Debug/RalleLor.GuardTracker.Tests.dll --noheader --result="$result" || status=$?
+python3 - "$result" <<'PY'
+import sys, xml.etree.ElementTree as ET
+run = ET.parse(sys.argv[1]).getroot()
+print(f"{run.get('passed')} passed, {run.get('failed')} failed")
+PY
+exit $status
