@@ -3,6 +3,7 @@ using System.IO;
 using RalleLor.GuardTracker.Common.Connections;
 using RalleLor.GuardTracker.Common.ObjectFactory;
 using RalleLor.GuardTracker.Common.Utils;
+using RalleLor.GuardTracker.Data.DBConversion;
 using RalleLor.GuardTracker.Data.ObjectFactory;
 using JetBrains.Annotations;
 

@@ -47,7 +47,7 @@ namespace RalleLor.GuardTracker.Data.ObjectFactory
             {
                 // The collection loads lazily, on the first enumeration inside Select, which
                 // happens before the session is disposed.
-                XPCollection<XPUnit> xpUnitCol = new XPCollection<XPUnit>(xpSession.InnerSession);
+                XPCollection<XPUnit> xpUnitCol = new XPCollection<XPUnit>((Session)xpSession.InnerSession);
                 return xpUnitCol.Select<XPUnit, IUnit>(delegate(XPUnit xpUnit)
                 {
                     // Units whose type is not OnBoard are cast to IVehicle and all OnBoard units
@@ -74,7 +74,7 @@ namespace RalleLor.GuardTracker.Data.ObjectFactory
         {
             using (IElementSession xpSession = dataSessionProvider.CreateServerSession())
             {
-                XPCollection<XPGroup> xpGroupCol = new XPCollection<XPGroup>(xpSession.InnerSession);
+                XPCollection<XPGroup> xpGroupCol = new XPCollection<XPGroup>((Session)xpSession.InnerSession);
                 return xpGroupCol.Select(delegate(XPGroup xpGroup)
                 {
                     IGroup dtoGroup = DtoTreeCreator<IGroup>.Create(xpGroup);
@@ -87,7 +87,7 @@ namespace RalleLor.GuardTracker.Data.ObjectFactory
         {
             using (IElementSession xpSession = dataSessionProvider.CreateServerSession())
             {
-                XPCollection<XPResponsible> xpResponsibleCol = new XPCollection<XPResponsible>(xpSession.InnerSession);
+                XPCollection<XPResponsible> xpResponsibleCol = new XPCollection<XPResponsible>((Session)xpSession.InnerSession);
                 return xpResponsibleCol.Select(delegate(XPResponsible xpResponsible)
                 {
                     IResponsible dtoResponsible = DtoTreeCreator<IResponsible>.Create(xpResponsible);
@@ -100,7 +100,7 @@ namespace RalleLor.GuardTracker.Data.ObjectFactory
         {
             using (IElementSession xpSession = dataSessionProvider.CreateServerSession())
             {
-                XPCollection<XPSensor> xpSensorCol = new XPCollection<XPSensor>(xpSession.InnerSession);
+                XPCollection<XPSensor> xpSensorCol = new XPCollection<XPSensor>((Session)xpSession.InnerSession);
                 return xpSensorCol.Select(delegate(XPSensor xpSensor)
                 {
                     ISensor dtoSensor = DtoTreeCreator<ISensor>.Create(xpSensor);
@@ -113,7 +113,7 @@ namespace RalleLor.GuardTracker.Data.ObjectFactory
         {
             using (IElementSession xpSession = dataSessionProvider.CreateServerSession())
             {
-                XPCollection<XPModem> xpModemCol = new XPCollection<XPModem>(xpSession.InnerSession);
+                XPCollection<XPModem> xpModemCol = new XPCollection<XPModem>((Session)xpSession.InnerSession);
                 return xpModemCol.Select(delegate(XPModem xpModem)
                 {
                     IModem dtoModem = DtoTreeCreator<IModem>.Create(xpModem);
@@ -126,7 +126,7 @@ namespace RalleLor.GuardTracker.Data.ObjectFactory
         {
             using (IElementSession xpSession = dataSessionProvider.CreateServerSession())
             {
-                XPCollection<XPModbusNet> xpModbusNetCol = new XPCollection<XPModbusNet>(xpSession.InnerSession);
+                XPCollection<XPModbusNet> xpModbusNetCol = new XPCollection<XPModbusNet>((Session)xpSession.InnerSession);
                 return xpModbusNetCol.Select(delegate(XPModbusNet xpModbusNet)
                 {
                     IModbusNet dtoModbusNet = DtoTreeCreator<IModbusNet>.Create(xpModbusNet);
@@ -154,7 +154,7 @@ namespace RalleLor.GuardTracker.Data.ObjectFactory
 
             using (IElementSession xpSession = dataSessionProvider.CreateServerSession())
             {
-                XPCollection<XPRecord> xpRecordCol = new XPCollection<XPRecord>(xpSession.InnerSession);
+                XPCollection<XPRecord> xpRecordCol = new XPCollection<XPRecord>((Session)xpSession.InnerSession);
                 {
                     // The descending TimeStamp sort is always applied, even for the time-range
                     // filter kind, because TopReturnedObjects must cut off the oldest rows, and
@@ -218,7 +218,7 @@ namespace RalleLor.GuardTracker.Data.ObjectFactory
 
             using (IElementSession xpSession = dataSessionProvider.CreateServerSession())
             {
-                XPCollection<XPGeoPoint> xpGeoPointCol = new XPCollection<XPGeoPoint>(xpSession.InnerSession);
+                XPCollection<XPGeoPoint> xpGeoPointCol = new XPCollection<XPGeoPoint>((Session)xpSession.InnerSession);
                 {
                     // Unlike records, position points are sorted only for the Count filter, so for
                     // other filter kinds their order follows the database.
@@ -254,7 +254,7 @@ namespace RalleLor.GuardTracker.Data.ObjectFactory
         {
             using (IElementSession xpSession = dataSessionProvider.CreateServerSession())
             {
-                XPCollection<XPAlarm> xpAlarmCol = new XPCollection<XPAlarm>(xpSession.InnerSession);
+                XPCollection<XPAlarm> xpAlarmCol = new XPCollection<XPAlarm>((Session)xpSession.InnerSession);
                 {
                     xpAlarmCol.Sorting.Add(new SortProperty("[ReceiveTime]", DevExpress.Xpo.DB.SortingDirection.Descending));
                     // At most 150 alarms are returned, the newest by ReceiveTime first; no time

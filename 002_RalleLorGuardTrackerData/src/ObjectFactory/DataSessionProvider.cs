@@ -191,7 +191,7 @@ namespace RalleLor.GuardTracker.Data.ObjectFactory
             XPElementSession session = new XPElementSession(clientDataLayer);
             // A strong identity map keeps loaded objects alive for the session's lifetime, so
             // repeated loads return the same instances.
-            session.InnerSession.IdentityMapBehavior = IdentityMapBehavior.Strong;
+            ((UnitOfWork)session.InnerSession).IdentityMapBehavior = IdentityMapBehavior.Strong;
             return session;
         }
 

@@ -25,6 +25,15 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
       this.session = session;
     }
 
+    /// <summary>
+    /// With optimistic false the unit of work writes without the version check, so its commits
+    /// never raise LockingException.
+    /// </summary>
+    public XPElementSession(IDataLayer dataLayer, bool optimistic)
+      : this(new UnitOfWork(dataLayer) { LockingOption = optimistic ? LockingOption.Optimistic : LockingOption.None })
+    {
+    }
+
     #region Factory methods
     /// <summary>
     /// The cast holds because the non-generic lookup pairs each interface with a factory built for

@@ -19,6 +19,14 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
             this.Active = null;
         }
 
+        /// <summary>
+        /// The state belongs to its output and is never copied from another object.
+        /// </summary>
+        public override void Assign(XPElement obj)
+        {
+            throw new NotSupportedException();
+        }
+
         public override void Visit(IXPElementVisitor visitor)
         {
             visitor.Visit(this);

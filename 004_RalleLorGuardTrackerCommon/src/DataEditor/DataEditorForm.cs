@@ -6,11 +6,10 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.DXErrorProvider;
-using RalleLor.GuardTracker.Common.DataEditor.CollectionEditor;
+using RalleLor.GuardTracker.Common.UI.DataEditor.CollectionEditor;
 using RalleLor.GuardTracker.Common.Localization;
-using RalleLor.GuardTracker.Common.ObjectModel.Domain;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
-using RalleLor.GuardTracker.Common.Resources;
+using RalleLor.GuardTracker.Common.UI.Resources;
 using RalleLor.GuardTracker.Common.Utils;
 
 using DevExpress.Xpo.DB.Exceptions;

@@ -1001,5 +1001,8 @@ namespace RalleLor.GuardTracker.Common.Localization
         ValueNotSpecified,
         ValueUnknown,
         VerificationErrorValue,
+        Caption_Delete,
+        Caption_Password,
+        Caption_PasswordConfirmation,
     }
 }

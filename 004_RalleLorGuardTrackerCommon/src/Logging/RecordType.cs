@@ -44,7 +44,6 @@ namespace RalleLor.GuardTracker.Common.Logging
         
         TestVoiceCallFail,
         TestVoiceCallOk,
-        Input_ReceivedSms,
         AlarmCall = UnitEvent_AlarmCall,
         Arm = UnitEvent_Arm,
         BalanceLow = UnitEvent_BalansLow,
@@ -66,6 +65,7 @@ namespace RalleLor.GuardTracker.Common.Logging
         INFORMATION = Internal,
         InputActive = UnitEvent_InputActive_InfoMode,
         InputAlarm = UnitEvent_InputActive,
+        Input_ReceivedSms = UnitEvent_InputActive,
         InputAlarmReset = UnitEvent_InputPassive,
         InputPassive = UnitEvent_InputPassive,
         InputReserveAlarm = UnitEvent_InputActive_InfoMode,

@@ -11,7 +11,9 @@ using RalleLor.GuardTracker.Common.Logging;
 using RalleLor.GuardTracker.Common.ObjectModel;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 using RalleLor.GuardTracker.Common.Utils;
+using RalleLor.GuardTracker.Data.DatabaseService;
 using RalleLor.GuardTracker.Data.ObjectFactory;
+using RalleLor.GuardTracker.Data.Utils;
 
 namespace RalleLor.GuardTracker.Server.Tests.Database
 {
@@ -30,13 +32,26 @@ namespace RalleLor.GuardTracker.Server.Tests.Database
 
         private XpoTestLogger xpoLogger = new XpoTestLogger();
 
+        // The factories' loaders are explicit interface members: these fields take the types' names
+        // in the calls below.
+        private static readonly Common.ObjectFactory.IClientObjectFactory ClientObjectFactory = new Data.ObjectFactory.ClientObjectFactory();
+        private static readonly Common.ObjectFactory.IServerObjectFactory ServerObjectFactory = new Data.ObjectFactory.ServerObjectFactory();
+        // What the server's RequestHandler.GetRecordTypes() serves (the server is not in the build yet).
+        private static readonly RecordType[] extUnreadRecordTypes =
+        {
+            RecordType.AlarmCall, RecordType.InputAlarm, RecordType.InputReserveAlarm, RecordType.InputAlarmReset, RecordType.PowerFault,
+            RecordType.PowerRecovery, RecordType.BatteryLow, RecordType.BatteryLow1, RecordType.BatteryLow2, RecordType.BalanceLow,
+            RecordType.TempLow, RecordType.TempHigh, RecordType.TempNormal, RecordType.CaseOpen, RecordType.Test, RecordType.Info,
+            RecordType.Arm, RecordType.Protect, RecordType.Disarm, RecordType.ProfileApplied
+        };
+
         [SetUp]
         public void SetUp()
         {
             // The file is deleted before initialization so that indexes and tables come from the
             // current schema code, not from a database left over by an earlier run.
             File.Delete(AppHelper.GetDatabaseFullPath(databaseName));
-            dataSessionProvider = GuardTrackerServer.InitializeDataStorage(databaseName, false, null);
+            dataSessionProvider = DatabaseInitializer.InitializeDatabase(databaseName, false, false, null, dsp => null);
             connWrapper = dataSessionProvider.GetServerSQLiteConnectionWrapper();
 
             // The logger is installed after storage initialization, so schema creation statements
@@ -96,10 +111,10 @@ namespace RalleLor.GuardTracker.Server.Tests.Database
             query = GetSqlQuery(session => ClientObjectFactory.GetDtoRecords(dataSessionProvider, filterInterval, null, responsibleIdSingle, recordTypes, false));
             AssertIndexUsingExact(query, "SEARCH N0 USING INDEX idx_XPRecord_Hidden_Responsible_TimeStamp_RecordType (Hidden=? AND Responsible=? AND TimeStamp>? AND TimeStamp<?)", 1);
 
-            // With ShowAll and no unit or responsible id, the planner picks the index led by
-            // Hidden and RecordType rather than the one with TimeStamp.
+            // GetDtoRecords always orders by TimeStamp, so with ShowAll and no unit or responsible id
+            // the planner takes the index with TimeStamp, which serves that order.
             query = GetSqlQuery(session => ClientObjectFactory.GetDtoRecords(dataSessionProvider, filterAll, null, null, recordTypes, false));
-            AssertIndexUsingExact(query, "SEARCH N0 USING INDEX idx_XPRecord_Hidden_RecordType (Hidden=? AND RecordType=?)", 1);
+            AssertIndexUsingExact(query, "SEARCH N0 USING INDEX idx_XPRecord_Hidden_TimeStamp_RecordType (Hidden=?)", 1);
             query = GetSqlQuery(session => ClientObjectFactory.GetDtoRecords(dataSessionProvider, filterAll, unitIdSingle, null, recordTypes, false));
             AssertIndexUsingExact(query, "SEARCH N0 USING INDEX idx_XPRecord_Hidden_Unit_TimeStamp_RecordType (Hidden=? AND Unit=?)", 1);
             query = GetSqlQuery(session => ClientObjectFactory.GetDtoRecords(dataSessionProvider, filterAll, null, responsibleIdSingle, recordTypes, false));
@@ -147,12 +162,12 @@ namespace RalleLor.GuardTracker.Server.Tests.Database
 
             // These statements come straight from DBQueryHelper, not from XPO, so they are
             // explained as built, without capturing them through the logger.
-            resultStatement = DBQueryHelper.GetExtUnreadRecordsExistsStatement(Server.Communications.Http.RequestHandler.GetRecordTypes());
+            resultStatement = DBQueryHelper.GetExtUnreadRecordsExistsStatement(extUnreadRecordTypes);
             AssertIndexUsingExact(resultStatement, "SEARCH XPRecord USING COVERING INDEX idx_XPRecord_Hidden_ExtUnread_Unit_RecordType (Hidden=? AND ExtUnread=?)");
-            resultStatement = DBQueryHelper.GetExtUnreadUnitNumbersStatement(Server.Communications.Http.RequestHandler.GetRecordTypes());
+            resultStatement = DBQueryHelper.GetExtUnreadUnitNumbersStatement(extUnreadRecordTypes);
             AssertIndexUsingExact(resultStatement, "SEARCH XPRecord USING COVERING INDEX idx_XPRecord_Hidden_ExtUnread_Unit_RecordType (Hidden=? AND ExtUnread=? AND Unit=? AND RecordType=?)");
 
-            resultStatement = GetSqlQuery(session => ServerObjectFactory.GetSortedExtUnreadRecords(session, (ObjectId)100, Server.Communications.Http.RequestHandler.GetRecordTypes()));
+            resultStatement = GetSqlQuery(session => ServerObjectFactory.GetSortedExtUnreadRecords(session, (ObjectId)100, extUnreadRecordTypes));
             AssertIndexUsingExact(resultStatement, "SEARCH N0 USING INDEX idx_XPRecord_Hidden_Unit_TimeStamp_RecordType (Hidden=? AND Unit=?)");
 
             resultStatement = DBQueryHelper.GetResetExtUnreadRecordsStatement(new[] { 1, 2, 3 });
@@ -178,7 +193,7 @@ namespace RalleLor.GuardTracker.Server.Tests.Database
             resultStatement = GetSqlQuery(session => ClientObjectFactory.GetDtoLastAlarms(dataSessionProvider, unitId));
             AssertIndexUsingExact(resultStatement, "SEARCH N0 USING INDEX idx_XPAlarm_Unit_ReceiveTime (Unit=?)", 1);
 
-            resultStatement = DBQueryHelper.GetPurgeSelectStatementForAlarms(1000);
+            resultStatement = DBQueryHelper.GetPurgeSelectStatementForLostAlarms(1000);
             // Purging alarms walks the ReceiveTime index in order; a SCAN through the index is
             // accepted here because the plan needs no temporary sort.
             AssertIndexUsingExact(resultStatement, "SCAN XPAlarm USING INDEX idx_XPAlarm_ReceiveTime");
@@ -190,7 +205,8 @@ namespace RalleLor.GuardTracker.Server.Tests.Database
             string resultStatement;
 
             resultStatement = DBQueryHelper.GetPurgeSelectStatementForRecords(DateTime.Now, 1000);
-            AssertIndexUsingExact(resultStatement, "SEARCH XPRecord USING COVERING INDEX idx_XPRecord_Hidden_TimeStamp_RecordType (Hidden=?)", 1);
+            // This version purges hidden and visible records alike (no Hidden term), in TimeStamp order.
+            AssertIndexUsingExact(resultStatement, "SCAN XPRecord USING COVERING INDEX idx_XPRecord_TimeStamp", 1);
         }
 
         [Test]
@@ -345,7 +361,7 @@ namespace RalleLor.GuardTracker.Server.Tests.Database
                         paramValue = parameter.Value.ToString();
                     }
 
-                    return Regex.Replace(accumulator, parameter.Name, paramValue);
+                    return Regex.Replace(accumulator, parameter.Name + @"\b", paramValue);
                 });
 
             return resultStatement;

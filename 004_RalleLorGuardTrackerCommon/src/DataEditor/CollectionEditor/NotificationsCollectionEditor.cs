@@ -2,7 +2,7 @@ using System.ComponentModel;
 using RalleLor.GuardTracker.Common.Localization;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 
-namespace RalleLor.GuardTracker.Common.DataEditor.CollectionEditor
+namespace RalleLor.GuardTracker.Common.UI.DataEditor.CollectionEditor
 {
     /// <summary>
     /// Edits a unit's notifications; no sorting is applied and modifications are allowed.

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
-namespace RalleLor.GuardTracker.Common.DataEditor.Password
+namespace RalleLor.GuardTracker.Common.UI.DataEditor.Password
 {
     public class PasswordEditor : UITypeEditor
     {
