@@ -24,14 +24,7 @@ namespace DevExpress.LookAndFeel
         public UserLookAndFeel ParentLookAndFeel
         {
             get => parent;
-            set {
-                if (parent != null)
-                    parent.StyleChanged -= OnParentStyleChanged;
-                parent = value;
-                if (parent != null)
-                    parent.StyleChanged += OnParentStyleChanged;
-                OnStyleChanged();
-            }
+            set { parent = value; OnStyleChanged(); }
         }
 
         public bool UseDefaultLookAndFeel { get => useDefault; set { useDefault = value; OnStyleChanged(); } }
@@ -52,16 +45,9 @@ namespace DevExpress.LookAndFeel
         // A look-and-feel that follows its parent (or the default one) reports that one's settings.
         UserLookAndFeel Active => !useDefault || this == Default ? this : (parent ?? Default).Active;
 
-        void OnParentStyleChanged(object sender, EventArgs e) { OnStyleChanged(); }
-
         void OnStyleChanged() { StyleChanged?.Invoke(this, EventArgs.Empty); }
 
-        public void Dispose()
-        {
-            if (parent != null)
-                parent.StyleChanged -= OnParentStyleChanged;
-            parent = null;
-        }
+        public void Dispose() { parent = null; }
     }
 
     public class DefaultLookAndFeel : Component

@@ -34,25 +34,6 @@ namespace DevExpress.Utils
         public VertAlignment VAlignment { get => vAlignment; set { vAlignment = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public WordWrap WordWrap { get => wordWrap; set { wordWrap = value; Changed?.Invoke(this, EventArgs.Empty); } }
 
-        internal static StringAlignment ToStringAlignment(HorzAlignment a)
-        {
-            return a == HorzAlignment.Center ? StringAlignment.Center : a == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
-        }
-
-        internal static StringAlignment ToStringAlignment(VertAlignment a)
-        {
-            return a == VertAlignment.Top ? StringAlignment.Near : a == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Center;
-        }
-
-        internal ContentAlignment ToContentAlignment(ContentAlignment fallback)
-        {
-            if (hAlignment == HorzAlignment.Default && vAlignment == VertAlignment.Default)
-                return fallback;
-            int h = hAlignment == HorzAlignment.Center ? 1 : hAlignment == HorzAlignment.Far ? 2 : 0;
-            int v = vAlignment == VertAlignment.Top ? 0 : vAlignment == VertAlignment.Bottom ? 2 : 1;
-            return (ContentAlignment)(1 << (v * 4 + h));
-        }
-
         internal DataGridViewContentAlignment ToGridAlignment()
         {
             int h = hAlignment == HorzAlignment.Center ? 1 : hAlignment == HorzAlignment.Far ? 2 : 0;

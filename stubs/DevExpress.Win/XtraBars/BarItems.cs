@@ -22,9 +22,8 @@ namespace DevExpress.XtraBars
 
     public class ItemClickEventArgs : EventArgs
     {
-        public ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
+        public ItemClickEventArgs(BarItem item) { Item = item; }
         public BarItem Item { get; }
-        public BarItemLink Link { get; }
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
@@ -51,17 +50,11 @@ namespace DevExpress.XtraBars
         public LinkPersistInfo(BarItem item) : this(item, false) { }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
 
-        public LinkPersistInfo(BarLinkUserDefines userDefines, BarItem item, BarItemPaintStyle paintStyle)
-        {
-            Item = item;
-            UserDefines = userDefines;
-            PaintStyle = paintStyle;
-        }
+        // The paint style is DevExpress drawing; the stand-in shows the caption in menus anyway.
+        public LinkPersistInfo(BarLinkUserDefines userDefines, BarItem item, BarItemPaintStyle paintStyle) : this(item, false) { }
 
-        public BarItem Item { get; }
-        public bool BeginGroup { get; }
-        public BarLinkUserDefines UserDefines { get; }
-        public BarItemPaintStyle PaintStyle { get; }
+        internal BarItem Item { get; }
+        internal bool BeginGroup { get; }
     }
 
     public class BarItemLinkCollection : DxCollection<BarItemLink>
@@ -161,15 +154,12 @@ namespace DevExpress.XtraBars
         {
             if (!enabled)
                 return;
-            PerformClick(item.Tag as BarItemLink);
+            PerformClick();
         }
 
-        internal virtual void PerformClick(BarItemLink link) { RaiseItemClick(link); }
+        internal virtual void PerformClick() { RaiseItemClick(); }
 
-        internal void RaiseItemClick(BarItemLink link)
-        {
-            ItemClick?.Invoke((object)manager ?? this, new ItemClickEventArgs(this, link ?? new BarItemLink(this)));
-        }
+        internal void RaiseItemClick() { ItemClick?.Invoke((object)manager ?? this, new ItemClickEventArgs(this)); }
 
         internal IEnumerable<ToolStripItem> Shown => shown.ToList();
 
@@ -218,11 +208,11 @@ namespace DevExpress.XtraBars
 
         bool IsCheckStyle => buttonStyle == BarButtonStyle.Check || buttonStyle == BarButtonStyle.CheckDropDown;
 
-        internal override void PerformClick(BarItemLink link)
+        internal override void PerformClick()
         {
             if (IsCheckStyle)
                 Down = GroupIndex != 0 || !Down;
-            RaiseItemClick(link);
+            RaiseItemClick();
         }
 
         internal override void UpdateLink(ToolStripItem item)
@@ -276,16 +266,16 @@ namespace DevExpress.XtraBars
                     return;
                 isChecked = value;
                 UpdateLinks();
-                CheckedChanged?.Invoke((object)Manager ?? this, new ItemClickEventArgs(this, null));
+                CheckedChanged?.Invoke((object)Manager ?? this, new ItemClickEventArgs(this));
             }
         }
 
         public event ItemClickEventHandler CheckedChanged;
 
-        internal override void PerformClick(BarItemLink link)
+        internal override void PerformClick()
         {
             Checked = !Checked;
-            RaiseItemClick(link);
+            RaiseItemClick();
         }
 
         internal override void UpdateLink(ToolStripItem item)

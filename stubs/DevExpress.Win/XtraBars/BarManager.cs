@@ -20,8 +20,6 @@ namespace DevExpress.XtraBars
     [Serializable]
     public class BarManagerCategory
     {
-        public string Name { get; set; }
-        public Guid Guid { get; set; }
     }
 
     public class BarManagerCategoryCollection : DxCollection<BarManagerCategory>

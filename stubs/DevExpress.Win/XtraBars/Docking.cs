@@ -14,8 +14,7 @@ namespace DevExpress.XtraBars.Docking
 
     public class DockingEventArgs : CancelEventArgs
     {
-        public DockingEventArgs(DockPanel panel, DockPanel targetPanel, DockingStyle dock) { Panel = panel; TargetPanel = targetPanel; Dock = dock; }
-        public DockPanel Panel { get; }
+        public DockingEventArgs(DockPanel targetPanel, DockingStyle dock) { TargetPanel = targetPanel; Dock = dock; }
         public DockPanel TargetPanel { get; }
         public DockingStyle Dock { get; }
     }
@@ -24,10 +23,6 @@ namespace DevExpress.XtraBars.Docking
 
     public class VisibilityChangedEventArgs : EventArgs
     {
-        public VisibilityChangedEventArgs(DockPanel panel, DockVisibility visibility, DockVisibility oldVisibility) { Panel = panel; Visibility = visibility; OldVisibility = oldVisibility; }
-        public DockPanel Panel { get; }
-        public DockVisibility Visibility { get; }
-        public DockVisibility OldVisibility { get; }
     }
 
     public delegate void VisibilityChangedEventHandler(object sender, VisibilityChangedEventArgs e);
@@ -107,12 +102,11 @@ namespace DevExpress.XtraBars.Docking
             set {
                 if (visibility == value)
                     return;
-                var old = visibility;
                 visibility = value;
                 base.SetVisibleCore(value != DockVisibility.Hidden);
                 if (Splitter != null)
                     Splitter.Visible = value != DockVisibility.Hidden && dock != DockingStyle.Fill;
-                VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs(this, value, old));
+                VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs());
             }
         }
 
@@ -177,7 +171,7 @@ namespace DevExpress.XtraBars.Docking
 
         void DockTo(DockingStyle style)
         {
-            var args = new DockingEventArgs(this, null, style);
+            var args = new DockingEventArgs(null, style);
             Manager?.RaiseDocking(args);
             if (!args.Cancel)
                 Dock = style;

@@ -95,13 +95,13 @@ namespace DevExpress.XtraEditors
                     RefreshDisplay();
                 return true;
             }
-            var args = new ChangingEventArgs(editValue, value);
+            var args = new ChangingEventArgs(value);
             EditValueChanging?.Invoke(this, args);
             if (args.Cancel) {
                 RefreshDisplay();
                 return false;
             }
-            editValue = args.NewValue;
+            editValue = value;
             if (!fromUser)
                 RefreshDisplay();
             OnEditValueChanged();

@@ -58,8 +58,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public class ItemCheckEventArgs : EventArgs
     {
-        public ItemCheckEventArgs(int index, CheckState state) { Index = index; State = state; }
-        public int Index { get; }
+        public ItemCheckEventArgs(CheckState state) { State = state; }
         public CheckState State { get; }
     }
 
@@ -67,9 +66,8 @@ namespace DevExpress.XtraEditors.Controls
 
     public class ChangingEventArgs : CancelEventArgs
     {
-        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
-        public object OldValue { get; }
-        public object NewValue { get; set; }
+        public ChangingEventArgs(object newValue) { NewValue = newValue; }
+        public object NewValue { get; }
     }
 
     public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
@@ -162,10 +160,7 @@ namespace DevExpress.XtraEditors.Controls
             Controls.Add(calendar);
             Controls.Add(time);
             Size = new Size(calendar.Width, calendar.Height + time.Height);
-            calendar.DateSelected += (s, e) => DateSelected?.Invoke(this, EventArgs.Empty);
         }
-
-        internal event EventHandler DateSelected;
 
         public DateTime DateTime
         {

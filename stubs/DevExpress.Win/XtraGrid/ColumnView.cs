@@ -24,17 +24,15 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class CustomColumnDisplayTextEventArgs : EventArgs
     {
-        public CustomColumnDisplayTextEventArgs(GridColumn column, int listSourceRowIndex, object value, string displayText)
+        public CustomColumnDisplayTextEventArgs(GridColumn column, int listSourceRowIndex, string displayText)
         {
             Column = column;
             ListSourceRowIndex = listSourceRowIndex;
-            Value = value;
             DisplayText = displayText;
         }
 
         public GridColumn Column { get; }
         public int ListSourceRowIndex { get; }
-        public object Value { get; }
         public string DisplayText { get; set; }
     }
 
@@ -42,20 +40,16 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class CustomColumnSortEventArgs : EventArgs
     {
-        public CustomColumnSortEventArgs(GridColumn column, object row1, object row2, int listIndex1, int listIndex2)
+        public CustomColumnSortEventArgs(GridColumn column, object row1, object row2)
         {
             Column = column;
             RowObject1 = row1;
             RowObject2 = row2;
-            ListSourceRowIndex1 = listIndex1;
-            ListSourceRowIndex2 = listIndex2;
         }
 
         public GridColumn Column { get; }
         public object RowObject1 { get; }
         public object RowObject2 { get; }
-        public int ListSourceRowIndex1 { get; }
-        public int ListSourceRowIndex2 { get; }
         public bool Handled { get; set; }
         public int Result { get; set; }
     }
@@ -64,18 +58,12 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class FocusedRowChangedEventArgs : EventArgs
     {
-        public FocusedRowChangedEventArgs(int prevFocusedRowHandle, int focusedRowHandle) { PrevFocusedRowHandle = prevFocusedRowHandle; FocusedRowHandle = focusedRowHandle; }
-        public int PrevFocusedRowHandle { get; }
-        public int FocusedRowHandle { get; }
     }
 
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
     public class FocusedRowObjectChangedEventArgs : EventArgs
     {
-        public FocusedRowObjectChangedEventArgs(int focusedRowHandle, object row) { FocusedRowHandle = focusedRowHandle; Row = row; }
-        public int FocusedRowHandle { get; }
-        public object Row { get; }
     }
 
     public delegate void FocusedRowObjectChangedEventHandler(object sender, FocusedRowObjectChangedEventArgs e);
@@ -108,18 +96,16 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
     {
-        internal RowCellCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, GridColumn column, int rowHandle, object cellValue, string displayText, Action defaultDraw)
+        internal RowCellCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, GridColumn column, int rowHandle, string displayText, Action defaultDraw)
             : base(cache, bounds, appearance, defaultDraw)
         {
             Column = column;
             RowHandle = rowHandle;
-            CellValue = cellValue;
             DisplayText = displayText;
         }
 
         public GridColumn Column { get; }
         public int RowHandle { get; }
-        public object CellValue { get; }
         public string DisplayText { get; set; }
     }
 
@@ -304,7 +290,7 @@ namespace DevExpress.XtraGrid.Views.Base
             else
                 text = value == null ? string.Empty : Convert.ToString(value, CultureInfo.CurrentCulture);
             if (CustomColumnDisplayText != null) {
-                var e = new CustomColumnDisplayTextEventArgs(column, listIndex, value, text);
+                var e = new CustomColumnDisplayTextEventArgs(column, listIndex, text);
                 CustomColumnDisplayText(this, e);
                 text = e.DisplayText;
             }
@@ -411,7 +397,7 @@ namespace DevExpress.XtraGrid.Views.Base
             Comparison<int> compare = (a, b) => {
                 int result;
                 if (column.SortMode == ColumnSortMode.Custom && CustomColumnSort != null) {
-                    var e = new CustomColumnSortEventArgs(column, list[a], list[b], a, b);
+                    var e = new CustomColumnSortEventArgs(column, list[a], list[b]);
                     CustomColumnSort(this, e);
                     result = e.Handled ? e.Result : CompareValues(keys[a], keys[b]);
                 } else
@@ -512,15 +498,14 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             int handle = FocusedRowHandle;
             var row = GetRow(handle);
-            int previous = lastFocusedHandle;
-            bool handleChanged = handle != previous;
+            bool handleChanged = handle != lastFocusedHandle;
             bool rowChanged = !ReferenceEquals(row, lastFocusedRow);
             lastFocusedHandle = handle;
             lastFocusedRow = row;
             if (handleChanged)
-                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, handle));
+                FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs());
             if (handleChanged || rowChanged)
-                FocusedRowObjectChanged?.Invoke(this, new FocusedRowObjectChangedEventArgs(handle, row));
+                FocusedRowObjectChanged?.Invoke(this, new FocusedRowObjectChangedEventArgs());
             if (handleChanged || rowChanged)
                 OnFocusedRowMoved();
         }

@@ -20,9 +20,6 @@ namespace DevExpress.XtraGrid
 
     public class ViewFocusEventArgs : EventArgs
     {
-        public ViewFocusEventArgs(BaseView previousView, BaseView view) { PreviousView = previousView; View = view; }
-        public BaseView PreviousView { get; }
-        public BaseView View { get; }
     }
 
     public delegate void ViewFocusEventHandler(object sender, ViewFocusEventArgs e);
@@ -38,9 +35,9 @@ namespace DevExpress.XtraGrid
             DisplayFormat = displayFormat;
         }
 
-        public SummaryItemType SummaryType { get; set; } = SummaryItemType.None;
-        public string FieldName { get; set; }
-        public string DisplayFormat { get; set; }
+        internal SummaryItemType SummaryType { get; set; } = SummaryItemType.None;
+        internal string FieldName { get; set; }
+        internal string DisplayFormat { get; set; }
     }
 
     // Group summaries are kept for the view; the stand-in grid does not group rows.
@@ -54,7 +51,7 @@ namespace DevExpress.XtraGrid
             ShowInGroupColumnFooter = showInGroupColumnFooter;
         }
 
-        public GridColumn ShowInGroupColumnFooter { get; set; }
+        internal GridColumn ShowInGroupColumnFooter { get; set; }
     }
 
     public class GridLevelNodeCollection : DxCollection<GridLevelNode>
@@ -154,12 +151,11 @@ namespace DevExpress.XtraGrid
             set {
                 if (focusedView == value)
                     return;
-                var old = focusedView;
                 focusedView = value;
                 var control = value?.FocusControl;
                 if (control != null && control.CanFocus && !control.ContainsFocus)
                     control.Focus();
-                FocusedViewChanged?.Invoke(this, new ViewFocusEventArgs(old, value));
+                FocusedViewChanged?.Invoke(this, new ViewFocusEventArgs());
             }
         }
 

@@ -82,17 +82,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class PopupMenuShowingEventArgs : EventArgs
     {
-        public PopupMenuShowingEventArgs(GridMenuType menuType, DXPopupMenu menu, GridHitInfo hitInfo)
+        public PopupMenuShowingEventArgs(GridMenuType menuType, DXPopupMenu menu)
         {
             MenuType = menuType;
             Menu = menu;
-            HitInfo = hitInfo;
         }
 
         public GridMenuType MenuType { get; }
         public DXPopupMenu Menu { get; set; }
-        public GridHitInfo HitInfo { get; }
-        public bool Allow { get; set; } = true;
     }
 
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
@@ -156,7 +153,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event RowStyleEventHandler RowStyle;
 
-        internal ViewGrid Grid { get { var h = HostControl; return grid; } }
+        internal ViewGrid Grid { get { _ = HostControl; return grid; } }
 
         internal override Control FocusControl => grid;
 
@@ -191,7 +188,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var hit = g.HitTest(point.X, point.Y);
             GridColumn column = hit.ColumnIndex >= 0 && hit.ColumnIndex < g.Columns.Count ? g.Columns[hit.ColumnIndex].Tag as GridColumn : null;
             int rowHandle = hit.RowIndex >= 0 ? hit.RowIndex : GridControl.InvalidRowHandle;
-            return new GridHitInfo(hit.Type == DataGridViewHitTestType.Cell, hit.Type == DataGridViewHitTestType.ColumnHeader, rowHandle, column);
+            return new GridHitInfo(hit.Type == DataGridViewHitTestType.Cell, rowHandle, column);
         }
 
         // --- master-detail ---
@@ -337,6 +334,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                     g.Rows[value].Selected = true;
                 } catch (InvalidOperationException) {
                     // An open editor refused to close.
+                } catch (ArgumentException) {
+                    // Mono: the row is not laid out yet.
                 }
             }
         }
@@ -597,9 +596,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             menu.Items.Add(MenuItem(GridStringId.MenuColumnBestFitAllColumns, "Best Fit (all columns)", (s, e) => { foreach (var c in VisibleColumnList.ToList()) BestFit(c); }));
             var chooser = MenuItem(GridStringId.MenuColumnColumnCustomization, "Column Chooser", (s, e) => ShowColumnChooser());
             menu.Items.Add(chooser);
-            var args = new PopupMenuShowingEventArgs(GridMenuType.Column, menu, CalcHitInfo(location));
+            var args = new PopupMenuShowingEventArgs(GridMenuType.Column, menu);
             PopupMenuShowing?.Invoke(this, args);
-            if (args.Allow && args.Menu != null)
+            if (args.Menu != null)
                 MenuManagerHelper.ShowMenu(args.Menu, null, null, grid, location);
         }
 
@@ -608,9 +607,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             var menu = new DXPopupMenu();
             menu.Items.Add(MenuItem(GridStringId.MenuFileCopy, "Copy", (s, e) => CopySelection()));
             menu.Items.Add(MenuItem(GridStringId.MenuFileSelectAll, "Select All", (s, e) => grid.SelectAll()));
-            var args = new PopupMenuShowingEventArgs(GridMenuType.Grid, menu, CalcHitInfo(location));
+            var args = new PopupMenuShowingEventArgs(GridMenuType.Grid, menu);
             PopupMenuShowing(this, args);
-            if (args.Allow && args.Menu != null)
+            if (args.Menu != null)
                 MenuManagerHelper.ShowMenu(args.Menu, null, null, grid, location);
         }
 
@@ -680,7 +679,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             var appearance = CellPaint.AppearanceOf(e.CellStyle, selected);
             CellPaint.PaintBackground(e, appearance.BackColor);
             using (var cache = new GraphicsCache(e.Graphics)) {
-                var args = new RowCellCustomDrawEventArgs(cache, e.CellBounds, appearance, column, e.RowIndex, value, Convert.ToString(e.FormattedValue),
+                var args = new RowCellCustomDrawEventArgs(cache, e.CellBounds, appearance, column, e.RowIndex, Convert.ToString(e.FormattedValue),
                     () => CellPaint.PaintBackground(e, appearance.BackColor));
                 CustomDrawCell?.Invoke(this, args);
                 if (!args.Handled)
@@ -896,16 +895,14 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
     public class GridHitInfo
     {
-        internal GridHitInfo(bool inRowCell, bool inColumn, int rowHandle, GridColumn column)
+        internal GridHitInfo(bool inRowCell, int rowHandle, GridColumn column)
         {
             InRowCell = inRowCell;
-            InColumn = inColumn;
             RowHandle = rowHandle;
             Column = column;
         }
 
         public bool InRowCell { get; }
-        public bool InColumn { get; }
         public int RowHandle { get; }
         public GridColumn Column { get; }
     }

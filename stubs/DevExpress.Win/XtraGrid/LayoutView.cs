@@ -69,7 +69,7 @@ namespace DevExpress.XtraGrid.Views.Layout
         public LayoutViewOptionsView OptionsView { get; } = new LayoutViewOptionsView();
         public LayoutViewCard TemplateCard { get; set; }
 
-        DataGridView Grid { get { var h = HostControl; return grid; } }
+        DataGridView Grid { get { _ = HostControl; return grid; } }
 
         internal override Control FocusControl => grid;
 

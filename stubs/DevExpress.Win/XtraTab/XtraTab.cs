@@ -15,17 +15,13 @@ namespace DevExpress.XtraTab
 
     public class TabPageChangedEventArgs : EventArgs
     {
-        public TabPageChangedEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
-        public XtraTabPage PrevPage { get; }
-        public XtraTabPage Page { get; }
     }
 
     public delegate void TabPageChangedEventHandler(object sender, TabPageChangedEventArgs e);
 
     public class TabPageChangingEventArgs : CancelEventArgs
     {
-        public TabPageChangingEventArgs(XtraTabPage prevPage, XtraTabPage page) { PrevPage = prevPage; Page = page; }
-        public XtraTabPage PrevPage { get; }
+        public TabPageChangingEventArgs(XtraTabPage page) { Page = page; }
         public XtraTabPage Page { get; }
     }
 
@@ -183,7 +179,7 @@ namespace DevExpress.XtraTab
         {
             if (syncing || SelectedPageChanging == null)
                 return;
-            var args = new TabPageChangingEventArgs(current, PageOf(e.TabPage));
+            var args = new TabPageChangingEventArgs(PageOf(e.TabPage));
             SelectedPageChanging(this, args);
             e.Cancel = args.Cancel;
         }
@@ -193,9 +189,8 @@ namespace DevExpress.XtraTab
             var page = PageOf(tabs.SelectedTab);
             if (page == current)
                 return;
-            var previous = current;
             current = page;
-            SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs(previous, page));
+            SelectedPageChanged?.Invoke(this, new TabPageChangedEventArgs());
         }
 
         Rectangle CloseBox(int index)

@@ -50,9 +50,8 @@ namespace DevExpress.XtraVerticalGrid.Events
 {
     public class IndexChangedEventArgs : EventArgs
     {
-        public IndexChangedEventArgs(int newIndex, int oldIndex) { NewIndex = newIndex; OldIndex = oldIndex; }
+        public IndexChangedEventArgs(int newIndex) { NewIndex = newIndex; }
         public int NewIndex { get; }
-        public int OldIndex { get; }
     }
 
     public delegate void IndexChangedEventHandler(object sender, IndexChangedEventArgs e);
@@ -68,9 +67,8 @@ namespace DevExpress.XtraVerticalGrid.Events
 
     public class CustomDrawRowValueCellEventArgs : EventArgs
     {
-        public CustomDrawRowValueCellEventArgs(BaseRow row, int recordIndex, AppearanceObject appearance) { Row = row; RecordIndex = recordIndex; Appearance = appearance; }
+        public CustomDrawRowValueCellEventArgs(BaseRow row, AppearanceObject appearance) { Row = row; Appearance = appearance; }
         public BaseRow Row { get; }
-        public int RecordIndex { get; }
         public AppearanceObject Appearance { get; }
     }
 
@@ -259,9 +257,8 @@ namespace DevExpress.XtraVerticalGrid
             int index = Math.Max(0, grid.FirstDisplayedScrollingColumnIndex - 1);
             if (index == leftVisibleRecord)
                 return;
-            int old = leftVisibleRecord;
             leftVisibleRecord = index;
-            LeftVisibleRecordChanged?.Invoke(this, new IndexChangedEventArgs(index, old));
+            LeftVisibleRecordChanged?.Invoke(this, new IndexChangedEventArgs(index));
         }
 
         PropertyDescriptor FindProperty(BaseRow row)
@@ -321,7 +318,7 @@ namespace DevExpress.XtraVerticalGrid
                 CustomDrawRowHeaderCell?.Invoke(this, new CustomDrawRowHeaderCellEventArgs(row, appearance));
             } else {
                 appearance.Assign(row == FocusedRow && e.ColumnIndex == grid.CurrentCellAddress.X ? ViewInfo.PaintAppearance.FocusedRecord : ViewInfo.PaintAppearance.RecordValue);
-                CustomDrawRowValueCell?.Invoke(this, new CustomDrawRowValueCellEventArgs(row, e.ColumnIndex - 1, appearance));
+                CustomDrawRowValueCell?.Invoke(this, new CustomDrawRowValueCellEventArgs(row, appearance));
             }
             if (!appearance.BackColor.IsEmpty)
                 e.CellStyle.BackColor = e.CellStyle.SelectionBackColor = appearance.BackColor;
