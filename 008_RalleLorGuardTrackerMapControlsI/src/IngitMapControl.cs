@@ -2,6 +2,7 @@ using DevExpress.Utils;
 using AxGWXLib;
 using GWXLib;
 using RalleLor.GuardTracker.Common.Maps;
+using RalleLor.GuardTracker.Common.UI.Maps;
 using RalleLor.GuardTracker.Common.Utils;
 using System;
 using System.Drawing;

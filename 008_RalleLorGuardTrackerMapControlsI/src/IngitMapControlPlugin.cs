@@ -1,5 +1,5 @@
 using RalleLor.GuardTracker.Common.Maps;
-using RalleLor.GuardTracker.Common.Maps.Import;
+using RalleLor.GuardTracker.Common.UI.Maps;
 using RalleLor.GuardTracker.Common.Utils;
 using System.ComponentModel.Design;
 

@@ -1,6 +1,7 @@
 using System.ComponentModel.Design;
 using RalleLor.GuardTracker.Common.Maps;
-using RalleLor.GuardTracker.Common.Maps.Import;
+using RalleLor.GuardTracker.Common.UI.Maps;
+using RalleLor.GuardTracker.Common.UI.Maps.Import;
 
 namespace RalleLor.GuardTracker.MapControls.Ingit
 {

@@ -1,4 +1,4 @@
-using RalleLor.GuardTracker.Common.Maps.Import;
+using RalleLor.GuardTracker.Common.UI.Maps.Import;
 
 namespace RalleLor.GuardTracker.MapControls.Ingit
 {

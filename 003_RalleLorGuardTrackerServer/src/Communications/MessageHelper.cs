@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using RalleLor.GuardTracker.Common.Communications;
-using RalleLor.GuardTracker.Common.DataModel;
-using RalleLor.GuardTracker.Common.Time;
 using RalleLor.GuardTracker.Common.Utils;
 
 using NLog;

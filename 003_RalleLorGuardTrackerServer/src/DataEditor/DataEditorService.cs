@@ -60,7 +60,7 @@ namespace RalleLor.GuardTracker.Server.DataEditor
             // Workers restart only after unit data is loaded again, mirroring the stop order in
             // BeginUpdateDataModelAsync.
             svcs.WorkerServiceManager.StartAllWorkerServices();
-            svcs.ServerLogger.AddRecord(GTLocalizer.GetString(GTStringId.Caption_DataModelUpdated), RecordType.Info);
+            svcs.ServerLogger.AddRecord(GTLocalizer.GetString(GTStringId.Caption_DataModelUpdated), RecordType.Information);
         }
     }
 }

@@ -4,7 +4,6 @@ using RalleLor.GuardTracker.Common.Logging;
 using RalleLor.GuardTracker.Common.ObjectFactory;
 using RalleLor.GuardTracker.Common.ObjectModel;
 using RalleLor.GuardTracker.Common.ServiceModel;
-using RalleLor.GuardTracker.Common.ServiceModel.Dto;
 using RalleLor.GuardTracker.Common.Utils;
 
 namespace RalleLor.GuardTracker.Server.Logging

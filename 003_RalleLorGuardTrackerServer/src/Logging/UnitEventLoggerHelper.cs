@@ -120,7 +120,9 @@ namespace RalleLor.GuardTracker.Server.Logging
                     res = GTLocalizer.GetString(GTStringId.MainPageEventArmAutoForce);
                     break;
                 default:
-                    throw new InternalException();
+                    // A source with no text of its own gives the generic arm text.
+                    res = GTLocalizer.GetString(GTStringId.MainPageEventArm);
+                    break;
             }
 
             return res;
@@ -192,9 +194,9 @@ namespace RalleLor.GuardTracker.Server.Logging
                         text = GTLocalizer.GetString(GTStringId.MainPageEventDisarmAutoForce);
                         break;
                     default:
-                        // An unknown source throws instead of returning false, so the exception
-                        // reaches the visitor's caller.
-                        throw new InternalException();
+                        // A source with no text of its own gives the generic disarm text.
+                        text = GTLocalizer.GetString(GTStringId.MainPageEventDisarm);
+                        break;
                 }
             }
 

@@ -14,5 +14,7 @@ namespace RalleLor.GuardTracker.Server.Parsing
         /// </summary>
         TestFail,    // Ошибка тестовой голосовой проверки
         TestOk,      // Успешная тестовая голосовая проверка
+        TestFailure = TestFail,
+        TestSuccess = TestOk,
     }
 }

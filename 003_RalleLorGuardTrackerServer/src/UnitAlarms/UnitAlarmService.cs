@@ -5,6 +5,8 @@ using RalleLor.GuardTracker.Common.ObjectModel;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 using RalleLor.GuardTracker.Common.ServiceModel;
 using RalleLor.GuardTracker.Server.Units;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace RalleLor.GuardTracker.Server.UnitAlarms;
 

@@ -12,6 +12,7 @@ namespace RalleLor.GuardTracker.Common.Utils
     {
         private readonly CancellationTokenSource cts;
         private readonly Task task;
+        private readonly bool timed;
 
         /// <summary>
         /// An infinite timeout means the task ends only on cancellation or Dispose.
@@ -25,6 +26,7 @@ namespace RalleLor.GuardTracker.Common.Utils
         {
             cts = CancellationTokenSource.CreateLinkedTokenSource(ct);
             task = Task.Delay(timeout, cts.Token);
+            timed = timeout > TimeSpan.Zero;
         }
 
         public Task Task => task;
@@ -32,9 +34,10 @@ namespace RalleLor.GuardTracker.Common.Utils
         public CancellationToken Token => cts.Token;
 
         /// <summary>
-        /// True when the delay ran to its end rather than being cancelled.
+        /// True when the delay ran to its end rather than being cancelled; never for a zero or
+        /// infinite timeout (a zero delay completes at once).
         /// </summary>
-        public bool IsDelayExpired => task.Status == TaskStatus.RanToCompletion;
+        public bool IsDelayExpired => timed && task.Status == TaskStatus.RanToCompletion;
 
         public void Dispose()
         {

@@ -47,9 +47,7 @@ namespace RalleLor.GuardTracker {
 		}
 		protected override void RegisterNativeFormats() {
 			RegisterImporter(new GenericMultiScaleTiledBitmapImporter());
-			RegisterImporter(new Ozf2MultiScaleTiledBitmapImporter());
-			RegisterImporter(new Ozfx3MultiScaleTiledBitmapImporter());
-			RegisterImporter(new Ogf2MultiScaleTiledBitmapImporter());
+			// the OZF2, OZFX3 and OGF2 importers are left out: their tile decoders are not in the tree
 		}
 	}
 

@@ -144,6 +144,9 @@ namespace RalleLor.TileEngine {
         /// to z12\00_00\1f_02\08_06.ext.
         /// </summary>
         protected internal virtual string GetCachePath(int tileX, int tileY, int zoomLevel) {
+            // Without caching there is no root; the caller then keeps no path.
+            if (absoluteCacheRootPath == null)
+                return string.Empty;
             string levelDirectory = Path.Combine(absoluteCacheRootPath, string.Format("z{0}", zoomLevel));
             string path = string.Empty;
             int index = zoomLevel / 5;

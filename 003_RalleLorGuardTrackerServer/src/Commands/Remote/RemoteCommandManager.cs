@@ -292,7 +292,7 @@ namespace RalleLor.GuardTracker.Server.Commands.Remote
 		/// Returns default when demo mode is on, when unitIds is an empty array, when nothing
 		/// matches or when the factory returns null.
 		/// </summary>
-		public T LockNextCommandForExecution<T>(Transport[] deliveryTransports, ObjectId[] unitIds, Predicate<RemoteCommandType> predicate, Func<ITaskRemoteCommandData, T> taskFactory, Action beforeLogAction) where T : IRemoteCommandExecutor
+		public T LockNextCommandForExecution<T>(Transport[] deliveryTransports, ObjectId[] unitIds, Predicate<RemoteCommandType> predicate, Func<ITaskRemoteCommandData, T> taskFactory, Action beforeLogAction = null) where T : IRemoteCommandExecutor
 		{
 			if (svcs.LicenseManager.IsDemoModeEnabled())
 				return default(T);

@@ -98,6 +98,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm
 				case ModemFsmState.Idle:
 				{
 					CsdConnectionInfo csdConnectionInfo = modem.CsdConnectionInfo;
+					if (csdConnectionInfo == null) break;
 					string message = GTLocalizer.GetString(GTStringId.Msg_ConnectionClosed);
 					svcs.ServerLogger.AddRecord(csdConnectionInfo.UnitId, ObjectId.DontCare, csdConnectionInfo.Direction,
 						Transport.Csd, message, RecordType.Normal);

@@ -9,5 +9,6 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
         /// </summary>
         TaskDemand,  // По требованию пользователя.
         TaskError,   // При ошибке в ходе выполнения задачи.
+        Ok = TaskDemand,
     }
 }

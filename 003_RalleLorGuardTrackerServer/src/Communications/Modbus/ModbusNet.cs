@@ -10,12 +10,10 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
 	using Commands.Remote;
 	using Common;
 	using Common.Communications.Modbus;
-	using Common.Config.Extensions;
 	using Common.ObjectFactory;
 	using Common.ObjectModel;
 	using Common.ObjectModel.Interfaces;
 	using Common.Utils;
-	using Common.Utils.Extensions;
 	using Common.WorkerServices;
 	using Tasks;
 	using Tasks.External;
@@ -235,8 +233,8 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
 			// Pauses 1 s between attempts, so a missing port is not retried in a tight loop.
 			await Task.Delay(1000, ct);
 
-			// Win32 device path form, which also opens ports such as COM10 and above.
-			string device = @"\\.\" + portName;
+			// Win32 device path form, which also opens ports such as COM10 and above (Windows only).
+			string device = System.IO.Path.DirectorySeparatorChar == '\\' ? @"\\.\" + portName : portName;
 
 			modbusContext = ModbusWrapper.NewRtu(device, 9600, 'E', 8, 1);
 

@@ -9,10 +9,8 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
 	using Common.Logging;
 	using Common.ObjectModel;
 	using Common.ObjectModel.Interfaces;
-	using Common.ObjectModel.WCF;
 	using Common.ServiceModel;
 	using Common.Utils;
-	using Common.Utils.Extensions;
 	using Common.WorkerServices;
 
 	#endregion Using Directives

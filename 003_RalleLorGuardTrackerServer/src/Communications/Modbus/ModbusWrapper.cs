@@ -13,10 +13,10 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
     /// </summary>
     public static class ModbusWrapper
     {
-        [DllImport("libmodbus.dll", EntryPoint = "modbus_new_rtu")]
+        [DllImport("libmodbus.dll", EntryPoint = "modbus_new_rtu", SetLastError = true)]
         private static extern IntPtr NewRtuCore(string device, int baud, char parity, int dataBit, int stopBit);
 
-        [DllImport("libmodbus.dll", EntryPoint = "modbus_connect")]
+        [DllImport("libmodbus.dll", EntryPoint = "modbus_connect", SetLastError = true)]
         private static extern int ConnectCore(IntPtr ctx);
 
         [DllImport("libmodbus.dll", EntryPoint = "modbus_close")]
@@ -25,7 +25,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
         [DllImport("libmodbus.dll", EntryPoint = "modbus_free")]
         private static extern void FreeCore(IntPtr ctx);
 
-        [DllImport("libmodbus.dll", EntryPoint = "modbus_flush")]
+        [DllImport("libmodbus.dll", EntryPoint = "modbus_flush", SetLastError = true)]
         private static extern int FlushCore(IntPtr ctx);
 
         [DllImport("libmodbus.dll", EntryPoint = "modbus_set_response_timeout")]
@@ -34,14 +34,15 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
         [DllImport("libmodbus.dll", EntryPoint = "modbus_set_byte_timeout")]
         private static extern void SetByteTimeoutCore(IntPtr ctx, ref Timeval timeout);
 
-        [DllImport("libmodbus.dll", EntryPoint = "modbus_set_slave")]
+        [DllImport("libmodbus.dll", EntryPoint = "modbus_set_slave", SetLastError = true)]
         private static extern int SetSlaveCore(IntPtr ctx, int slave);
 
-        [DllImport("libmodbus.dll", EntryPoint = "modbus_write_and_read_registers")]
+        [DllImport("libmodbus.dll", EntryPoint = "modbus_write_and_read_registers", SetLastError = true)]
         private static extern int WriteAndReadRegistersCore(IntPtr ctx, int writeAddr, int writeCount, ushort[] src, int readAddr, int readCount, ushort[] dst);
 
-        [DllImport("libmodbus.dll", EntryPoint = "get_errno")]
-        private static extern int GetErrno();
+        // libmodbus exports no get_errno; errno of the last call above (SetLastError) comes back
+        // through GetLastWin32Error on Mono.
+        private static int GetErrno() => Marshal.GetLastWin32Error();
 
         [DllImport("libmodbus.dll", EntryPoint = "modbus_strerror")]
         private static extern IntPtr GetErrnoStr(int errnum);

@@ -51,21 +51,21 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp
         public bool IsRemoteCommandSupported(RemoteCommandType commandType)
         {
 
-            // Relay-protocol devices never accept disconnect, reboot or shutdown requests, because
+            // Relay-protocol devices never accept firmware or configuration commands, because
             // those fall to the default branch.
             if (RelayProto)
             {
                 switch (commandType)
                 {
-                    case RemoteCommandType.Ping: /* Intentional fallthrough */
-                    case RemoteCommandType.DemandLastBlocks: /* Intentional fallthrough */
-                    case RemoteCommandType.UpdateConf: /* Intentional fallthrough */
-                    case RemoteCommandType.ProfileSync: /* Intentional fallthrough */
-                    case RemoteCommandType.SynchronizeTime: /* Intentional fallthrough */
-                    case RemoteCommandType.RelayCommunicationNotice: /* Intentional fallthrough */
+                    case RemoteCommandType.ArmUnit: /* Intentional fallthrough */
+                    case RemoteCommandType.DisarmUnit: /* Intentional fallthrough */
+                    case RemoteCommandType.ArmDisarmPartitions: /* Intentional fallthrough */
+                    case RemoteCommandType.RequestState: /* Intentional fallthrough */
+                    case RemoteCommandType.RequestTrack: /* Intentional fallthrough */
+                    case RemoteCommandType.ControlOutputs: /* Intentional fallthrough */
+                    case RemoteCommandType.RequestConfiguratorAccess: /* Intentional fallthrough */
                         return true;
-                    case RemoteCommandType.DemandLocation: /* Intentional fallthrough */
-                    case RemoteCommandType.DemandLocationWithSpeaker:
+                    case RemoteCommandType.RequestLocation:
                         // A null HasLocation counts as false, so location requests are allowed
                         // only when location support is known to be true.
                         return HasLocation.GetValueOrDefault();
@@ -75,21 +75,21 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp
             }
             else
             {
-                // Without the relay protocol, both location commands are allowed whatever
-                // HasLocation holds.
+                // Without the relay protocol, location requests are allowed whatever HasLocation
+                // holds.
                 switch (commandType)
                 {
-                    case RemoteCommandType.Ping:
-                    case RemoteCommandType.DemandLocation:
-                    case RemoteCommandType.DemandLastBlocks:
-                    case RemoteCommandType.UpdateConf:
-                    case RemoteCommandType.ProfileSync:
-                    case RemoteCommandType.DemandLocationWithSpeaker:
-                    case RemoteCommandType.DisconnectRequest:
-                    case RemoteCommandType.RebootRequest:
-                    case RemoteCommandType.ShutdownRequest:
-                    case RemoteCommandType.SynchronizeTime:
-                    case RemoteCommandType.RelayCommunicationNotice:
+                    case RemoteCommandType.ArmUnit:
+                    case RemoteCommandType.DisarmUnit:
+                    case RemoteCommandType.ArmDisarmPartitions:
+                    case RemoteCommandType.RequestState:
+                    case RemoteCommandType.RequestLocation:
+                    case RemoteCommandType.RequestTrack:
+                    case RemoteCommandType.ControlOutputs:
+                    case RemoteCommandType.RequestConfiguratorAccess:
+                    case RemoteCommandType.UpdateFirmware:
+                    case RemoteCommandType.DownloadConfiguration:
+                    case RemoteCommandType.UpdateConfiguration:
                         return true;
                     default:
                         return false;

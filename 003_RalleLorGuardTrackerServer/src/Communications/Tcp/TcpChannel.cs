@@ -6,7 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using RalleLor.GuardTracker.Common.Commands.Remote;
 using RalleLor.GuardTracker.Common.Diagnostics;
-using RalleLor.GuardTracker.Common.IO;
+using RalleLor.GuardTracker.Common;
 using RalleLor.GuardTracker.Common.Localization;
 using RalleLor.GuardTracker.Common.Logging;
 using RalleLor.GuardTracker.Common.ObjectModel;
@@ -194,7 +194,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp
 
 		protected virtual void AddLogRecord(ObjectId unitId, string text)
 		{
-			svcs.ServerLogger.AddRecord(unitId, ObjectId.DontCare, Direction.None, Transport.TCP, text, RecordType.Direct, null);
+			svcs.ServerLogger.AddRecord(unitId, ObjectId.DontCare, null, Transport.TCP, text, RecordType.Direct, null);
 		}
 
 		protected virtual void OnTcpChannelStateChanged()

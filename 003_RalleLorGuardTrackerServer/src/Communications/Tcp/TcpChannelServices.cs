@@ -1,5 +1,4 @@
 using RalleLor.GuardTracker.Common.Config;
-using RalleLor.GuardTracker.Common.DataModel;
 using RalleLor.GuardTracker.Common.Diagnostics;
 using RalleLor.GuardTracker.Common.Logging;
 using RalleLor.GuardTracker.Server.Commands.Remote;

@@ -9,5 +9,6 @@ namespace RalleLor.GuardTracker.Server.Parsing.FamilyBinary
         GT_1,    // Первая версия протокола семейства.
         GT_3,    // Третья версия протокола семейства.
         Relay,   // Протокол виртуального реле.
+        GT_2 = GT_1,
     }
 }

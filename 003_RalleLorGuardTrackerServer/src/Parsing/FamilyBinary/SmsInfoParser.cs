@@ -33,7 +33,7 @@ namespace RalleLor.GuardTracker.Server.Parsing.FamilyBinary
         
         public override Transport Transport
         {
-            get { return Transport.Udp; }
+            get { return Transport.Sms; }
         }
         
         public override IncomingInfoBase Parse(string packet, IParserParameters parserParameters)

@@ -7,7 +7,6 @@ using RalleLor.GuardTracker.Common.Utils;
 using RalleLor.GuardTracker.Common.ObjectModel;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 using RalleLor.GuardTracker.Server.Parsing.IncomingInfo;
-using RalleLor.GuardTracker.Server.Parsing.IncomingInfo.Warning;
 using RalleLor.GuardTracker.Server.Parsing.IncomingInfo.Events;
 using RalleLor.GuardTracker.Server.Parsing.IncomingInfo.State;
 

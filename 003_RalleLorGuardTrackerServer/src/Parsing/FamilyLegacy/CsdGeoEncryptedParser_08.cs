@@ -4,7 +4,6 @@ using RalleLor.GuardTracker.Common.Parsing;
 using RalleLor.GuardTracker.Common.ObjectModel;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 using RalleLor.GuardTracker.Server.Parsing.IncomingInfo;
-using RalleLor.GuardTracker.Server.Parsing.IncomingInfo.Warning;
 using RalleLor.GuardTracker.Server.Parsing.IncomingInfo.State;
 
 namespace RalleLor.GuardTracker.Server.Parsing.FamilyLegacy

@@ -140,7 +140,7 @@ namespace RalleLor.GuardTracker.Server.Parsing.FamilyLegacy
                     continue;
 
                 if ((eventsStatus & (0x01 << i)) != 0)
-                    events.Add(InputFrontEvent.CreateInstance(input.Number, logicValue: true));
+                    events.Add(InputFrontEvent.CreateInstance(input.Number, active: true));
             }
             eventsStatus = bytes[1];
             if ((eventsStatus & 0x01) != 0)

@@ -5,8 +5,6 @@ using System.Text.RegularExpressions;
 using RalleLor.GuardTracker.Server.Parsing.IncomingInfo;
 using RalleLor.GuardTracker.Server.Parsing.IncomingInfo.State;
 using RalleLor.GuardTracker.Common;
-using RalleLor.GuardTracker.Common.Devices.Parsing;
-using RalleLor.GuardTracker.Common.Geo;
 using RalleLor.GuardTracker.Common.ObjectModel;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 using RalleLor.GuardTracker.Common.Utils;

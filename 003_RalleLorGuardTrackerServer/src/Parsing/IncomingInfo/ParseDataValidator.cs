@@ -22,11 +22,9 @@ namespace RalleLor.GuardTracker.Server.Parsing.IncomingInfo
                 throw new ArgumentOutOfRangeException();
             }
 
-            // A Corrupted or NotInstalled battery must have no charge. Any other state must have
-            // one.
-            if ((state != BatteryState.Corrupted
-                && state != BatteryState.NotInstalled) && charge == null
-                || (state == BatteryState.Corrupted
+            // A Corrupted or NotInstalled battery must have no charge. Any other state may leave it
+            // out (the relay protocol sends none for Norm and LowLevel1).
+            if ((state == BatteryState.Corrupted
                 || state == BatteryState.NotInstalled) && charge != null)
             {
                 throw new ArgumentOutOfRangeException();

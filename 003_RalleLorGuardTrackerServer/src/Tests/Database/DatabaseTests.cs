@@ -36,14 +36,6 @@ namespace RalleLor.GuardTracker.Server.Tests.Database
         // in the calls below.
         private static readonly Common.ObjectFactory.IClientObjectFactory ClientObjectFactory = new Data.ObjectFactory.ClientObjectFactory();
         private static readonly Common.ObjectFactory.IServerObjectFactory ServerObjectFactory = new Data.ObjectFactory.ServerObjectFactory();
-        // What the server's RequestHandler.GetRecordTypes() serves (the server is not in the build yet).
-        private static readonly RecordType[] extUnreadRecordTypes =
-        {
-            RecordType.AlarmCall, RecordType.InputAlarm, RecordType.InputReserveAlarm, RecordType.InputAlarmReset, RecordType.PowerFault,
-            RecordType.PowerRecovery, RecordType.BatteryLow, RecordType.BatteryLow1, RecordType.BatteryLow2, RecordType.BalanceLow,
-            RecordType.TempLow, RecordType.TempHigh, RecordType.TempNormal, RecordType.CaseOpen, RecordType.Test, RecordType.Info,
-            RecordType.Arm, RecordType.Protect, RecordType.Disarm, RecordType.ProfileApplied
-        };
 
         [SetUp]
         public void SetUp()
@@ -162,12 +154,12 @@ namespace RalleLor.GuardTracker.Server.Tests.Database
 
             // These statements come straight from DBQueryHelper, not from XPO, so they are
             // explained as built, without capturing them through the logger.
-            resultStatement = DBQueryHelper.GetExtUnreadRecordsExistsStatement(extUnreadRecordTypes);
+            resultStatement = DBQueryHelper.GetExtUnreadRecordsExistsStatement(Server.Communications.Http.RequestHandler.GetRecordTypes());
             AssertIndexUsingExact(resultStatement, "SEARCH XPRecord USING COVERING INDEX idx_XPRecord_Hidden_ExtUnread_Unit_RecordType (Hidden=? AND ExtUnread=?)");
-            resultStatement = DBQueryHelper.GetExtUnreadUnitNumbersStatement(extUnreadRecordTypes);
+            resultStatement = DBQueryHelper.GetExtUnreadUnitNumbersStatement(Server.Communications.Http.RequestHandler.GetRecordTypes());
             AssertIndexUsingExact(resultStatement, "SEARCH XPRecord USING COVERING INDEX idx_XPRecord_Hidden_ExtUnread_Unit_RecordType (Hidden=? AND ExtUnread=? AND Unit=? AND RecordType=?)");
 
-            resultStatement = GetSqlQuery(session => ServerObjectFactory.GetSortedExtUnreadRecords(session, (ObjectId)100, extUnreadRecordTypes));
+            resultStatement = GetSqlQuery(session => ServerObjectFactory.GetSortedExtUnreadRecords(session, (ObjectId)100, Server.Communications.Http.RequestHandler.GetRecordTypes()));
             AssertIndexUsingExact(resultStatement, "SEARCH N0 USING INDEX idx_XPRecord_Hidden_Unit_TimeStamp_RecordType (Hidden=? AND Unit=?)");
 
             resultStatement = DBQueryHelper.GetResetExtUnreadRecordsStatement(new[] { 1, 2, 3 });

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.IO.Ports;
+using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -25,6 +27,10 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
 
         private SerialPort serialPort;
         /// <summary>
+        /// Set instead of serialPort for a port name "tcp:host:port" (a modem reached over TCP).
+        /// </summary>
+        private TcpClient tcpClient;
+        /// <summary>
         /// 1 means closed and 0 means open; the Interlocked calls let IsOpen and Close run from
         /// different threads.
         /// </summary>
@@ -37,6 +43,8 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
             this.portResetter = PortResetterProvider.Create(portName, modemDebugLogger);
         }
 
+        private Stream BaseStream => tcpClient != null ? tcpClient.GetStream() : serialPort.BaseStream;
+
         public bool IsOpen => Interlocked.CompareExchange(ref closed, 0, 0) == 0;
 
         public bool Open()
@@ -48,12 +56,22 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
 
             try
             {
-                // The modem link runs at 19200 baud, 8N1, and DTR and RTS are raised before
-                // opening.
-                serialPort = new SerialPort(portName, 19200, Parity.None, 8, StopBits.One);
-                serialPort.DtrEnable = true;
-                serialPort.RtsEnable = true;
-                serialPort.Open();
+                // "tcp:host:port" names a modem reached over TCP: Mono's SerialPort cannot open a
+                // pseudo-terminal (it always sets DTR/RTS by ioctl).
+                if (portName.StartsWith("tcp:", StringComparison.OrdinalIgnoreCase))
+                {
+                    string[] hostPort = portName.Split(':');
+                    tcpClient = new TcpClient(hostPort[1], int.Parse(hostPort[2]));
+                }
+                else
+                {
+                    // The modem link runs at 19200 baud, 8N1, and DTR and RTS are raised before
+                    // opening.
+                    serialPort = new SerialPort(portName, 19200, Parity.None, 8, StopBits.One);
+                    serialPort.DtrEnable = true;
+                    serialPort.RtsEnable = true;
+                    serialPort.Open();
+                }
 
                 // The port is marked open only after SerialPort.Open succeeds; on an exception it
                 // stays closed and false is returned.
@@ -78,7 +96,10 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
 
             try
             {
-                serialPort.Close();
+                if (tcpClient != null)
+                    tcpClient.Close();
+                else
+                    serialPort.Close();
             }
             catch (Exception ex)
             {
@@ -96,7 +117,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
             Task writeTask;
             try
             {
-                writeTask = serialPort.BaseStream.WriteAsync(data, 0, data.Length, ct);
+                writeTask = BaseStream.WriteAsync(data, 0, data.Length, ct);
             }
             catch (Exception ex)
             {
@@ -145,7 +166,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
             Task<int> readTask;
             try
             {
-                readTask = serialPort.BaseStream.ReadAsync(buffer, 0, buffer.Length, ct);
+                readTask = BaseStream.ReadAsync(buffer, 0, buffer.Length, ct);
             }
             catch (Exception ex)
             {

@@ -25,5 +25,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
         /// A port failure, kept apart from the modem error codes above.
         /// </summary>
         PortError,  // Ошибка с взаимодействии с портом
+        DialError,
+        NoDialTone = NoDialtone,
     }
 }

@@ -12,7 +12,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus.Tasks
 		public int? ErrorCode;
 		public string ErrorText;
 
-		public ErrorInfo(ErrorReason errorReason, WriteReadRC? writeReadRC, int? errorCode, string errorText)
+		public ErrorInfo(ErrorReason errorReason, WriteReadRC? writeReadRC = null, int? errorCode = null, string errorText = null)
 		{
 			this.ErrorReason = errorReason;
 			this.WriteReadRC = writeReadRC;
@@ -44,19 +44,19 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus.Tasks
 					// InternalException.
 					switch (errorInfo.WriteReadRC.Value)
 					{
-						case WriteReadRC.ModbusNetError:
+						case Tasks.WriteReadRC.ModbusNetError:
 							reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusWriteReadRC_ModbusNetError);
 							break;
-						case WriteReadRC.WriteAndReadRegistersError:
+						case Tasks.WriteReadRC.WriteAndReadRegistersError:
 							reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusWriteReadRC_WriteReadError);
 							break;
-						case WriteReadRC.TimeoutExpired:
+						case Tasks.WriteReadRC.TimeoutExpired:
 							reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusWriteReadRC_TimeoutExpired);
 							break;
-						case WriteReadRC.InvalidData:
+						case Tasks.WriteReadRC.InvalidData:
 							reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusWriteReadRC_InvalidData);
 							break;
-						case WriteReadRC.UnpackDataError:
+						case Tasks.WriteReadRC.UnpackDataError:
 							reasonInfo = GTLocalizer.GetString(GTStringId.Phrase_ModbusWriteReadRC_UnpackDataError);
 							break;
 						default:

@@ -30,6 +30,10 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus.Tasks
 		/// general register error.
 		/// </summary>
 		private const int WSAETIMEDOUT = 10060;
+		/// <summary>
+		/// The same for libmodbus on Linux.
+		/// </summary>
+		private const int ETIMEDOUT = 110;
 		private const int readWriteRetriesCount = 5;
 
 		private readonly ITaskModbusNet modbusNet;
@@ -196,7 +200,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus.Tasks
 				string errorText = null;
 				WriteReadRC rc;
 				string logErrorText;
-				if (logErrorCode == WSAETIMEDOUT)
+				if (logErrorCode == WSAETIMEDOUT || logErrorCode == ETIMEDOUT)
 				{
 					logErrorText = nameof(WriteReadRC.TimeoutExpired);
 					rc = WriteReadRC.TimeoutExpired;

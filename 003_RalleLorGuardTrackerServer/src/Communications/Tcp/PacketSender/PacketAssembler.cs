@@ -154,7 +154,12 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp.PacketSender
             // An empty list means every framing was rejected earlier or UnsupportedVersion cleared
             // it, so calling again is a usage error.
             if (assemblers.Count == 0) throw new InternalException();
-            if (assemblers.Count == 1) return assemblers[0]();
+            if (assemblers.Count == 1)
+            {
+                var singleResult = assemblers[0]();
+                if (singleResult.RC == PacketAssemblerRC.Ok) firstPacket = false;
+                return singleResult;
+            }
 
             PacketAssemblerResult? irResult = null;
             PacketAssemblerResult? erResult = null;

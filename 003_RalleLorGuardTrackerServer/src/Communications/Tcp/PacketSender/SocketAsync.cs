@@ -97,6 +97,8 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp.PacketSender
             try
             {
                 using var reg = ctCancellable.Register(() => FinishCanceledTaskAsync(task));
+                // NetworkStream.ReadAsync ignores the token on net48/Mono: closing ends the read.
+                using var closeReg = ctCancellable.Register(Close);
                 return await task;
             }
             catch (Exception e)

@@ -32,5 +32,6 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp.Tasks
         /// Used as the fallback reason when nothing more specific fits.
         /// </summary>
         UnhandledException,      // Непредвиденное исключение при выполнении задачи. 
+        DeviceError = DeviceReturnError,
     }
 }

@@ -1,7 +1,6 @@
 using RalleLor.GuardTracker.Common.Maps;
 using RalleLor.Gis;
 using RalleLor.TileEngine;
-using RalleLor.TileEngine.MapMarkers;
 using System.IO;
 using System.Drawing;
 using System;

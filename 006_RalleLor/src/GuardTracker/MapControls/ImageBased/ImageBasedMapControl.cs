@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using DevExpress.Data.Utils;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
-using RalleLor.GuardTracker.Common.UI.Drawing;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using RalleLor.GuardTracker.Common.Maps;

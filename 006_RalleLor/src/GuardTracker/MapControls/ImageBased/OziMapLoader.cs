@@ -93,7 +93,8 @@ namespace RalleLor.GuardTracker.MapControls.ImageBased {
 			if(File.Exists(imagePath))
 				return imagePath;
 
-			string fullImagePath = Path.Combine(rootPath, Path.GetFileName(imagePath));
+			// The stored path may be a Windows one: its file name follows the last '\' or '/'.
+			string fullImagePath = Path.Combine(rootPath, imagePath.Substring(imagePath.LastIndexOfAny(new[] { '\\', '/' }) + 1));
 			if (File.Exists(fullImagePath))
 				return fullImagePath;
 

@@ -8,9 +8,7 @@ using RalleLor.GuardTracker.Common.ObjectModel;
 using RalleLor.GuardTracker.Common.Localization;
 using RalleLor.GuardTracker.Common.Utils;
 using RalleLor.GuardTracker.Server.Communications.Gsm.Hardware;
-using RalleLor.GuardTracker.Server.Localization;
 using RalleLor.GuardTracker.Server.Parsing;
-using RalleLor.GuardTracker.Server.Parsing.TrackerMessages;
 
 namespace RalleLor.GuardTracker.Server.Communications.Gsm.Tasks.Internal
 {

@@ -7,5 +7,6 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Tasks.Internal
         /// The only task type that the modem creates by itself.
         /// </summary>
         IncomingCsdCall,
+        Listen = IncomingCsdCall,
     }
 }

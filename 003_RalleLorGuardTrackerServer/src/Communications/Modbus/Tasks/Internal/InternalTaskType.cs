@@ -8,5 +8,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus.Tasks.Internal
         /// </summary>
         Sync,
         Duty,
+        GetInputStatus = Duty,
+        ForceSingleCoil = Sync,
     }
 }

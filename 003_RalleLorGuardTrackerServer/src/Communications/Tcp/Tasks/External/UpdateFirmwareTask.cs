@@ -60,7 +60,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp.Tasks.External
             if (!comparer.Compare(out reason))
             {
                 Logger.Trace("FirmwareComparer error: {0}", reason);
-                return TaskResult.GetFailed(this, TaskFailedReason.IncompatibleDevice, data: reason);
+                return TaskResult.GetFailed(this, TaskFailedReason.IncompatibleDevice, failedDetail: reason);
             }
 
             return await SendFwWrCmdAsync(ct);

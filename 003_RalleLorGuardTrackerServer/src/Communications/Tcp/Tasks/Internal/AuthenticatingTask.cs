@@ -1,8 +1,6 @@
 using RalleLor.GuardTracker.Common.WorkerServices;
-using RalleLor.GuardTracker.Server.Configuration;
 using RalleLor.GuardTracker.Server.Parsing;
 using RalleLor.GuardTracker.Server.Parsing.FamilyBinary;
-using RalleLor.GuardTracker.Server.Parsing.Telemetry;
 using NLog;
 using System;
 using System.Threading;
