@@ -3,7 +3,6 @@ using System;
 using RalleLor.GuardTracker.Common;
 using RalleLor.GuardTracker.Common.ServiceModel;
 
-using RalleLor.GuardTracker.Client.ConnectionProvider;
 
 namespace RalleLor.GuardTracker.Client.DatabaseService
 {

@@ -4,7 +4,6 @@ using RalleLor.GuardTracker.Common;
 using RalleLor.GuardTracker.Common.ServiceModel;
 
 using RalleLor.GuardTracker.Client.ObjectExplorer;
-using RalleLor.GuardTracker.Client.ConnectionProvider;
 
 
 namespace RalleLor.GuardTracker.Client.DatabaseService

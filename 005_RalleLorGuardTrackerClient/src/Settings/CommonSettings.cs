@@ -13,7 +13,6 @@ using RalleLor.GuardTracker.Common.Localization;
 using RalleLor.GuardTracker.Common.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using RalleLor.GuardTracker.Client.Controls;
 
 namespace RalleLor.GuardTracker.Client.Settings
 {

@@ -1,6 +1,5 @@
 using DevExpress.XtraEditors;
 using RalleLor.GuardTracker.Common.ServiceModel;
-using RalleLor.GuardTracker.Server.Core.Data;
 using System;
 using System.Windows.Forms;
 

@@ -30,7 +30,7 @@ namespace RalleLor.GuardTracker.Client.UnitAlarms {
         /// <returns>
         /// Признак использования.
         /// </returns>
-        public static bool IsAlarmSupported(IUnit unit, AlarmType alarmType) {
+        public static bool IsAlarmSupported(this IUnit unit, AlarmType alarmType) {
             // Device-dependent types depend on the device feature flags; the rest count as
             // supported by every device. Must list the same types as the switch in
             // UnitAlarmCallback.
@@ -87,7 +87,7 @@ namespace RalleLor.GuardTracker.Client.UnitAlarms {
         /// <param name="alarmTypes">Список типов тревог объекта охраны.</param>
         /// <returns>Текст ToolTip-а.</returns>
         public static string GetAlarmsToolTipText(
-            IUnit unit, Func<IAlarm, bool> predicate, string noAlarmsText, params AlarmType[] alarmTypes) {
+            this IUnit unit, Func<IAlarm, bool> predicate, string noAlarmsText, params AlarmType[] alarmTypes) {
             // Filtering by type runs before the predicate, so a predicate may assume the alarm has
             // one of the given types.
             IAlarm[] alarms = GetAlarms(unit, alarmTypes).Where(predicate).ToArray();
@@ -196,6 +196,24 @@ namespace RalleLor.GuardTracker.Client.UnitAlarms {
 
             return ToolTipHelper.GetSimpleSuperTip(
                 GetAlarmsToolTipText(unit, GTLocalizer.GetString(GTStringId.Caption_NoExternalPowerAlarms), alarmTypes));
+        }
+
+        #endregion
+
+        #region Battery
+
+        public static bool GetBatteryAlarmsValue(IUnit unit) {
+            return ContainsAlarms(unit, AlarmType.BatteryLow, AlarmType.BatteryLowLevel1, AlarmType.BatteryLowLevel2);
+        }
+
+        public static SuperToolTip GetBatteryAlarmsToolTip(IUnit unit) {
+            AlarmType[] alarmTypes = new[] { AlarmType.BatteryLow, AlarmType.BatteryLowLevel1, AlarmType.BatteryLowLevel2 };
+
+            if (!ContainsAlarms(unit, alarmTypes))
+                return ToolTipHelper.GetSimpleSuperTip(GTStringId.Caption_NoBatteryAlarms);
+
+            return ToolTipHelper.GetSimpleSuperTip(
+                GetAlarmsToolTipText(unit, GTLocalizer.GetString(GTStringId.Caption_NoBatteryAlarms), alarmTypes));
         }
 
         #endregion

@@ -7,7 +7,6 @@ using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 using RalleLor.GuardTracker.Common.ObjectFactory;
 using RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel;
 
-using RalleLor.GuardTracker.Client.ConnectionProvider;
 
 
 namespace RalleLor.GuardTracker.Client.DataEditor.ObjectFactory

@@ -14,32 +14,15 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraReports.UI;
-using RalleLor.GuardTracker.Client.MapControl.MapObject;
-using RalleLor.GuardTracker.Client.Model.Map;
-using RalleLor.GuardTracker.Client.Model.Util.Images;
 using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.RemoteCommandVirtualization;
-using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitMiscVirtualization;
-using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitQuickAction;
 using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualization;
 using RalleLor.GuardTracker.Client.ObjectModel;
-using RalleLor.GuardTracker.Client.ObjectModel.General;
 using RalleLor.GuardTracker.Client.Resources;
 using RalleLor.GuardTracker.Client.Utils.ObjectVirtualization;
 using RalleLor.GuardTracker.Common;
 using RalleLor.GuardTracker.Common.Extensions;
 using RalleLor.GuardTracker.Common.Localization;
-using RalleLor.GuardTracker.Common.Tools;
-using RalleLor.GuardTracker.Common.Tools.ColorTranslator.BusinessObject;
-using RalleLor.GuardTracker.Common.Tools.Logging;
-using RalleLor.GuardTracker.Common.Tools.ObjectExplorer;
-using RalleLor.GuardTracker.Common.Tools.ObjectExplorer.GridViewTools;
-using RalleLor.GuardTracker.Common.Tools.ObjectExplorer.PopupMenuFactory;
-using RalleLor.GuardTracker.Common.Tools.ObjectExplorer.PopupMenuFactory.MenuItems.ScriptManaging;
-using RalleLor.GuardTracker.MapControl.MapObject;
-using RalleLor.GuardTracker.DataService.WCF.CommonContracts.Action;
-using RalleLor.GuardTracker.Common.Tools.ObjectParser;
 using RalleLor.GuardTracker.Client.Forms;
-using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.RemoteCommandVirtualization.RemoteCommandScheduler;
 
 namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
 {

@@ -17,29 +17,17 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid.Views.Layout;
 using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.GroupVirtualization;
 using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualization;
-using RalleLor.GuardTracker.Client.ObjectExplorer.UnitThumbnailView;
-using RalleLor.GuardTracker.Client.ObjectExplorer.UnitListView;
-using RalleLor.GuardTracker.Client.Operations;
 using RalleLor.GuardTracker.Client.Forms;
 using RalleLor.GuardTracker.Client.Maps;
 using RalleLor.GuardTracker.Client.Utils;
-using RalleLor.GuardTracker.Utils;
 using RalleLor.GuardTracker.Common;
-using RalleLor.GuardTracker.Common.Events;
 using RalleLor.GuardTracker.Common.ObjectModel;
-using RalleLor.GuardTracker.Common.ObjectModel.Extended;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
-using RalleLor.GuardTracker.Common.ObjectModel.Interfaces.Extended;
-using RalleLor.GuardTracker.Common.ObjectModel.Interfaces.Extended.Command;
 using RalleLor.GuardTracker.Common.Extensions;
-using RalleLor.GuardTracker.Common.Network.Packets;
 using RalleLor.GuardTracker.Common.Utils;
 using RalleLor.GuardTracker.Common.Localization;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.Data.Filtering;
-using RalleLor.GuardTracker.Common.ObjectModel.Extended.Commands;
-using RalleLor.GuardTracker.Common.ObjectModel.Extended.Events;
-using RalleLor.GuardTracker.Common.Hardware;
 
 namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
 {

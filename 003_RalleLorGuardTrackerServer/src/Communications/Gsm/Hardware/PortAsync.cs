@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.IO.Ports;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -27,10 +25,6 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
 
         private SerialPort serialPort;
         /// <summary>
-        /// Set instead of serialPort for a port name "tcp:host:port" (a modem reached over TCP).
-        /// </summary>
-        private TcpClient tcpClient;
-        /// <summary>
         /// 1 means closed and 0 means open; the Interlocked calls let IsOpen and Close run from
         /// different threads.
         /// </summary>
@@ -43,8 +37,6 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
             this.portResetter = PortResetterProvider.Create(portName, modemDebugLogger);
         }
 
-        private Stream BaseStream => tcpClient != null ? tcpClient.GetStream() : serialPort.BaseStream;
-
         public bool IsOpen => Interlocked.CompareExchange(ref closed, 0, 0) == 0;
 
         public bool Open()
@@ -56,22 +48,12 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
 
             try
             {
-                // "tcp:host:port" names a modem reached over TCP: Mono's SerialPort cannot open a
-                // pseudo-terminal (it always sets DTR/RTS by ioctl).
-                if (portName.StartsWith("tcp:", StringComparison.OrdinalIgnoreCase))
-                {
-                    string[] hostPort = portName.Split(':');
-                    tcpClient = new TcpClient(hostPort[1], int.Parse(hostPort[2]));
-                }
-                else
-                {
-                    // The modem link runs at 19200 baud, 8N1, and DTR and RTS are raised before
-                    // opening.
-                    serialPort = new SerialPort(portName, 19200, Parity.None, 8, StopBits.One);
-                    serialPort.DtrEnable = true;
-                    serialPort.RtsEnable = true;
-                    serialPort.Open();
-                }
+                // The modem link runs at 19200 baud, 8N1, and DTR and RTS are raised before
+                // opening.
+                serialPort = new SerialPort(portName, 19200, Parity.None, 8, StopBits.One);
+                serialPort.DtrEnable = true;
+                serialPort.RtsEnable = true;
+                serialPort.Open();
 
                 // The port is marked open only after SerialPort.Open succeeds; on an exception it
                 // stays closed and false is returned.
@@ -96,10 +78,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
 
             try
             {
-                if (tcpClient != null)
-                    tcpClient.Close();
-                else
-                    serialPort.Close();
+                serialPort.Close();
             }
             catch (Exception ex)
             {
@@ -117,7 +96,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
             Task writeTask;
             try
             {
-                writeTask = BaseStream.WriteAsync(data, 0, data.Length, ct);
+                writeTask = serialPort.BaseStream.WriteAsync(data, 0, data.Length, ct);
             }
             catch (Exception ex)
             {
@@ -166,7 +145,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
             Task<int> readTask;
             try
             {
-                readTask = BaseStream.ReadAsync(buffer, 0, buffer.Length, ct);
+                readTask = serialPort.BaseStream.ReadAsync(buffer, 0, buffer.Length, ct);
             }
             catch (Exception ex)
             {

@@ -1,8 +1,5 @@
 using DevExpress.Skins;
 using DevExpress.Utils;
-using RalleLor.GuardTracker.Client.ImageCollection.InputImageCollection;
-using RalleLor.GuardTracker.Client.ImageCollection.OutputImageCollection;
-using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.ImageCollections;
 using RalleLor.GuardTracker.Client.Utils;
 using RalleLor.GuardTracker.Client.Utils.ObjectVirtualization;
 using RalleLor.GuardTracker.Common.Client.ObjectModel;

@@ -1,7 +1,5 @@
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Columns;
-using RalleLor.GuardTracker.Client.ImageCollection.UnitImageCollection;
-using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.ImageCollections;
 using RalleLor.GuardTracker.Client.Utils;
 using RalleLor.GuardTracker.Client.Utils.ObjectVirtualization;
 using RalleLor.GuardTracker.Common.Client.ObjectModel;

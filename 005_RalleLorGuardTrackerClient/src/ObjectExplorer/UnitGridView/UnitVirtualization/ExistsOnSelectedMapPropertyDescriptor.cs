@@ -1,7 +1,5 @@
 using DevExpress.Utils;
-using RalleLor.GuardTracker.Client.Catalogs;
 using RalleLor.GuardTracker.Client.Extensions;
-using RalleLor.GuardTracker.Client.Helpers.PropertyDescriptor;
 using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.InputVirtualization;
 using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.OutputVirtualization;
 using RalleLor.GuardTracker.Client.Resources;
@@ -13,7 +11,6 @@ using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 using RalleLor.GuardTracker.Common.Utils;
 using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.RemoteCommandVirtualization;
 using RalleLor.GuardTracker.Common;
-using RalleLor.GuardTracker.Common.Catalogs;
 using RalleLor.GuardTracker.Client.ObjectModel;
 
 namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.UnitVirtualization

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using DevExpress.Utils;
-using RalleLor.GuardTracker.Client.Catalogs;
 using RalleLor.GuardTracker.Client.Commands.Remote;
 using RalleLor.GuardTracker.Client.Extensions;
-using RalleLor.GuardTracker.Client.Helpers.PropertyDescriptor;
 using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.RemoteCommandVirtualization;
 using RalleLor.GuardTracker.Client.ObjectModel;
 using RalleLor.GuardTracker.Client.Resources;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using DevExpress.Utils;
-using RalleLor.GuardTracker.Client.Catalogs;
 using RalleLor.GuardTracker.Client.Commands.Remote;
 using RalleLor.GuardTracker.Client.Extensions;
 using RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView.InputVirtualization;
