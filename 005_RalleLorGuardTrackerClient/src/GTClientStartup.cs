@@ -131,6 +131,14 @@ namespace RalleLor.GuardTracker.Client
                     splashForm.SetDescription(GTLocalizer.GetString(GTStringId.LoadDataFromServer));
                     break;
 
+                case GTServerStartupStatus.ConvertingDatabaseStructure:
+                    splashForm.SetDescription(GTLocalizer.GetString(GTStringId.Msg_DBConverting));
+                    break;
+
+                case GTServerStartupStatus.VacuumingDatabase:
+                    splashForm.SetDescription(GTLocalizer.GetString(GTStringId.Msg_DBVacuuming));
+                    break;
+
                 default:
                     throw new InternalException();
 		    }

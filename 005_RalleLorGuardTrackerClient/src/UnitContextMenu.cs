@@ -464,15 +464,15 @@ namespace RalleLor.GuardTracker.Client
 
         private DXMenuItem CreateResetInputsAlarmsAndAlarmCallsMenuItem()
         {
-            return IsAlarmsActive(AlarmType.InputsAlarm1, AlarmType.InputsAlarm2) ? CreateMenuItem(GTStringId.Caption_ResetInputsAlarmsAndAlarmCalls, OnResetInputsAlarmsAndAlarmCalls, UnitGridViewExplorerImages.InputAlarm) : null;
+            return IsAlarmsActive(AlarmType.Input, AlarmType.AlarmCall) ? CreateMenuItem(GTStringId.Caption_ResetInputsAlarmsAndAlarmCalls, OnResetInputsAlarmsAndAlarmCalls, UnitGridViewExplorerImages.InputAlarm) : null;
         }
 
         private void OnResetInputsAlarmsAndAlarmCalls(object sender, EventArgs e)
         {
             // Both input alarm channels are reset by one menu item. Each call filters its own
             // units, so a unit with only one channel active gets just that one reset.
-            ResetAlarms(AlarmType.InputsAlarm1);
-            ResetAlarms(AlarmType.InputsAlarm2);
+            ResetAlarms(AlarmType.Input);
+            ResetAlarms(AlarmType.AlarmCall);
         }
 
         private DXMenuItem CreateResetTestVoiceCallFailAlarmsMenuItem()
@@ -495,13 +495,18 @@ namespace RalleLor.GuardTracker.Client
             ResetAlarms(AlarmType.ExternalPowerAlarm);
         }
 
+        private DXMenuItem CreateResetBatteryAlarmsMenuItem()
+        {
+            return IsAlarmsActive(AlarmType.BatteryAlarm, AlarmType.BatteryLowLevel1, AlarmType.BatteryLowLevel2) ? CreateMenuItem(GTStringId.Caption_ResetBatteryAlarms, OnResetBatteryAlarms, UnitGridViewExplorerImages.BatteryAlarm) : null;
+        }
+
         private void OnResetBatteryAlarms(object sender, EventArgs e)
         {
             // Three battery-related alarm types are reset together. A unit is called only for the
             // types it actually has active.
             ResetAlarms(AlarmType.BatteryAlarm);
-            ResetAlarms(AlarmType.BatteryChargerAlarm);
-            ResetAlarms(AlarmType.BatteryLowChargeAlarm);
+            ResetAlarms(AlarmType.BatteryLowLevel1);
+            ResetAlarms(AlarmType.BatteryLowLevel2);
         }
 
         private DXMenuItem CreateResetGeoReceiverAlarmsMenuItem()

@@ -158,6 +158,12 @@ namespace RalleLor.GuardTracker.Tests.Maps
                     Assert.That(picture.GetPixel(bounds.X + 10, bounds.Y + 10).ToArgb(), Is.EqualTo(TileColor(2, 0, 0).ToArgb()));
                     Assert.That(picture.GetPixel(bounds.X + 300, bounds.Y + 10).ToArgb(), Is.EqualTo(TileColor(2, 1, 0).ToArgb()));
                 }
+                // 2/1/1 is not cached: its download fails and the tile shows the embedded "no tile" image (plain grey)
+                WaitFor(() =>
+                {
+                    using (Bitmap picture = MapTestHelper.Paint((Control)reopened))
+                        return picture.GetPixel(reopened.MapClientBounds.X + 300, reopened.MapClientBounds.Y + 300).ToArgb() == Color.FromArgb(224, 224, 224).ToArgb();
+                });
             }
             finally
             {

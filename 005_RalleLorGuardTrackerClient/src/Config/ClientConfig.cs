@@ -75,7 +75,7 @@ namespace RalleLor.GuardTracker.Client.Config
             DataEditorFormLayout = new FormLayoutConfig();
             SettingsFormLayout = new FormLayoutConfig();
             MapInfoList = new List<MapConfig>();
-            CommandPriorityTransport = Transport.Any;
+            CommandPriorityTransport = Transport.TCP;
             Explorer = new ExplorerConfig();
             Settings = new SettingsConfig();
             Layout = new LayoutConfig();

@@ -32,7 +32,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 
             Icon = Icons.Modem;
 
-            pictureEditObretorLogo.Image = CommonImages.ObretorLogo;
+            pictureEditObretorLogo.Image = CommonImages.RadsLogo;
             pictureEditGSLogo.Image = CommonImages.GsLogo;
             // The localized format receives the year range and the holder name as its two
             // arguments.

@@ -979,7 +979,6 @@ namespace RalleLor.GuardTracker.Client.Forms
 					maps.RefreshPointLists();
 					log.RefreshMapPointList();
 
-					GTClient.Instance.ConnectionManager.InvokeCall(server => server.WorkerServiceManagerService.RestartWorkerServiceAsync(WorkerServiceKind.AutoPositioning));
 					GTClient.Instance.ConnectionManager.InvokeCall(server => server.WorkerServiceManagerService.RestartWorkerServiceAsync(WorkerServiceKind.TcpServer));
 					GTClient.Instance.ConnectionManager.InvokeCall(server => server.WorkerServiceManagerService.RestartWorkerServiceAsync(WorkerServiceKind.HttpServer));
 				}

@@ -10,11 +10,11 @@ namespace RalleLor.GuardTracker.Client.Licensing
 {
 	static class LicenseHelper
 	{
-		public static void ShowLicenseForm(bool showInTaskbar)
+		public static void ShowLicenseForm(bool isTrialMode)
 		{
 			using (RegistrationForm form = new RegistrationForm())
 			{
-				form.ShowInTaskbar = showInTaskbar;
+				form.ShowInTaskbar = isTrialMode;
 				form.ShowDialog();
 			}
 		}

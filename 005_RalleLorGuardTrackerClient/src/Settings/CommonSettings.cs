@@ -28,10 +28,11 @@ namespace RalleLor.GuardTracker.Client.Settings
                 return;
             }
             comboBoxCommandPriorityTransport.Properties.Items.Clear();
-            comboBoxCommandPriorityTransport.Properties.Items.Add(new ComboItem<Transport>(Transport.RF_FIRST, Transport.RF_FIRST.ConvertToString()));
-            comboBoxCommandPriorityTransport.Properties.Items.Add(new ComboItem<Transport>(Transport.GSM_FIRST, Transport.GSM_FIRST.ConvertToString()));
-            comboBoxCommandPriorityTransport.Properties.Items.Add(new ComboItem<Transport>(Transport.SERVER, Transport.SERVER.ConvertToString()));
-            comboBoxCommandPriorityTransport.Properties.Items.Add(new ComboItem<Transport>(Transport.GSM_ONLY, Transport.GSM_ONLY.ConvertToString()));
+            comboBoxCommandPriorityTransport.Properties.Items.Add(new ComboItem<Transport>(Transport.TCP, Transport.TCP.ConvertToString()));
+            comboBoxCommandPriorityTransport.Properties.Items.Add(new ComboItem<Transport>(Transport.CSD, Transport.CSD.ConvertToString()));
+            comboBoxCommandPriorityTransport.Properties.Items.Add(new ComboItem<Transport>(Transport.SMS, Transport.SMS.ConvertToString()));
+            comboBoxCommandPriorityTransport.Properties.Items.Add(new ComboItem<Transport>(Transport.VoiceCall, Transport.VoiceCall.ConvertToString()));
+            comboBoxCommandPriorityTransport.Properties.Items.Add(new ComboItem<Transport>(Transport.Modbus, Transport.Modbus.ConvertToString()));
 
             var allLanguages = GetAvailableNeutralCultures();
             // Sorted by DisplayName, which .NET gives in the current UI language, so the order can

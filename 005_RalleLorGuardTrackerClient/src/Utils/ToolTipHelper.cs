@@ -36,7 +36,7 @@ namespace RalleLor.GuardTracker.Client.Utils
 			AddToolTipItemCore(superTip, header, content, image, true);
 		}
 
-		public static void AddToolTipItem(SuperToolTip superTip, string header, string content)
+		public static void AddToolTipItem(this SuperToolTip superTip, string header, string content)
 		{
 			AddToolTipItemCore(superTip, header, content, null, false);
 		}
@@ -67,7 +67,7 @@ namespace RalleLor.GuardTracker.Client.Utils
 			superTip.Items.Add(item);
 		}
 
-		public static void AddSeparator(SuperToolTip superTip)
+		public static void AddSeparator(this SuperToolTip superTip)
 		{
 			superTip.Items.Add(new ToolTipSeparatorItem());
 		}

@@ -90,7 +90,9 @@ namespace DevExpress.XtraBars.Docking
                 dock = value;
                 base.Dock = ToDockStyle(value);
                 if (Splitter != null) {
-                    Splitter.Dock = base.Dock;
+                    // a splitter docks only to a side; a filling or floating panel hides it
+                    if (base.Dock != DockStyle.Fill && base.Dock != DockStyle.None)
+                        Splitter.Dock = base.Dock;
                     Splitter.Visible = Visible && value != DockingStyle.Fill && value != DockingStyle.Float;
                 }
             }

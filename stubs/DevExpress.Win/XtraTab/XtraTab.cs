@@ -96,6 +96,9 @@ namespace DevExpress.XtraTab
 
         public XtraTabPageCollection TabPages { get; }
 
+        // Mono drops the docking of the hosted tabs when the size changes while layout is suspended.
+        protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); tabs.Bounds = ClientRectangle; }
+
         public event TabPageChangingEventHandler SelectedPageChanging;
         public event TabPageChangedEventHandler SelectedPageChanged;
 

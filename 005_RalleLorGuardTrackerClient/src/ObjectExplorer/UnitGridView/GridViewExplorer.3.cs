@@ -73,7 +73,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
           column.FieldName = InputNStatePropertyDescriptor.GetFieldName(i);
           column.Caption = string.Format("I{0}", i);
           column.ToolTip = string.Format(GTLocalizer.GetString(GTStringId.GridViewExplorer_UnitInputTooltiip), i);
-          column.AppearanceHeader.ForeColor = this.GetColorForInputsHeader();
+          column.AppearanceHeader.ForeColor = GetColorForInputsHeader();
           this.inputsPatternColumns.Add(column);
         }
 
@@ -84,7 +84,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
           column.FieldName = OutputNStatePropertyDescriptor.GetFieldName(i);
           column.Caption = string.Format("O{0}", i);
           column.ToolTip = string.Format(GTLocalizer.GetString(GTStringId.GridViewExplorer_UnitOutputTooltiip), i);
-          column.AppearanceHeader.ForeColor = this.GetColorForOutputsHeader();
+          column.AppearanceHeader.ForeColor = GetColorForOutputsHeader();
           this.outputsPatternColumns.Add(column);
         }
       }
@@ -330,7 +330,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
       // Blocked rows get their color in RowStyle. This covers the selected case, where the
       // selection color would otherwise win.
       if (unit.Blocked & selected)
-        e.Appearance.BackColor = this.GetBackColorForBlockedUnit();
+        e.Appearance.BackColor = GetBackColorForBlockedUnit();
 
       var match = this.inputNameRegex.Match(e.Column.FieldName);
       if (!match.Success)

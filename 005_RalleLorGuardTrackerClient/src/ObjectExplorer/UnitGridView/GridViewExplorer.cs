@@ -233,7 +233,7 @@ namespace RalleLor.GuardTracker.Client.ObjectExplorer.UnitGridView
         {
             // Alpha 170 of 255 lets the grid row show a lighter blocked-unit color than the
             // thumbnail.
-            return Color.FromArgb( 170, ThumbnailItem.ThumbnailBlockedBackColor );
+            return Color.FromArgb( 170, Color.LightCoral );
         }
 
         private void InitBarButtons()

@@ -131,65 +131,43 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders
         
         private void InitDeliveryTransport()
         {
-            bool isMobileNetworkSupported;
-            bool isSmsSupported;
-            bool isEmailSupported;
-            bool isLoraSupported;
-            bool isHttpSupported;
-            // With no units, transport support comes from the command type alone.
-            if (MiscUtils.IsArrayNullOrEmpty(Units))
-            {
-                isMobileNetworkSupported = CommandType.IsDeliveryTransportSupported(Transport.MobileNetwork);
-                isSmsSupported = CommandType.IsDeliveryTransportSupported(Transport.Sms);
-                isEmailSupported = CommandType.IsDeliveryTransportSupported(Transport.Email);
-                isLoraSupported = CommandType.IsDeliveryTransportSupported(Transport.Lora);
-                isHttpSupported = CommandType.IsDeliveryTransportSupported(Transport.Http);
-            }
-            else
-            {
-                // A transport is offered if any one unit supports it, not only if all do.
-                isMobileNetworkSupported = Units.FirstOrDefault(unit => unit.Device.GetFeatures().IsRemoteCommandSupported(CommandType, Transport.MobileNetwork)) != null;
-                isSmsSupported = Units.FirstOrDefault(unit => unit.Device.GetFeatures().IsRemoteCommandSupported(CommandType, Transport.Sms)) != null;
-                isEmailSupported = Units.FirstOrDefault(unit => unit.Device.GetFeatures().IsRemoteCommandSupported(CommandType, Transport.Email)) != null;
-                isLoraSupported = Units.FirstOrDefault(unit => unit.Device.GetFeatures().IsRemoteCommandSupported(CommandType, Transport.Lora)) != null;
-                isHttpSupported = Units.FirstOrDefault(unit => unit.Device.GetFeatures().IsRemoteCommandSupported(CommandType, Transport.Http)) != null;
-            }
-            
-            comboBoxDeliveryTransportSelector.Init(isMobileNetworkSupported, 
-                                                   isSmsSupported, 
-                                                   isEmailSupported, 
-                                                   isLoraSupported, 
-                                                   isHttpSupported);
+            bool isTcpSupported = IsDeliveryTransportSupported(Transport.TCP);
+            bool isCsdSupported = IsDeliveryTransportSupported(Transport.CSD);
+            bool isSmsSupported = IsDeliveryTransportSupported(Transport.SMS);
+            bool isVoiceCallSupported = IsDeliveryTransportSupported(Transport.VoiceCall);
+            bool isModbusSupported = IsDeliveryTransportSupported(Transport.Modbus);
+
+            comboBoxDeliveryTransportSelector.Init(isTcpSupported,
+                                                   isCsdSupported,
+                                                   isSmsSupported,
+                                                   isVoiceCallSupported,
+                                                   isModbusSupported);
 
             // A configured preference wins only if some unit (or the command type) supports that
-            // transport. Lora has no preference branch, so a Lora setting falls to the fixed
-            // order: mobile network, SMS, e-mail, Lora, web. If nothing is supported, the selector
-            // keeps its default.
-            if (GTClient.Instance.Config.CommandPriorityTransport == Transport.MobileNetwork && isMobileNetworkSupported)
-                comboBoxDeliveryTransportSelector.Transport = Transport.MobileNetwork;
-            else if (GTClient.Instance.Config.CommandPriorityTransport == Transport.Sms && isSmsSupported)
-                comboBoxDeliveryTransportSelector.Transport = Transport.Sms;
-            else if (GTClient.Instance.Config.CommandPriorityTransport == Transport.Email && isEmailSupported)
-                comboBoxDeliveryTransportSelector.Transport = Transport.Email;
-            else if (GTClient.Instance.Config.CommandPriorityTransport == Transport.Http && isHttpSupported)
-                comboBoxDeliveryTransportSelector.Transport = Transport.Http;
-            else if (isMobileNetworkSupported)
-                comboBoxDeliveryTransportSelector.Transport = Transport.MobileNetwork;
-            else if (isSmsSupported)
-                comboBoxDeliveryTransportSelector.Transport = Transport.Sms;
-            else if (isEmailSupported)
-                comboBoxDeliveryTransportSelector.Transport = Transport.Email;
-            else if (isLoraSupported)
-                comboBoxDeliveryTransportSelector.Transport = Transport.Lora;
-            else if (isHttpSupported)
-                comboBoxDeliveryTransportSelector.Transport = Transport.Http;
+            // transport; otherwise the selector keeps its first item (order TCP, CSD, SMS, voice
+            // call, Modbus).
+            var preferred = GTClient.Instance.Config.CommandPriorityTransport;
+            if (IsDeliveryTransportSupported(preferred))
+                comboBoxDeliveryTransportSelector.Transport = preferred;
         } // InitDeliveryTransport
+
+        /// <summary>
+        /// With no units, transport support comes from the command type alone; otherwise a
+        /// transport is offered if any one unit supports it, not only if all do.
+        /// </summary>
+        private bool IsDeliveryTransportSupported(Transport transport)
+        {
+            if (MiscUtils.IsArrayNullOrEmpty(Units))
+                return CommandType.IsDeliveryTransportSupported(transport);
+
+            return Units.FirstOrDefault(unit => unit.Device.GetFeatures().IsRemoteCommandSupported(CommandType, transport)) != null;
+        } // IsDeliveryTransportSupported
         
         private void UpdateCheckEditFast()
         {
-            // Fast is offered only for more than one unit over the mobile network. Disabling it
-            // also clears it, so a hidden stale check never reaches CreateCommand.
-            checkEditFast.Enabled = (Units != null) && (Units.Length > 1) && (DeliveryTransport == Transport.MobileNetwork);
+            // Fast is offered only for more than one unit. Disabling it also clears it, so a hidden
+            // stale check never reaches CreateCommand.
+            checkEditFast.Enabled = (Units != null) && (Units.Length > 1);
             if (!checkEditFast.Enabled)
                 checkEditFast.Checked = false;
         } // UpdateCheckEditFast

@@ -107,9 +107,9 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders.ControlOutputs
         }
 
         /// <summary>
-        /// The request-state option is offered only for the Auto, GSM and SatModem transports.
+        /// The request-state option is offered only for the CSD, TCP and Modbus transports.
         /// </summary>
-        private bool IsRequestStateVisible => DeliveryTransport == Transport.Auto || DeliveryTransport == Transport.GSM || DeliveryTransport == Transport.SatModem;
+        private bool IsRequestStateVisible => DeliveryTransport == Transport.CSD || DeliveryTransport == Transport.TCP || DeliveryTransport == Transport.Modbus;
 
         /// <summary>
         /// A stored true is ignored while the box is hidden, so other transports always send false.
