@@ -9,7 +9,7 @@ export HOME="$(mktemp -d)" XDG_CONFIG_HOME= XDG_DATA_HOME=
 runner=$(ls ~/.nuget/packages/nunit.consolerunner/3.16.3/tools/nunit3-console.exe 2>/dev/null || ls "${NUGET_PACKAGES:-/root/.nuget/packages}"/nunit.consolerunner/3.16.3/tools/nunit3-console.exe)
 result="$(mktemp -d)/TestResult.xml"
 status=0
-xvfb-run -a mono "$runner" tests/bin/Debug/RalleLor.GuardTracker.Tests.dll --noheader --result="$result" || status=$?
+xvfb-run -a mono "$runner" tests/bin/Debug/RalleLor.GuardTracker.Tests.dll --noheader --timeout=120000 --result="$result" || status=$?
 python3 - "$result" <<'PY'
 import sys, xml.etree.ElementTree as ET
 run = ET.parse(sys.argv[1]).getroot()
