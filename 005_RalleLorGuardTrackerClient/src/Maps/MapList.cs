@@ -7,6 +7,7 @@ using DevExpress.XtraTab.ViewInfo;
 using RalleLor.GuardTracker.Client.Config;
 using RalleLor.GuardTracker.Client.Utils;
 using RalleLor.GuardTracker.MapControls.ImageBased;
+using RalleLor.GuardTracker.MapControls.Ingit;
 
 namespace RalleLor.GuardTracker.Client.Maps
 {
@@ -33,6 +34,7 @@ namespace RalleLor.GuardTracker.Client.Maps
             // time a MapList is constructed.
             ImageMapControlPlugin imagePlugin = new ImageMapControlPlugin();
             imagePlugin.Initialize(GuardTrackerServices.Instance);
+            new IngitMapControlPlugin().Initialize(GuardTrackerServices.Instance);
         }
         #endregion
 
