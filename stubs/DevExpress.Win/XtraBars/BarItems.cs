@@ -242,6 +242,8 @@ namespace DevExpress.XtraBars
             if (place == LinkPlace.Menu || !(DropDownControl is PopupMenu popup))
                 return base.CreateToolStripItem(place);
             var split = new ToolStripSplitButton { DropDown = popup.CreateDropDown() };
+            // Mono opens an item's drop-down only when it has items already, so they are filled first.
+            split.DropDownOpening += (s, e) => popup.FillDropDown(split.DropDown);
             split.ButtonClick += (s, e) => OnLinkClicked((ToolStripItem)s);
             return split;
         }
@@ -435,14 +437,17 @@ namespace DevExpress.XtraBars
         internal ContextMenuStrip CreateDropDown()
         {
             var strip = new ContextMenuStrip();
-            strip.Opening += (s, e) => {
-                foreach (var old in strip.Items.Cast<ToolStripItem>().ToList())
-                    old.Dispose();
-                strip.Items.Clear();
-                BarItem.FillLinks(strip.Items, links.Where(l => l != null).Select(l => Tuple.Create(l.Item, false)), LinkPlace.Menu);
-                e.Cancel = strip.Items.Count == 0;
-            };
+            strip.Opening += (s, e) => e.Cancel = !FillDropDown(strip);
             return strip;
+        }
+
+        internal bool FillDropDown(ToolStripDropDown strip)
+        {
+            foreach (var old in strip.Items.Cast<ToolStripItem>().ToList())
+                old.Dispose();
+            strip.Items.Clear();
+            BarItem.FillLinks(strip.Items, links.Where(l => l != null).Select(l => Tuple.Create(l.Item, false)), LinkPlace.Menu);
+            return strip.Items.Count != 0;
         }
     }
 }
