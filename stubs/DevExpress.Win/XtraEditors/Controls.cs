@@ -177,13 +177,21 @@ namespace DevExpress.XtraEditors
         SplitPanelVisibility panelVisibility;
         bool horizontal = true;
         int splitterPosition = 100;
+        bool applying;
 
         public SplitContainerControl()
         {
             Controls.Add(split);
             split.Panel1.Controls.Add(Panel1);
             split.Panel2.Controls.Add(Panel2);
-            split.SplitterMoved += (s, e) => splitterPosition = split.SplitterDistance;
+            // Only the user's moves are read back (Mono reports a passing value for a distance set before
+            // layout); SplitterPosition is the fixed panel's size, so with Panel2 fixed it is counted from the far side.
+            split.SplitterMoved += (s, e) =>
+            {
+                if (!applying)
+                    splitterPosition = fixedPanel == SplitFixedPanel.Panel2
+                        ? (horizontal ? split.Width : split.Height) - split.SplitterDistance - split.SplitterWidth : split.SplitterDistance;
+            };
             Size = new Size(400, 300);
             Apply();
         }
@@ -215,7 +223,11 @@ namespace DevExpress.XtraEditors
                 return;
             position = Math.Max(split.Panel1MinSize, Math.Min(max, position));
             if (split.SplitterDistance != position)
+            {
+                applying = true;
                 split.SplitterDistance = position;
+                applying = false;
+            }
         }
 
         protected override void OnResize(EventArgs e)
