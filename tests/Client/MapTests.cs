@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using NUnit.Framework;
 using RalleLor.GuardTracker.Client;
 using RalleLor.GuardTracker.Client.Extensions;
+using RalleLor.GuardTracker.Common.Extensions;
 using RalleLor.GuardTracker.Client.Maps;
 using RalleLor.GuardTracker.Client.Maps.LoadTrack;
 using RalleLor.GuardTracker.Common;
@@ -179,7 +180,7 @@ namespace RalleLor.GuardTracker.Tests.Client
                 return true;
             });
 
-            Assert.That(texts, Does.Contain(GTLocalizer.GetString(GTStringId.MsgFmt_TrackFileLoadedForUnit)));
+            Assert.That(texts, Does.Contain(string.Format(GTLocalizer.GetString(GTStringId.MsgFmt_TrackFileLoadedForUnit), vehicle.GetCaption(), 2)));
             maps.OpenMap(WriteOziMap());
             var item = vehicle.GetMapItem();
             maps.AddToSelectedMapAndShow(item);
