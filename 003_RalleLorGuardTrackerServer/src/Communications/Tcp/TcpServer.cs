@@ -653,8 +653,9 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp
 
 			try
 			{
-				// An empty host name asks for the local host's own addresses.
-				hostAddresses = Dns.GetHostAddresses(string.Empty);                    
+				// An empty host name asks for the local host's own addresses; the loopback address
+				// is offered too (the name may resolve to none of the host's loopback addresses).
+				hostAddresses = Dns.GetHostAddresses(string.Empty).Union(new[] { IPAddress.Loopback }).ToArray();
 			}
 			catch (SocketException e)
 			{
