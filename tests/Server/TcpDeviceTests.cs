@@ -180,7 +180,7 @@ namespace RalleLor.GuardTracker.Tests.Server
                 Assert.That(GetUnitRecords(), Has.Some.Contains(GTLocalizer.GetString(GTStringId.Msg_ConnectionEstablished))
                     .And.Some.Contains(GTLocalizer.GetString(GTStringId.Caption_ExternalPowerOff))
                     .And.Some.Contains(GTLocalizer.GetString(GTStringId.Caption_TestMessageReceived)));
-                Assert.That(client.TcpConnectionChanges.Count(id => id == unitId), Is.EqualTo(2));
+                WaitFor(() => { lock (client.TcpConnectionChanges) return client.TcpConnectionChanges.Count(id => id == unitId) == 2; }, "client told of the connection and its end");
                 Assert.That(client.Records.Where(record => record.UnitId == unitId), Is.Not.Empty);
             }
             finally
