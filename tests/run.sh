@@ -13,6 +13,8 @@ xvfb-run -a mono "$runner" tests/bin/Debug/RalleLor.GuardTracker.Tests.dll --noh
 python3 - "$result" <<'PY'
 import sys, xml.etree.ElementTree as ET
 run = ET.parse(sys.argv[1]).getroot()
-print(f"{run.get('passed')} passed, {run.get('failed')} failed")
+if run.get('passed') is None:
+    print(ET.tostring(run, encoding='unicode')[:2000])
+print(f"{run.get('passed') or 0} passed, {run.get('failed') or 1} failed")
 PY
 exit $status
