@@ -981,6 +981,7 @@ namespace RalleLor.GuardTracker.Client.Forms
 
 					GTClient.Instance.ConnectionManager.InvokeCall(server => server.WorkerServiceManagerService.RestartWorkerServiceAsync(WorkerServiceKind.TcpServer));
 					GTClient.Instance.ConnectionManager.InvokeCall(server => server.WorkerServiceManagerService.RestartWorkerServiceAsync(WorkerServiceKind.HttpServer));
+					GTClient.Instance.ConnectionManager.InvokeCall(server => server.WorkerServiceManagerService.RestartWorkerServiceAsync(WorkerServiceKind.UdpNotifier));
 				}
 			}
 		}
