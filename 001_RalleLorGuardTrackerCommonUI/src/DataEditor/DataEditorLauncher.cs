@@ -11,10 +11,20 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor
     public static class DataEditorLauncher
     {
         /// <summary>
-        /// True when the user closed the editor with OK, so the session holds changes to commit.
+        /// True when the user closed the editor with OK, so the session holds changes the caller
+        /// commits. Where the session supports it, the editor works in a nested unit of work whose
+        /// OK commits into the session only; Cancel leaves the session as it was.
         /// </summary>
         public static bool EditData(IElementSession session, IUnit selectedUnit, Action<Form> layoutHook,
             DataEditorDebugObjectsInfo debugObjectsInfo)
+        {
+            if (!session.IsNestedSupported)
+                return ShowEditor(session, selectedUnit, layoutHook);
+            using (var nestedSession = session.BeginNestedUnitOfWork())
+                return ShowEditor(nestedSession, selectedUnit, layoutHook) && session.HasChanges;
+        }
+
+        private static bool ShowEditor(IElementSession session, IUnit selectedUnit, Action<Form> layoutHook)
         {
             using (var form = new DataEditorForm(session, selectedUnit))
             {
