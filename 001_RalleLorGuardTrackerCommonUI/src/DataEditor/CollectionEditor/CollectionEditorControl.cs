@@ -42,6 +42,13 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.CollectionEditor
             Controls.Add(listPanel);
 
             listBox.SelectedIndexChanged += (sender, e) => propertyGrid.SelectedObject = listBox.SelectedItem;
+            // Mono's list box scrolls its selection into view even while it has no height yet, past
+            // its last item, and then fails to paint: back to the top once it has its size.
+            listBox.SizeChanged += (sender, e) =>
+            {
+                if (listBox.Items.Count > 0 && listBox.TopIndex >= listBox.Items.Count)
+                    listBox.TopIndex = 0;
+            };
             propertyGrid.PropertyValueChanged += (sender, e) => RefreshList();
         }
 
@@ -94,6 +101,8 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.CollectionEditor
             if (List.Contains(element))
                 List.Remove(element);
             RefreshList();
+            // The list box raises no selection change when its last item goes.
+            propertyGrid.SelectedObject = listBox.SelectedItem;
         }
 
         private void RefreshList()
