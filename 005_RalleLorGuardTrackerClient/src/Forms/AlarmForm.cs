@@ -135,11 +135,13 @@ namespace RalleLor.GuardTracker.Client.Forms
 		}
 
 		/// <summary>
-		/// The close box and Alt+F4 are refused until Accept has been pressed.
+		/// The close box and Alt+F4 are refused until Accept has been pressed. Mono closes a modal
+		/// form as soon as the Accept button sets its DialogResult, before the button's Click
+		/// handler runs, so that result counts as accepted too.
 		/// </summary>
 		private void AlarmForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			e.Cancel = !alarmAccepted;
+			e.Cancel = !alarmAccepted && DialogResult != System.Windows.Forms.DialogResult.OK;
 		}
 
 		/// <summary>
