@@ -93,7 +93,7 @@ namespace DevExpress.Skins
 
         SkinManager()
         {
-            foreach (var name in new[] { "DevExpress Style", "Black", "Blue", "Caramel", "Coffee", "Lilian", "Money Twins", "Office 2007 Blue" })
+            foreach (var name in new[] { "DevExpress Style", "Black", "Blue", "Caramel", "Coffee", "Lilian", "Money Twins", "Office 2007 Blue", "McSkin" })
                 Skins.Add(new SkinContainer(name));
         }
 

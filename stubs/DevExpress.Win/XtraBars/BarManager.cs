@@ -250,13 +250,17 @@ namespace DevExpress.XtraBars
         {
             var reader = new StreamReader(stream);
             string line;
+            bool changed = false;
             while ((line = reader.ReadLine()) != null) {
                 var parts = line.Split('\t');
                 var bar = parts.Length == 2 ? Bars.FirstOrDefault(b => b != null && (b.BarName ?? string.Empty) == parts[0]) : null;
-                if (bar != null)
+                if (bar != null && bar.Visible != (parts[1] == "1")) {
                     bar.Visible = parts[1] == "1";
+                    changed = true;
+                }
             }
-            if (initLevel == 0)
+            // the strips are built again only when a bar was shown or hidden
+            if (changed && initLevel == 0)
                 BuildBars();
         }
 
