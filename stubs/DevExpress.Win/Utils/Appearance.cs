@@ -130,6 +130,9 @@ namespace DevExpress.Utils
         {
             if (value == null || value == DBNull.Value)
                 return string.Empty;
+            // A custom format hands the value to the provider's ICustomFormatter.
+            if (FormatType == FormatType.Custom && Format?.GetFormat(typeof(ICustomFormatter)) is ICustomFormatter custom)
+                return custom.Format(FormatString, value, Format);
             if (!string.IsNullOrEmpty(FormatString) && value is IFormattable f) {
                 try {
                     return FormatString.Contains("{") ? string.Format(Format, FormatString, value) : f.ToString(FormatString, Format);

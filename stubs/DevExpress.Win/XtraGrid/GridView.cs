@@ -255,7 +255,11 @@ namespace DevExpress.XtraGrid.Views.Grid
                     continue;
                 if (!OptionsDetail.AllowExpandEmptyDetails && relationList.IsMasterRowEmpty(listIndex, i))
                     continue;
-                result.Add(new Relation { Index = i, Name = name, DisplayName = ex?.GetRelationDisplayName(listIndex, i) ?? name, Node = child });
+                // An empty display name shows the detail view's caption, else the relation name.
+                var displayName = ex?.GetRelationDisplayName(listIndex, i);
+                if (string.IsNullOrEmpty(displayName))
+                    displayName = string.IsNullOrEmpty(((ColumnView)child.LevelTemplate).ViewCaption) ? name : ((ColumnView)child.LevelTemplate).ViewCaption;
+                result.Add(new Relation { Index = i, Name = name, DisplayName = displayName, Node = child });
             }
             return result;
         }
@@ -783,7 +787,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             CellErrorTextNeeded += (s, e) => view.OnCellErrorTextNeeded(e);
             CurrentCellChanged += (s, e) => view.OnCurrentCellChanged();
             ColumnHeaderMouseClick += (s, e) => view.OnColumnHeaderMouseClick(e);
-            RowHeaderMouseClick += (s, e) => view.OnRowHeaderMouseClick(e);
+            // Mono's DataGridView raises no RowHeaderMouseClick; a click on a row header arrives as MouseClick.
+            MouseClick += (s, e) => {
+                var hit = HitTest(e.X, e.Y);
+                if (hit.Type == DataGridViewHitTestType.RowHeader)
+                    view.OnRowHeaderMouseClick(new DataGridViewCellMouseEventArgs(-1, hit.RowIndex, e.X, e.Y, e));
+            };
             ColumnWidthChanged += (s, e) => view.OnColumnWidthChanged(e);
             ColumnDisplayIndexChanged += (s, e) => view.OnColumnDisplayIndexChanged(e);
             RowPostPaint += (s, e) => view.OnRowPostPaint(e);
