@@ -130,6 +130,9 @@ namespace DevExpress.Utils
         {
             if (value == null || value == DBNull.Value)
                 return string.Empty;
+            // A custom format hands every value to the provider's formatter, with or without a format string.
+            if (FormatType == FormatType.Custom && Format?.GetFormat(typeof(ICustomFormatter)) is ICustomFormatter formatter)
+                return formatter.Format(FormatString, value, Format);
             if (!string.IsNullOrEmpty(FormatString) && value is IFormattable f) {
                 try {
                     return FormatString.Contains("{") ? string.Format(Format, FormatString, value) : f.ToString(FormatString, Format);

@@ -255,7 +255,13 @@ namespace DevExpress.XtraGrid.Views.Grid
                     continue;
                 if (!OptionsDetail.AllowExpandEmptyDetails && relationList.IsMasterRowEmpty(listIndex, i))
                     continue;
-                result.Add(new Relation { Index = i, Name = name, DisplayName = ex?.GetRelationDisplayName(listIndex, i) ?? name, Node = child });
+                // The tab shows the list's display name, else the pattern view's caption, else the relation name.
+                var displayName = ex?.GetRelationDisplayName(listIndex, i);
+                if (string.IsNullOrEmpty(displayName))
+                    displayName = ((ColumnView)child.LevelTemplate).ViewCaption;
+                if (string.IsNullOrEmpty(displayName))
+                    displayName = name;
+                result.Add(new Relation { Index = i, Name = name, DisplayName = displayName, Node = child });
             }
             return result;
         }
@@ -535,14 +541,17 @@ namespace DevExpress.XtraGrid.Views.Grid
             SortBy(column, SortColumn == column && !SortDescending);
         }
 
-        internal void OnRowHeaderMouseClick(DataGridViewCellMouseEventArgs e)
+        // A left click on a master row's header opens or closes its details (Mono raises no RowHeaderMouseClick,
+        // so the grid's own clicks are hit-tested).
+        internal void OnGridMouseClick(MouseEventArgs e)
         {
-            if (e.Button != MouseButtons.Left || !HasDetails(e.RowIndex))
+            var hit = grid.HitTest(e.X, e.Y);
+            if (e.Button != MouseButtons.Left || hit.Type != DataGridViewHitTestType.RowHeader || !HasDetails(hit.RowIndex))
                 return;
-            if (IsExpanded(e.RowIndex))
+            if (IsExpanded(hit.RowIndex))
                 CollapseDetails();
             else
-                ExpandMasterRow(e.RowIndex);
+                ExpandMasterRow(hit.RowIndex);
         }
 
         internal void OnColumnWidthChanged(DataGridViewColumnEventArgs e)
@@ -783,7 +792,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             CellErrorTextNeeded += (s, e) => view.OnCellErrorTextNeeded(e);
             CurrentCellChanged += (s, e) => view.OnCurrentCellChanged();
             ColumnHeaderMouseClick += (s, e) => view.OnColumnHeaderMouseClick(e);
-            RowHeaderMouseClick += (s, e) => view.OnRowHeaderMouseClick(e);
+            MouseClick += (s, e) => view.OnGridMouseClick(e);
             ColumnWidthChanged += (s, e) => view.OnColumnWidthChanged(e);
             ColumnDisplayIndexChanged += (s, e) => view.OnColumnDisplayIndexChanged(e);
             RowPostPaint += (s, e) => view.OnRowPostPaint(e);
