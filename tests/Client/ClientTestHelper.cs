@@ -1,11 +1,19 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
+using NUnit.Framework;
 using RalleLor.GuardTracker.Client;
+using RalleLor.GuardTracker.Client.Forms;
+using RalleLor.GuardTracker.Common;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 using RalleLor.GuardTracker.Common.ServiceModel;
 using RalleLor.GuardTracker.Server;
+
+// Every test runs on the one STA thread: under Mono the first control created binds the WinForms
+// synchronization context (and so the client's callbacks) to its thread, whichever test makes it.
+[assembly: Apartment(System.Threading.ApartmentState.STA)]
 
 namespace RalleLor.GuardTracker.Tests.Client
 {
@@ -104,6 +112,102 @@ namespace RalleLor.GuardTracker.Tests.Client
                 .Concat(new[] { form.Text })
                 .Where(text => text != null)
                 .ToArray();
+        }
+
+        /// <summary>
+        /// Saves, the way the data editor does, the vehicle "Truck" (No. 1) in the group "Patrol" and
+        /// the building "Depot" (No. 2) with the responsible "Nowak"; returns their ids.
+        /// </summary>
+        public ObjectId[] CreateUnits()
+        {
+            Server.DataEditorService.BeginUpdateDataModelAsync().GetAwaiter().GetResult();
+            using (var session = DataSessionProvider.CreateClientSession())
+            {
+                var truck = session.CreateElement<IVehicle>();
+                truck.Name = "Truck";
+                truck.Number = 1;
+                var depot = session.CreateElement<IBuilding>();
+                depot.Name = "Depot";
+                depot.Number = 2;
+                var responsible = session.CreateElement<IResponsible>();
+                responsible.Person.Surname = "Nowak";
+                depot.EditorResponsibles.Add(responsible);
+                var group = session.CreateElement<IGroup>();
+                group.Name = "Patrol";
+                group.EditorUnits.Add(truck);
+                session.CommitChanges();
+                Server.DataEditorService.EndUpdateDataModel();
+                return new[] { truck.Id, depot.Id };
+            }
+        }
+
+        /// <summary>
+        /// Opens the main window as the program does after the login (admin) and runs check from its
+        /// message loop once it has loaded (demo-mode message answered); then closes it.
+        /// </summary>
+        public void RunMainForm(Action<MainForm> check)
+        {
+            Assert.That(GTClient.Instance.LoginManager.TryLogin("admin", "admin"), Is.Null);
+            GTClient.Instance.Start(DataSessionProvider);
+            var form = GTClient.Instance.MainForm;
+            Exception failure = null;
+            var step = 0;
+            WhileAnswering(() =>
+            {
+                Application.Run(form);
+                return true;
+            }, forms =>
+            {
+                var messageBox = FindMessageBox(forms);
+                if (step == 0 && messageBox != null)
+                {
+                    messageBox.DialogResult = DialogResult.OK;
+                    step = 1;
+                }
+                else if (step == 1 && messageBox == null && form.Visible)
+                {
+                    step = 2;
+                    Post(form, () =>
+                    {
+                        try
+                        {
+                            check(form);
+                        }
+                        catch (Exception e)
+                        {
+                            failure = e;
+                        }
+                        form.Close();
+                    });
+                }
+                else if (step == 2 && messageBox != null)
+                {
+                    messageBox.DialogResult = DialogResult.Yes;
+                    return true;
+                }
+                return false;
+            });
+            GTClient.Instance.Shutdown();
+            // The finalizers of the closed window's controls run now, not inside the next test's
+            // modal loop (under Mono they may end it).
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            if (failure != null)
+                ExceptionDispatchInfo.Capture(failure).Throw();
+        }
+
+        /// <summary>
+        /// Lets the message loop run until condition holds (at most the given seconds); returns it.
+        /// </summary>
+        public static bool WaitFor(Func<bool> condition, int seconds = 10)
+        {
+            var until = DateTime.Now.AddSeconds(seconds);
+            while (!condition() && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return condition();
         }
 
         public static T FindControl<T>(Control parent, string name) where T : Control
