@@ -285,7 +285,7 @@ namespace DevExpress.XtraGrid.Views.Base
             string text;
             if (column.ColumnEdit != null)
                 text = column.ColumnEdit.GetDisplayText(value);
-            else if (!string.IsNullOrEmpty(column.DisplayFormat.FormatString))
+            else if (!string.IsNullOrEmpty(column.DisplayFormat.FormatString) || column.DisplayFormat.FormatType == FormatType.Custom)
                 text = column.DisplayFormat.FormatValue(value);
             else
                 text = value == null ? string.Empty : Convert.ToString(value, CultureInfo.CurrentCulture);
