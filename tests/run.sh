@@ -9,7 +9,9 @@ export HOME="$(mktemp -d)" XDG_CONFIG_HOME= XDG_DATA_HOME=
 runner=$(ls ~/.nuget/packages/nunit.consolerunner/3.16.3/tools/nunit3-console.exe 2>/dev/null || ls "${NUGET_PACKAGES:-/root/.nuget/packages}"/nunit.consolerunner/3.16.3/tools/nunit3-console.exe)
 result="$(mktemp -d)/TestResult.xml"
 status=0
-xvfb-run -a mono "$runner" tests/bin/Debug/RalleLor.GuardTracker.Tests.dll --noheader --result="$result" || status=$?
+# the GSM modem stand-in's modem-line library lets Mono's SerialPort open its pseudo-terminal
+preload="$(bash stubs/GsmModem/run.sh --lib)"
+xvfb-run -a env LD_PRELOAD="$preload" mono "$runner" tests/bin/Debug/RalleLor.GuardTracker.Tests.dll --noheader --result="$result" || status=$?
 python3 - "$result" <<'PY'
 import sys, xml.etree.ElementTree as ET
 run = ET.parse(sys.argv[1]).getroot()

@@ -395,8 +395,9 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
             var dataLength = pdu.Length / 2 - 1 - scaLength;
 
             var cmd1 = $"AT+CMGS={dataLength}\r";
-            // Ctrl-Z (0x1A) ends the PDU after the modem has prompted with '>'.
-            var cmd2 = pdu + "\x1A";
+            // Ctrl-Z (0x1A) ends the PDU after the modem has prompted with '>'. It is taken from the
+            // code page, whose table on Mono maps the byte 0x1A to another character than U+001A.
+            var cmd2 = pdu + DataEncoding.GetString(new byte[] { 0x1A });
 
             var detectInfo = new DetectInfo { Arrow = true, ErrorCMS = true };
             var rc = await SendCmdAsync(cmd1, readDelayDefault, detectInfo, tryCount: 1, ct: ct);

@@ -23,6 +23,11 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
         private readonly ModemDebugLogger modemDebugLogger;
         private readonly IPortResetter portResetter;
 
+        /// <summary>
+        /// Longest wait of one blocking read; a read ends at the latest this long after Close.
+        /// </summary>
+        private const int ReadSliceTimeout = 500;
+
         private SerialPort serialPort;
         /// <summary>
         /// 1 means closed and 0 means open; the Interlocked calls let IsOpen and Close run from
@@ -53,6 +58,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
                 serialPort = new SerialPort(portName, 19200, Parity.None, 8, StopBits.One);
                 serialPort.DtrEnable = true;
                 serialPort.RtsEnable = true;
+                serialPort.ReadTimeout = ReadSliceTimeout;
                 serialPort.Open();
 
                 // The port is marked open only after SerialPort.Open succeeds; on an exception it
@@ -145,7 +151,10 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
             Task<int> readTask;
             try
             {
-                readTask = serialPort.BaseStream.ReadAsync(buffer, 0, buffer.Length, ct);
+                // Mono's serial stream runs ReadAsync and WriteAsync one at a time (a pending read
+                // holds every write back), and closing the port does not end a blocking read: the
+                // read runs on a pool thread and waits in slices while the port is open.
+                readTask = Task.Run(() => ReadWhileOpen(buffer));
             }
             catch (Exception ex)
             {
@@ -182,6 +191,20 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
                 Close();
                 LogTraceException(ex, "SerialPort.BaseStream.ReadAsync async exception");
                 return -1;
+            }
+        }
+
+        private int ReadWhileOpen(byte[] buffer)
+        {
+            for (;;)
+            {
+                try
+                {
+                    return serialPort.BaseStream.Read(buffer, 0, buffer.Length);
+                }
+                catch (TimeoutException) when (IsOpen)
+                {
+                }
             }
         }
 
