@@ -6,17 +6,20 @@ using System.Reflection;
 using System.Threading;
 using NUnit.Framework;
 using NUnit.Framework.Interfaces;
+using RalleLor.GuardTracker.Common.Commands.Remote;
+using RalleLor.GuardTracker.Common.Commands.Remote.State;
 using RalleLor.GuardTracker.Common.ObjectFactory;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 using RalleLor.GuardTracker.Common.ServiceModel;
 using RalleLor.GuardTracker.Server;
+using RalleLor.GuardTracker.Server.Commands.Remote;
 
 namespace RalleLor.GuardTracker.Tests.Server
 {
     /// <summary>
     /// A device stand-in of stubs/ on a serial line (its run.sh: socat makes a pseudo-terminal, PORT links to it),
     /// started once for the fixture and killed after it; and for each test the server as the client starts it, on
-    /// an empty data folder of its own.
+    /// an empty data folder of its own. The fixtures give each test a minute at most ([Timeout] is not inherited).
     /// </summary>
     public abstract class SerialDeviceTestBase
     {
@@ -70,9 +73,10 @@ namespace RalleLor.GuardTracker.Tests.Server
         {
             if (TestContext.CurrentContext.Result.Outcome.Status == TestStatus.Failed)
                 TestContext.Out.WriteLine(StandInLog);
-            GTServerStartup.CloseAsync().GetAwaiter().GetResult();
+            bool closed = GTServerStartup.CloseAsync().Wait(TimeSpan.FromSeconds(30));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", savedDataHome);
             Directory.Delete(dataHome, true);
+            Assert.That(closed, Is.True, "the server to close");
         }
 
         /// <summary>What the stand-in wrote to its standard error (each command or packet it answered).</summary>
@@ -91,6 +95,18 @@ namespace RalleLor.GuardTracker.Tests.Server
         {
             var services = (IServiceProvider)typeof(GTServer).GetField("serviceProvider", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server);
             return (T)services.GetService(typeof(T));
+        }
+
+        /// <summary>A remote command as a task gets it from the queue; its state changes go nowhere.</summary>
+        protected class CommandData : ITaskRemoteCommandData
+        {
+            public CommandData(RemoteCommand command) => Command = command;
+            public RemoteCommand Command { get; }
+            public void SetCommandStateStart(bool online) { }
+            public void SetCommandStateFinish(FinishStatus finishStatus, string failedReason) { }
+            public void SetCommandStateProgress(double value) { }
+            public void SetCommandStateOnline(bool value) { }
+            public void SetCommandStateCancelling() { }
         }
 
         protected IRecord[] ReadRecords()
