@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Ports;
 using System.Threading;
 using System.Threading.Tasks;
@@ -154,7 +155,8 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
                 // Mono's serial stream runs ReadAsync and WriteAsync one at a time (a pending read
                 // holds every write back), and closing the port does not end a blocking read: the
                 // read runs on a pool thread and waits in slices while the port is open.
-                readTask = Task.Run(() => ReadWhileOpen(buffer));
+                Stream stream = serialPort.BaseStream;
+                readTask = Task.Run(() => ReadWhileOpen(stream, buffer));
             }
             catch (Exception ex)
             {
@@ -194,13 +196,13 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
             }
         }
 
-        private int ReadWhileOpen(byte[] buffer)
+        private int ReadWhileOpen(Stream stream, byte[] buffer)
         {
             for (;;)
             {
                 try
                 {
-                    return serialPort.BaseStream.Read(buffer, 0, buffer.Length);
+                    return stream.Read(buffer, 0, buffer.Length);
                 }
                 catch (TimeoutException) when (IsOpen)
                 {
