@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Ports;
 using System.Threading;
 using System.Threading.Tasks;
@@ -22,6 +23,11 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
         private readonly string portName;
         private readonly ModemDebugLogger modemDebugLogger;
         private readonly IPortResetter portResetter;
+
+        /// <summary>
+        /// Longest wait of one blocking read; a read ends at the latest this long after Close.
+        /// </summary>
+        private const int ReadSliceTimeout = 500;
 
         private SerialPort serialPort;
         /// <summary>
@@ -53,6 +59,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
                 serialPort = new SerialPort(portName, 19200, Parity.None, 8, StopBits.One);
                 serialPort.DtrEnable = true;
                 serialPort.RtsEnable = true;
+                serialPort.ReadTimeout = ReadSliceTimeout;
                 serialPort.Open();
 
                 // The port is marked open only after SerialPort.Open succeeds; on an exception it
@@ -145,7 +152,11 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
             Task<int> readTask;
             try
             {
-                readTask = serialPort.BaseStream.ReadAsync(buffer, 0, buffer.Length, ct);
+                // Mono's serial stream runs ReadAsync and WriteAsync one at a time (a pending read
+                // holds every write back), and closing the port does not end a blocking read: the
+                // read runs on a pool thread and waits in slices while the port is open.
+                Stream stream = serialPort.BaseStream;
+                readTask = Task.Run(() => ReadWhileOpen(stream, buffer));
             }
             catch (Exception ex)
             {
@@ -182,6 +193,20 @@ namespace RalleLor.GuardTracker.Server.Communications.Gsm.Hardware
                 Close();
                 LogTraceException(ex, "SerialPort.BaseStream.ReadAsync async exception");
                 return -1;
+            }
+        }
+
+        private int ReadWhileOpen(Stream stream, byte[] buffer)
+        {
+            for (;;)
+            {
+                try
+                {
+                    return stream.Read(buffer, 0, buffer.Length);
+                }
+                catch (TimeoutException) when (IsOpen)
+                {
+                }
             }
         }
 
