@@ -11,10 +11,15 @@ result="$(mktemp -d)/TestResult.xml"
 status=0
 # the GSM modem stand-in's modem-line library lets Mono's SerialPort open its pseudo-terminal
 preload="$(bash stubs/GsmModem/run.sh --lib)"
-xvfb-run -a env LD_PRELOAD="$preload" mono "$runner" tests/bin/Debug/RalleLor.GuardTracker.Tests.dll --noheader --timeout=120000 --result="$result" || status=$?
+# in process: under Mono the runner's separate agent may quit before it answers the runner's
+# stop call, and that lost answer throws away the whole run's results
+xvfb-run -a env LD_PRELOAD="$preload" mono "$runner" tests/bin/Debug/RalleLor.GuardTracker.Tests.dll --noheader --inprocess --timeout=120000 --result="$result" || status=$?
 python3 - "$result" <<'PY'
 import sys, xml.etree.ElementTree as ET
-run = ET.parse(sys.argv[1]).getroot()
+try:
+    run = ET.parse(sys.argv[1]).getroot()
+except (OSError, ET.ParseError):
+    run = ET.Element('test-run')
 if run.get('passed') is None:
     print(ET.tostring(run, encoding='unicode')[:2000])
 print(f"{run.get('passed') or 0} passed, {run.get('failed') or 1} failed")
