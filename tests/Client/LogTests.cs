@@ -1,11 +1,17 @@
 using System;
+using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using NUnit.Framework;
 using RalleLor.GuardTracker.Client;
 using RalleLor.GuardTracker.Client.Forms;
+using RalleLor.GuardTracker.Client.Logging;
+using RalleLor.GuardTracker.Client.Maps;
 using RalleLor.GuardTracker.Client.Logging.RecordVirtualization;
 using RalleLor.GuardTracker.Common;
 using RalleLor.GuardTracker.Common.Config;
@@ -17,7 +23,8 @@ namespace RalleLor.GuardTracker.Tests.Client
 {
     /// <summary>
     /// The log panel of the main window: the records the server reports while it runs, and the
-    /// records its filters select from a database holding records of several kinds.
+    /// records its filters select from a database holding records of several kinds, and a record's
+    /// points shown on a map in its window.
     /// </summary>
     [TestFixture]
     [Apartment(ApartmentState.STA)]
@@ -136,6 +143,54 @@ namespace RalleLor.GuardTracker.Tests.Client
                 form.Explorer.SelectedUnitId = ids[0];
                 Assert.That(GetShownMessages(form), Is.EqualTo(new[] { "Track", "Truck state" }), "selected unit, following the explorer");
             });
+        }
+
+        [Test]
+        public void ShowOnMap_RecordWithPoints_OnAMapOpenedInItsWindow_CentresOnTheLastPoint()
+        {
+            var ids = client.CreateUnits();
+            var now = DateTime.Now;
+            using (var session = client.DataSessionProvider.CreateClientSession())
+            {
+                var record = session.CreateElement<IRecord>();
+                record.Unit = session.GetElement<IUnit>(ids[0]);
+                record.Message = "Track";
+                record.RecordType = RecordType.Gps;
+                record.PointsCount = 2;
+                for (int i = 0; i < 2; i++)
+                {
+                    var point = session.CreateElement<IGeoPoint>();
+                    point.TimeStamp = now.AddMinutes(i - 2);
+                    point.Latitude = 55.73 + 0.01 * i;
+                    point.Longitude = 37.52 + 0.02 * i;
+                    point.Unit = record.Unit;
+                    point.Record = record;
+                }
+                session.CommitChanges();
+            }
+            string folder = Path.Combine(Path.GetTempPath(), "gt-logmap-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+
+            client.RunMainForm(form =>
+            {
+                var view = (GridView)ClientTestHelper.FindControl<GridControl>(form.Log, "gridControl").MainView;
+                view.FocusedRowHandle = view.GetRowHandle(GetShownMessages(form).ToList().IndexOf("Track"));
+                form.Log.Controls.OfType<ToolStrip>().SelectMany(strip => strip.Items.Cast<ToolStripItem>())
+                    .Single(item => item.Text == GTLocalizer.GetString(GTStringId.MenuCmd_ShowOnMap)).PerformClick();
+                var mapForm = Application.OpenForms.OfType<LogMapForm>().Single();
+                Assert.That(mapForm.Text, Is.EqualTo("Track"));
+
+                // the window's own Open map, as after its file dialog
+                typeof(MapControl).GetMethod("OpenMap", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mapForm.Map, new object[] { MapTests.WriteOziMap(folder) });
+                MapControl map = mapForm.Map;
+                Point last = map.CalcScreenPoint(map.MapItemList.GetTrack(map.MapItemList.Single()).LastPoint, true);
+                Rectangle bounds = map.MapClientBounds;
+                Assert.That(bounds.Width, Is.GreaterThan(100), "drawn at a real scale");
+                Assert.That(Math.Abs(last.X - (bounds.Left + bounds.Right) / 2), Is.LessThanOrEqualTo(1));
+                Assert.That(Math.Abs(last.Y - (bounds.Top + bounds.Bottom) / 2), Is.LessThanOrEqualTo(1));
+                mapForm.Close();
+            });
+            Directory.Delete(folder, true);
         }
     }
 }

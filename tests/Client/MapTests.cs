@@ -12,6 +12,7 @@ using RalleLor.GuardTracker.Client;
 using RalleLor.GuardTracker.Client.Extensions;
 using RalleLor.GuardTracker.Common.Extensions;
 using RalleLor.GuardTracker.Client.Maps;
+using RalleLor.GuardTracker.Client.Maps.CoordinatePresentation;
 using RalleLor.GuardTracker.Client.Maps.LoadTrack;
 using RalleLor.GuardTracker.Common;
 using RalleLor.GuardTracker.Common.Localization;
@@ -57,7 +58,10 @@ namespace RalleLor.GuardTracker.Tests.Client
             return GTClient.Instance.MainForm.Maps;
         }
 
-        private string WriteOziMap()
+        /// <summary>
+        /// A 400 × 300 Ozi map of 55.716–55.766 N, 37.5–37.6 E in the folder.
+        /// </summary>
+        internal static string WriteOziMap(string folder)
         {
             using (var image = new Bitmap(400, 300))
                 image.Save(Path.Combine(folder, "test.png"), ImageFormat.Png);
@@ -85,7 +89,7 @@ namespace RalleLor.GuardTracker.Tests.Client
             MapList maps = StartMainForm();
             int saved = GTClient.Instance.Config.MapInfoList.Count;
 
-            maps.OpenMap(WriteOziMap());
+            maps.OpenMap(WriteOziMap(folder));
             maps.OpenMap(chartFile);
 
             Assert.That(maps.GetMapControls().Select(map => map.GetMapTitle()), Is.EqualTo(new[] { "Test map", "Test chart (1:50000)" }));
@@ -120,7 +124,7 @@ namespace RalleLor.GuardTracker.Tests.Client
                 vehicleId = vehicle.Id;
             }
             MapList maps = StartMainForm();
-            maps.OpenMap(WriteOziMap());
+            maps.OpenMap(WriteOziMap(folder));
             var buildingItem = GTClient.Instance.ObjectManager.GetUnitById(buildingId).GetMapItem();
             var vehicleItem = GTClient.Instance.ObjectManager.GetUnitById(vehicleId).GetMapItem();
 
@@ -134,6 +138,15 @@ namespace RalleLor.GuardTracker.Tests.Client
             maps.RemoveFromSelectedMap(vehicleItem);
             Assert.That(maps.IsOnSelectedMap(vehicleItem), Is.False);
             Assert.That(maps.IsOnSelectedMap(buildingItem), Is.True);
+        }
+
+        [Test]
+        public void DegreesMinutesSeconds_RoundsOnceAtTheShownPrecision_SoSecondsCarryIntoMinutes()
+        {
+            var strategy = new CoordinateDegreesMinutesSecondsDisplayStrategy();
+            Assert.That(strategy.LatitudeToString(59 + 56 / 60.0), Is.EqualTo("59° 56' 00.0000\" N"));
+            Assert.That(strategy.LongitudeToString(-(30 + 5 / 60.0)), Is.EqualTo("30° 05' 00.0000\" W"));
+            Assert.That(strategy.LatitudeToString(55.7558), Is.EqualTo("55° 45' 20.8800\" N"));
         }
 
         [Test]
@@ -181,7 +194,7 @@ namespace RalleLor.GuardTracker.Tests.Client
             });
 
             Assert.That(texts, Does.Contain(string.Format(GTLocalizer.GetString(GTStringId.MsgFmt_TrackFileLoadedForUnit), vehicle.GetCaption(), 2)));
-            maps.OpenMap(WriteOziMap());
+            maps.OpenMap(WriteOziMap(folder));
             var item = vehicle.GetMapItem();
             maps.AddToSelectedMapAndShow(item);
             Assert.That(Coordinates(maps.SelectedMap.MapItemList.GetTrack(item)), Is.EqualTo(new[] { new[] { 55.752, 37.535 }, new[] { 55.76, 37.55 } }));

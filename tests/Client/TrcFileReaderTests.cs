@@ -47,6 +47,8 @@ namespace RalleLor.GuardTracker.Tests.Client
             Assert.That(points[0].Latitude, Is.EqualTo(-55.752).Within(1e-9));
             Assert.That(points[0].Longitude, Is.EqualTo(37.535).Within(1e-9));
             Assert.That(points[0].Speed, Is.EqualTo(18.52).Within(1e-9));
+            Assert.That(points[0].Altitude, Is.EqualTo(150.0));
+            Assert.That(points[0].Course, Is.Null);
             Assert.That(points[0].TimeStamp.ToUniversalTime(), Is.EqualTo(new DateTime(2026, 12, 14, 10, 15, 0, DateTimeKind.Utc)));
             Assert.That(points[1].Latitude, Is.EqualTo(55.76).Within(1e-9));
             Assert.That(points[1].Longitude, Is.EqualTo(-37.55).Within(1e-9));

@@ -28,10 +28,18 @@ namespace RalleLor.GuardTracker.Tests.Maps
         }
 
         [Test]
-        public void CalibratedMap_ConvertsAPixelToItsCoordinatesAndBack()
+        public void CalibratedMap_DrawsIts24BitImage_ConvertsAPixelToItsCoordinatesAndBack()
         {
-            using (var image = new Bitmap(400, 300))
+            // an ordinary 24-bit image: red left half, blue right half
+            using (var image = new Bitmap(400, 300, PixelFormat.Format24bppRgb))
+            {
+                using (var graphics = Graphics.FromImage(image))
+                {
+                    graphics.Clear(Color.Red);
+                    graphics.FillRectangle(Brushes.Blue, 200, 0, 200, 300);
+                }
                 image.Save(Path.Combine(folder, "test.png"), ImageFormat.Png);
+            }
             string mapFile = Path.Combine(folder, "test.map");
             // the image path is one of another machine: the image is found next to the .map
             File.WriteAllLines(mapFile, new[]
@@ -53,6 +61,11 @@ namespace RalleLor.GuardTracker.Tests.Maps
                 // at the initial zoom (1:1, no scrolling) map pixel (200, 150) is that far from the map's corner
                 Rectangle bounds = map.MapClientBounds;
                 Assert.That(bounds.Size, Is.EqualTo(new Size(400, 300)));
+                using (Bitmap picture = MapTestHelper.Paint((Control)map))
+                {
+                    Assert.That(picture.GetPixel(bounds.X + 50, bounds.Y + 100).ToArgb(), Is.EqualTo(Color.Red.ToArgb()));
+                    Assert.That(picture.GetPixel(bounds.X + 350, bounds.Y + 250).ToArgb(), Is.EqualTo(Color.Blue.ToArgb()));
+                }
                 var point = new Point(bounds.X + 200, bounds.Y + 150);
                 GeoPoint geoPoint = map.GeoPointFromPoint(point);
                 Assert.That(geoPoint.Latitude, Is.EqualTo(55.7416).Within(1e-4));

@@ -1041,7 +1041,9 @@ namespace RalleLor.GuardTracker.Client.Maps
 			
 		private void RestoreScaleAndCenter()
 		{
-			mapControl.RawScaleFactor = mapInfo.Scale;
+			// A scale of 0 (a fresh MapConfig) means no saved view yet, so the map keeps its own.
+			if(mapInfo.Scale != 0)
+				mapControl.RawScaleFactor = mapInfo.Scale;
 			SetGeoCenter(mapInfo.CenterLatitude, mapInfo.CenterLongitude);
 		}
 

@@ -131,8 +131,8 @@ namespace RalleLor.GuardTracker.Client.Maps
                 Double.TryParse(Encoding.ASCII.GetString(content, index + 41, 5), NumberStyles.Number,
                     CultureInfo.InvariantCulture, out altitude);
                 geoPointList.Add(new GeoPoint(serverDateTimeUTC, lat, lon,
-                    null, double.IsNaN(speedKmPerHour) ? (double?)null : speedKmPerHour,
-                    double.IsNaN(altitude) ? (double?)null : altitude));
+                    double.IsNaN(altitude) ? (double?)null : altitude,
+                    double.IsNaN(speedKmPerHour) ? (double?)null : speedKmPerHour, null));
             }
             return geoPointList.ToArray();
         }

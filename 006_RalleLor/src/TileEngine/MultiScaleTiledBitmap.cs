@@ -84,8 +84,10 @@ namespace RalleLor.TileEngine {
         }
         protected internal virtual TiledBitmap CreateSourceImage(Bitmap bitmap) {
             // The bits stay locked while tiles are cut, because the factory reads straight from
-            // Scan0.
-            BitmapData bitmapData = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, bitmap.PixelFormat);
+            // Scan0. Non-indexed images are read as 32-bit ARGB, the format Mono's GDI+ wraps
+            // straight (a wrapped 24-bit tile is read misaligned).
+            PixelFormat format = (bitmap.PixelFormat & PixelFormat.Indexed) != 0 ? bitmap.PixelFormat : PixelFormat.Format32bppArgb;
+            BitmapData bitmapData = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, format);
             try {
                 TiledBitmap tiledBitmap = new PackedTiledBitmap(bitmap.Size, defaultTileSize);
                 BitmapTileFactory bitmapTileFactory = new PackedBitmapTileFactory(defaultTileSize, bitmapData, bitmap.Palette);

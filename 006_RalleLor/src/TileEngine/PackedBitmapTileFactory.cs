@@ -21,8 +21,8 @@ namespace RalleLor.TileEngine {
 
         public override BitmapTile CreateTile(int hTileIndex, int vTileIndex, int tileWidth, int tileHeight) {
             int bytesPerPixel = Image.GetPixelFormatSize(bitmapData.PixelFormat) / 8;
-            // The full image stride is kept so rows step through the source. Example at 24 bpp
-            // with stride 3072: tile (2, 1) of 256 starts at 786432 + 1536 = 787968.
+            // The full image stride is kept so rows step through the source. Example at 32 bpp
+            // with stride 4096: tile (2, 1) of 256 starts at 1048576 + 2048 = 1050624.
             long dataOffset = vTileIndex * TileSize * bitmapData.Stride + hTileIndex * TileSize * bytesPerPixel;
             IntPtr tileStartPtr = new IntPtr(bitmapData.Scan0.ToInt64() + dataOffset);
             // This wrapper points into the locked memory and is disposed on return, so the tile

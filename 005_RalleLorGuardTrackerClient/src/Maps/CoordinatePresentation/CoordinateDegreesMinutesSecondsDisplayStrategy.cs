@@ -39,14 +39,15 @@ namespace RalleLor.GuardTracker.Client.Maps.CoordinatePresentation
 			if (!value.HasValue)
 				return string.Empty;
 
-			// The hemisphere is already in the suffix, so only the magnitude is split.
-			value = Math.Abs(value.Value);
+			// The hemisphere is already in the suffix, so only the magnitude is split. It is rounded
+			// once, to the seconds' four decimals shown, before the split, so 59.9999999 seconds
+			// carry into the minutes instead of showing as 60.
+			value = Math.Round(Math.Abs(value.Value) * 3600, 4);
 
-			var degrees = Math.Floor(value.Value);
-			value = value - degrees;
-			var minutes = Math.Floor(value.Value * 60);
-			value = value - minutes / 60;
-			var seconds = value.Value * 3600;
+			var degrees = Math.Floor(value.Value / 3600);
+			value = value - degrees * 3600;
+			var minutes = Math.Floor(value.Value / 60);
+			var seconds = value.Value - minutes * 60;
 
 			// For example 55.7558 gives 55° 45' 20.8800" with the suffix.
 			return $"{(int)degrees}° {(int)minutes:00}' {seconds:00.0000}\" {suffix}";
