@@ -6,7 +6,8 @@ using System.Text;
 namespace GuardTracker.Stubs.TrackerDevice
 {
     /// <summary>
-    /// What the device reports in its state block (bytes 1-27 of a state or events message).
+    /// What the device reports in its state block (bytes 1-27 of a state or events message) and in its relay
+    /// connection state.
     /// </summary>
     public sealed class DeviceState
     {
@@ -21,6 +22,8 @@ namespace GuardTracker.Stubs.TrackerDevice
         public sbyte? Temperature = 25;               // null: not valid
         public float? Balance = 100f;                 // null: not valid
         public bool CaseOpen;
+        public bool RelayConnected;
+        public string RelayUsername = "", RelayPassword = ""; // letters and digits, up to 16 each
 
         internal void WriteTo(byte[] message)
         {
@@ -49,6 +52,7 @@ namespace GuardTracker.Stubs.TrackerDevice
         public static readonly byte[] DeviceInfoRequest = { 0x01, 0x01 };
         public static readonly byte[] DeviceInfoAck = { 0x01, 0x0B, 0x00 };
         public static readonly byte[] Ok = { 0x00, 0x01 };
+        public static readonly byte[] RelayConnectionStateRequest = { 0x01, 0x12 };
 
         public static byte[] PingPeriod(byte minutes) => new byte[] { 0x10, minutes };
 
@@ -98,6 +102,20 @@ namespace GuardTracker.Stubs.TrackerDevice
             message[28] = message[45] = message[62] = 4;
             message[79] = (byte)eventIds.Length;
             eventIds.CopyTo(message, 80);
+            return message;
+        }
+
+        /// <summary>
+        /// 36 bytes: 13, the relay connection flag (bit 0) and the relay login, user name @2 and password @19,
+        /// each in a zero-terminated field of 17 bytes.
+        /// </summary>
+        public static byte[] RelayConnectionState(DeviceState state)
+        {
+            var message = new byte[36];
+            message[0] = 0x13;
+            message[1] = (byte)(state.RelayConnected ? 1 : 0);
+            PutString(message, 2, state.RelayUsername, 16);
+            PutString(message, 19, state.RelayPassword, 16);
             return message;
         }
 

@@ -1,6 +1,7 @@
 // Device stand-in (stubs/TrackerDevice): a tracking device of the GT protocol family that connects to the server's
-// TCP port and speaks the dialogue of Communications/Tcp (AuthenticatingTask, LongDutyTask): ping, ping period,
-// device info, acknowledgements and event batches, each message one version-1 packet of the native codec stand-in.
+// TCP port and speaks the dialogue of Communications/Tcp (AuthenticatingTask, GetRelayConnectionStateTask,
+// LongDutyTask): ping, ping period, device info, acknowledgements, the relay connection state when the server asks
+// for it and event batches, each message one version-1 packet of the native codec stand-in.
 using System;
 using System.IO;
 using System.Net.Sockets;
@@ -35,7 +36,8 @@ namespace GuardTracker.Stubs.TrackerDevice
 
         /// <summary>
         /// Ping, ping period and device info; true when the server acknowledged the device info (with the key) and
-        /// the device confirmed, false when the server closed the connection instead.
+        /// the device confirmed (and answered the relay connection state request that follows for a unit whose
+        /// device has a relay connection), false when the server closed the connection instead.
         /// </summary>
         public bool Handshake(string imei, byte pingMinutes)
         {
@@ -46,7 +48,26 @@ namespace GuardTracker.Stubs.TrackerDevice
                 return false;
             Expect(answer, DeviceMessages.DeviceInfoAck);
             Send(DeviceMessages.ReturnCodeOk);
+            AnswerRelayConnectionStateRequest();
             return true;
+        }
+
+        /// <summary>
+        /// The server asks at once or not at all (then it waits for the device's messages).
+        /// </summary>
+        private void AnswerRelayConnectionStateRequest()
+        {
+            byte[] request;
+            try
+            {
+                request = Receive(2000);
+            }
+            catch (TimeoutException)
+            {
+                return;
+            }
+            Expect(request, DeviceMessages.RelayConnectionStateRequest);
+            Send(DeviceMessages.RelayConnectionState(State));
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ using NUnit.Framework;
 using RalleLor.GuardTracker.Common;
 using RalleLor.GuardTracker.Common.Communications.Tcp;
 using RalleLor.GuardTracker.Common.Config;
+using RalleLor.GuardTracker.Common.Extensions;
 using RalleLor.GuardTracker.Common.Localization;
 using RalleLor.GuardTracker.Common.Logging;
 using RalleLor.GuardTracker.Common.ObjectFactory;
@@ -151,8 +152,10 @@ namespace RalleLor.GuardTracker.Tests.Server
                 var tcpService = (ITcpServerService)tcpServer;
                 using (TrackerDevice device = Connect(TestKey))
                 {
+                    device.State.RelayUsername = "relay1";
                     Assert.That(device.Handshake(Imei, 1), Is.True);
                     WaitFor(() => tcpService.GetUnitTcpState(unitId).Connected, "unit connected");
+                    WaitFor(() => server.UnitService.GetRelayConnectionState(unitId).Username == "relay1", "relay connection state");
 
                     device.State.ExternalPower = false;
                     device.SendEvents(19, 28);
@@ -212,7 +215,7 @@ namespace RalleLor.GuardTracker.Tests.Server
                 {
                     IUnit unit = session.GetElements<IUnit>().GetUnitByImei(info.DeviceInfo.Imei);
                     await handler.HandleIncomingInfoAsync(unit, null, info, Direction.Incoming, ct);
-                    var channelId = new ChannelId(unit.Id, info.DeviceInfo.Imei, info.DeviceInfo.GTVersionCode, false, tcpMessage.RelayProto, info.DeviceInfo.HasLocation);
+                    var channelId = new ChannelId(unit.Id, info.DeviceInfo.Imei, info.DeviceInfo.GTVersionCode, unit.Device.GetFeatures().RelayConn, tcpMessage.RelayProto, info.DeviceInfo.HasLocation);
                     return Tuple.Create(TestKey, channelId);
                 }
             }
