@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -7,10 +8,12 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using GuardTracker.Stubs.TrackerDevice;
 using Microsoft.Extensions.DependencyInjection;
 using NUnit.Framework;
 using RalleLor.GuardTracker.Common.Config;
 using RalleLor.GuardTracker.Common.Logging;
+using RalleLor.GuardTracker.Common.ObjectFactory;
 using RalleLor.GuardTracker.Common.ObjectModel;
 using RalleLor.GuardTracker.Common.ObjectModel.Interfaces;
 using RalleLor.GuardTracker.Common.ServiceModel;
@@ -19,6 +22,9 @@ using RalleLor.GuardTracker.Data.DatabaseService;
 using RalleLor.GuardTracker.Server;
 using RalleLor.GuardTracker.Server.Communications.Http;
 using RalleLor.GuardTracker.Server.Communications.Http.Json.Info;
+using RalleLor.GuardTracker.Server.Parsing;
+using RalleLor.GuardTracker.Server.Parsing.IncomingInfo;
+using RalleLor.GuardTracker.Server.Units;
 
 namespace RalleLor.GuardTracker.Tests.Server
 {
@@ -152,7 +158,7 @@ namespace RalleLor.GuardTracker.Tests.Server
         }
 
         [Test]
-        public void PastTheGate_Commands_AnswerUnreadUnits_StateAndEvents_AckClearsTheUnreadMark()
+        public void PastTheGate_Commands_AnswerUnreadUnits_StateAndEvents_AckClearsTheUnreadMark_ArmEventFromAGTDeviceGivesItsSource()
         {
             Assert.That(Handle("{\"Command\":\"GetUnitsUnread\"}"), Is.EqualTo("{\"Numbers\":[7]}"));
 
@@ -166,6 +172,14 @@ namespace RalleLor.GuardTracker.Tests.Server
             Assert.That(Handle("{\"Command\":\"AckEvents\",\"IDs\":[" + ids + "]}"), Is.EqualTo("{\"Status\":{\"Code\":0,\"Description\":\"ok\"}}"));
             Assert.That(Handle("{\"Command\":\"GetUnitsUnread\"}"), Is.EqualTo("{\"Numbers\":[]}"));
             Assert.That(Handle("{\"Command\":\"GetStateAndEvents\",\"Number\":7}"), Does.Not.Contain("Events"));
+
+            using (IElementSession session = GetService<IDataSessionProvider>().CreateServerSession())
+            {
+                IUnit unit = session.GetElements<IUnit>().Single();
+                IncomingInfoBase info = ParseHelper.ParseTcp(DeviceMessages.Events(new DeviceState(), 16), true, false, unit);
+                ((IServiceIncomingInfoHandler)GetService<IncomingInfoHandler>()).HandleIncomingInfoAsync(unit, null, info, Direction.Incoming, CancellationToken.None).GetAwaiter().GetResult();
+            }
+            Assert.That(Handle("{\"Command\":\"GetStateAndEvents\",\"Number\":7}"), Does.Contain("\"Source\":{\"Type\":\"Keypad\"}").And.Contain("\"Type\":\"Arm\"}]"));
         }
 
         [Test]

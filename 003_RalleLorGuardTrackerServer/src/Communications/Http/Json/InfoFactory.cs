@@ -337,6 +337,48 @@ namespace RalleLor.GuardTracker.Server.Communications.Http.Json
                     return "Call";
                 case ArmDisarmSource.Shell:
                     return "Shell";
+                case ArmDisarmSource.Logic:
+                    return "Logic";
+                case ArmDisarmSource.USBStick:
+                    return "USBStick";
+                case ArmDisarmSource.SMSAlchemy:
+                    return "SMSAlchemy";
+                case ArmDisarmSource.SMSGuardTracker:
+                    return "SMSGuardTracker";
+                case ArmDisarmSource.Keypad:
+                    return "Keypad";
+                case ArmDisarmSource.Voice:
+                    return "Voice";
+                case ArmDisarmSource.Phone:
+                    return "Phone";
+                case ArmDisarmSource.Key:
+                    return "Key";
+                case ArmDisarmSource.Command:
+                    return "Command";
+                case ArmDisarmSource.Touchpad:
+                    return "Touchpad";
+                case ArmDisarmSource.CallRequest:
+                    return "CallRequest";
+                case ArmDisarmSource.Pult:
+                    return "Pult";
+                case ArmDisarmSource.Application:
+                    return "Application";
+                case ArmDisarmSource.Schedule:
+                    return "Schedule";
+                case ArmDisarmSource.Ign:
+                    return "Ign";
+                case ArmDisarmSource.InternalComputer:
+                    return "InternalComputer";
+                case ArmDisarmSource.IButton:
+                    return "IButton";
+                case ArmDisarmSource.Rss:
+                    return "Rss";
+                case ArmDisarmSource.RfSignal:
+                    return "RfSignal";
+                case ArmDisarmSource.MobilePhone:
+                    return "MobilePhone";
+                case ArmDisarmSource.Token:
+                    return "Token";
                 default:
                     throw new InternalException();
                 }
