@@ -174,10 +174,11 @@ namespace RalleLor.GuardTracker.Tests.Client
         }
 
         [Test]
-        public void AutopollPage_AddsPatternCommandFromItsBuilder_OkStoresPeriodAndPatterns()
+        public void BackupPeriodTypedAtItsMinimum_AutopollPatternCommandFromItsBuilder_OkStoresThem()
         {
             GTClient.Instance.Start(client.DataSessionProvider);
             var step = 0;
+            decimal shownBackupPeriod = 0;
             var result = ClientTestHelper.WhileAnswering(() =>
             {
                 using (var settings = new FormSettings())
@@ -191,6 +192,10 @@ namespace RalleLor.GuardTracker.Tests.Client
                     case 0:
                         if (settings == null)
                             return false;
+                        // "Back up every" opens at its minimum, 1 day; 3 is typed into it
+                        var backupPeriod = ClientTestHelper.FindControl<SpinEdit>(settings, "spinEditDbBackupPeriod");
+                        shownBackupPeriod = backupPeriod.Value;
+                        backupPeriod.Controls.OfType<NumericUpDown>().Single().Text = "3";
                         ClientTestHelper.FindControl<XtraTabControl>(settings, "tabControl").SelectedTabPage =
                             ClientTestHelper.FindControl<XtraTabPage>(settings, "tabPageAutopoll");
                         ClientTestHelper.FindControl<CheckEdit>(settings, "checkEditEnabled").Checked = true;
@@ -217,6 +222,8 @@ namespace RalleLor.GuardTracker.Tests.Client
 
             var stored = ReadStoredConfig().AutopollConfig;
             Assert.That(result, Is.EqualTo(DialogResult.OK));
+            Assert.That(shownBackupPeriod, Is.EqualTo(1));
+            Assert.That(ReadStoredConfig().DatabaseSrvConfig.BackupPeriod.TotalDays, Is.EqualTo(3));
             Assert.That(stored.AutopollEnabled, Is.True);
             Assert.That(stored.AutopollPeriod.TotalMinutes, Is.EqualTo(7));
             Assert.That(stored.PatternCommands.Select(command => command.Type), Is.EqualTo(new[] { RemoteCommandType.SyncTime }));

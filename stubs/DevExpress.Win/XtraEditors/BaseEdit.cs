@@ -13,6 +13,12 @@ namespace DevExpress.XtraEditors
     {
         Control inner;
 
+        // As in DevExpress, a control without a controller of its own asks the default one for its tool tips.
+        public BaseControl()
+        {
+            ToolTipController.DefaultController.Watch(this);
+        }
+
         internal Control Inner => inner;
 
         protected override Size DefaultSize => new Size(100, 20);

@@ -72,6 +72,7 @@ namespace DevExpress.XtraEditors
         {
             var spin = new NumericUpDown();
             spin.ValueChanged += (s, e) => { if (!IsUpdatingDisplay) SetEditValue(spin.Value, true); };
+            spin.Leave += (s, e) => RefreshDisplay();
             return spin;
         }
 
@@ -116,9 +117,16 @@ namespace DevExpress.XtraEditors
                 spin.DecimalPlaces = Math.Min(10, Scale(v));
             if (spin.Value != v)
                 spin.Value = v;
+            spin.Text = v.ToString("F" + spin.DecimalPlaces, CultureInfo.CurrentCulture);
         }
 
-        internal override void OnInnerTextChanged() { }
+        // A typed number is taken as it is typed: Mono's NumericUpDown misses the first edit after it rewrote its own
+        // text unchanged, and leaves the field showing a number it clamped.
+        internal override void OnInnerTextChanged()
+        {
+            if (decimal.TryParse(Spin.Text, NumberStyles.Number, CultureInfo.CurrentCulture, out var typed))
+                SetEditValue(Clamp(typed), true);
+        }
     }
 
     public class PictureEdit : BaseEdit

@@ -895,7 +895,11 @@ namespace DevExpress.XtraGrid.Views.Grid
                 flags |= TextFormatFlags.HorizontalCenter;
             else if (h == HorzAlignment.Far || (h == HorzAlignment.Default && (alignment & (DataGridViewContentAlignment.TopRight | DataGridViewContentAlignment.MiddleRight | DataGridViewContentAlignment.BottomRight)) != 0))
                 flags |= TextFormatFlags.Right;
+            // Mono draws the whole text where little room is left beside an image: kept within the cell.
+            var state = g.Save();
+            g.IntersectClip(r);
             TextRenderer.DrawText(g, text, appearance.Font, r, appearance.ForeColor.IsEmpty ? SystemColors.ControlText : appearance.ForeColor, flags);
+            g.Restore(state);
         }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using RalleLor.GuardTracker.Common.Localization;
@@ -49,7 +51,12 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.CollectionEditor
                 if (listBox.Items.Count > 0 && listBox.TopIndex >= listBox.Items.Count)
                     listBox.TopIndex = 0;
             };
-            propertyGrid.PropertyValueChanged += (sender, e) => RefreshList();
+            propertyGrid.PropertyValueChanged += (sender, e) =>
+            {
+                RefreshList();
+                if (e.ChangedItem.PropertyDescriptor?.Attributes[typeof(RefreshPropertiesAttribute)] is RefreshPropertiesAttribute refresh && refresh.RefreshProperties == System.ComponentModel.RefreshProperties.All)
+                    RefreshRows(e.ChangedItem);
+            };
         }
 
         public Type ObjectType => objectType;
@@ -103,6 +110,47 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.CollectionEditor
             RefreshList();
             // The list box raises no selection change when its last item goes.
             propertyGrid.SelectedObject = listBox.SelectedItem;
+        }
+
+        /// <summary>
+        /// Reads the rows again, as a property marked RefreshProperties.All asks: Mono's grid does so only for
+        /// its object given again, and then shows its rows folded, so the open rows and the changed one are
+        /// opened and selected again.
+        /// </summary>
+        private void RefreshRows(GridItem changed)
+        {
+            var open = Rows(changed).Where(row => row.Expanded).Select(PathOf).ToList();
+            string changedPath = PathOf(changed);
+            propertyGrid.Refresh();
+            foreach (var row in Rows(propertyGrid.SelectedGridItem))
+            {
+                if (open.Contains(PathOf(row)))
+                    row.Expanded = true;
+                if (PathOf(row) == changedPath)
+                    propertyGrid.SelectedGridItem = row;
+            }
+        }
+
+        private static string PathOf(GridItem row) => row == null ? string.Empty : PathOf(row.Parent) + "/" + row.Label;
+
+        /// <summary>
+        /// The grid's rows down through the open ones, each before its children (read as it goes, so a
+        /// row opened meanwhile is walked into).
+        /// </summary>
+        private static IEnumerable<GridItem> Rows(GridItem row)
+        {
+            while (row?.Parent != null)
+                row = row.Parent;
+            return row == null ? Enumerable.Empty<GridItem>() : Tree(row);
+        }
+
+        private static IEnumerable<GridItem> Tree(GridItem row)
+        {
+            yield return row;
+            if (row.Expanded)
+                foreach (GridItem child in row.GridItems)
+                    foreach (var item in Tree(child))
+                        yield return item;
         }
 
         private void RefreshList()

@@ -22,7 +22,7 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders
             this.panelControlCommon.Appearance.BackColor = System.Drawing.Color.Transparent;
             this.panelControlCommon.Appearance.Options.UseBackColor = true;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.ClientSize = new System.Drawing.Size(184, 121);
+            this.ClientSize = new System.Drawing.Size(384, 70);
             this.Name = "RequestConfiguratorAccessBuilderForm";
             ((System.ComponentModel.ISupportInitialize)(this.panelControlCommon)).EndInit();
             this.ResumeLayout(false);
