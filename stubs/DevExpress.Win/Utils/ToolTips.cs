@@ -205,7 +205,7 @@ namespace DevExpress.Utils
             shownObject = info.Object;
             var text = info.SuperTip.ToPlainText();
             if (text.Length > 0)
-                toolTip.Show(text, control, e.X + 12, e.Y + 18, AutoPopDelay > 0 ? AutoPopDelay : 5000);
+                Show(text, control, e.Location);
         }
 
         // A hint for an object inside a control (a bar item): BeforeShow may change the super tip or cancel it.
@@ -221,7 +221,16 @@ namespace DevExpress.Utils
                 return;
             shownOn = control;
             shownObject = selectedObject;
-            toolTip.Show(text, control, location.X + 12, location.Y + 18, AutoPopDelay > 0 ? AutoPopDelay : 5000);
+            Show(text, control, location);
+        }
+
+        // Below the mouse; moved left to stay on the screen, as Windows keeps a tool tip there and Mono does not.
+        void Show(string text, Control control, Point mouse)
+        {
+            int x = mouse.X + 12;
+            int right = control.PointToScreen(new Point(x, 0)).X + TextRenderer.MeasureText(text, Control.DefaultFont).Width + 8;
+            x -= Math.Max(0, right - Screen.FromControl(control).WorkingArea.Right);
+            toolTip.Show(text, control, x, mouse.Y + 18, AutoPopDelay > 0 ? AutoPopDelay : 5000);
         }
 
         internal void HideHint(Control control)
