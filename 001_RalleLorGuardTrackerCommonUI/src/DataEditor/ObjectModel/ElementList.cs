@@ -140,6 +140,8 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
 			// a TInt throws here.
 			int result = InnerList.Add(item);
 			OnElementAdded(item);
+			if (ListChanged != null)
+				ListChanged.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemAdded, result));
 			return result;
 		}
 
@@ -154,8 +156,11 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
 			bool retval = InnerList.Contains(item);
 			if (retval)
 			{
+				int index = InnerList.IndexOf(item);
 				InnerList.Remove(item);
 				OnElementRemoved(item);
+				if (ListChanged != null)
+					ListChanged.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
 			}
 			return retval;
 		}
@@ -195,7 +200,7 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
 
 		int IList.IndexOf(object value)
 		{
-			throw new NotImplementedException();
+			return InnerList.IndexOf(value);
 		}
 
 		void IList.Insert(int index, object value)
@@ -414,19 +419,19 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
 		#region Implementation of INotifiableList
 
 		/// <summary>
-		/// Reports a change to the list as a whole, with index null, because the session does not
+		/// Reports a change to the list as a whole, as a reset with index -1, because the session does not
 		/// pass on which element changed.
 		/// </summary>
 		void INotifiableList.OnItemChanged()
 		{
 			if(ListChanged != null)
-				ListChanged.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemChanged, null));
+				ListChanged.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
 		}
 
 		void INotifiableList.OnItemDeleted()
 		{
 			if (ListChanged != null)
-				ListChanged.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemDeleted, null));
+				ListChanged.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
 		}
 		#endregion
 	}
