@@ -216,8 +216,8 @@ namespace RalleLor.GuardTracker.Common.UI.DataEditor.ObjectModel
 		protected override void OnDeleted()
 		{
 			ClearNumberDict();
-			// The unit's device is deleted with it, so Device must be set when a unit is deleted.
-			Device.Delete();
+			// The unit's device, if any, is deleted with it.
+			Device?.Delete();
 			base.OnDeleted();    
 		}
 
