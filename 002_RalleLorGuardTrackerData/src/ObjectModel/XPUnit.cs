@@ -224,7 +224,7 @@ namespace RalleLor.GuardTracker.Data.ObjectModel
 		private static int GetUniqueObjectNumber(Session session)
 		{
 			var xpc = new XPCollection<XPUnit>(PersistentCriteriaEvaluationBehavior.InTransaction, session);
-			int maxNumber = xpc.Max(unit => unit.Number);
+			int maxNumber = xpc.Select(unit => unit.Number).DefaultIfEmpty().Max();
 			++maxNumber;
 
 			return maxNumber;
