@@ -101,6 +101,10 @@ namespace RalleLor.GuardTracker.Server.Bll
 					}
 				}
 			}
+			catch (Exception ex)
+			{
+				logger.Error(ex.ToString());
+			}
 			finally
 			{
 				// Always set so Stop and the next TryStart never hang, even if the pass throws.
