@@ -50,6 +50,7 @@ namespace RalleLor.GuardTracker.Server.Bll
 
         public static void EndTrackRegistration(GeoPointCollector collector)
         {
+            collector.LastPoint = null;
             if (!IsTrackRegistrationStarted(collector)) return;
             using (var session = GuardTrackerServer.Instance.DataSessionProvider.CreateServerSession())
                 EndTrackRegistration(session, collector);
