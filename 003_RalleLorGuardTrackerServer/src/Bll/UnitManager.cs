@@ -66,8 +66,10 @@ namespace RalleLor.GuardTracker.Server.Bll
             // by the storage lock rather than the unit lock.
             lock (GuardTrackerServer.Instance.UnitDataStorageLocker)
             {
-                // Unlike GetRelayConnectionState, a null result is not checked here.
+                // As in GetRelayConnectionState, units without in-memory data are ignored.
                 UnitData data = GuardTrackerServer.Instance.GetUnitData(unitId);
+
+                if (data == null) return;
                 
                 data.RelayConnected = connected;
 
@@ -80,6 +82,8 @@ namespace RalleLor.GuardTracker.Server.Bll
             lock (GuardTrackerServer.Instance.UnitDataStorageLocker)
             {
                 UnitData data = GuardTrackerServer.Instance.GetUnitData(unitId);
+
+                if (data == null) return;
 
                 data.RelayUsername = username;
                 data.RelayPassword = password;

@@ -115,9 +115,9 @@ namespace RalleLor.GuardTracker.Server.Units {
     /// <param name="connected">Relay verbunden</param> 
     /// <param name="credentials">Benutzername und Passwort</param> 
     public void SetRelayConnectionState(ObjectId unitId, bool? connected, UserCredentials credentials) {
-      // For an unknown unit this is null, and the writes below throw NullReferenceException before
-      // any client is notified.
+      // As in GetRelayConnectionState, units without in-memory data are ignored.
       var unitDataMutable = GetUnitDataMutable(unitId);
+      if (unitDataMutable == null) return;
 
       lock (_stateLock) { 
         if (connected.HasValue) {
