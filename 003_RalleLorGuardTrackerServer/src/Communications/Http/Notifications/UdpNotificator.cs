@@ -61,7 +61,14 @@ namespace RalleLor.GuardTracker.Server.Communications.Http.Notifications
 				OnStopped();
 				return;
 			}
-			client.BeginSend(message, message.Length, BeginSendEnded, null);
+			try
+			{
+				client.BeginSend(message, message.Length, BeginSendEnded, null);
+			}
+			catch (SocketException)
+			{
+				OnStopped();
+			}
 		}
 
 		public void Stop()
