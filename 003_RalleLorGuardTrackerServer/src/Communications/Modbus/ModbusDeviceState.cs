@@ -230,7 +230,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
             svcs.ClientInvoker.InvokeCall(client =>
                 client.ModbusNetPoolCallback.OnUnitModbusConnectionChanged(unitId));
             
-            if (reason == DisconnectReason.TaskDemand) // B момент ошибки было потеряно соединение и неважно
+            if (reason == DisconnectReason.TaskError) // B момент ошибки было потеряно соединение и неважно
                 svcs.ClientInvoker.InvokeCall(client =>
                     client.ModbusNetPoolCallback.OnUnitModbusConnectionLost(unitId));
         }
