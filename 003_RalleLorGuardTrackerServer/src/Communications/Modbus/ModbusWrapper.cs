@@ -29,10 +29,10 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
         private static extern int FlushCore(IntPtr ctx);
 
         [DllImport("libmodbus.dll", EntryPoint = "modbus_set_response_timeout")]
-        private static extern void SetResponseTimeoutCore(IntPtr ctx, ref Timeval timeout);
+        private static extern void SetResponseTimeoutCore(IntPtr ctx, uint sec, uint usec);
 
         [DllImport("libmodbus.dll", EntryPoint = "modbus_set_byte_timeout")]
-        private static extern void SetByteTimeoutCore(IntPtr ctx, ref Timeval timeout);
+        private static extern void SetByteTimeoutCore(IntPtr ctx, uint sec, uint usec);
 
         [DllImport("libmodbus.dll", EntryPoint = "modbus_set_slave", SetLastError = true)]
         private static extern int SetSlaveCore(IntPtr ctx, int slave);
@@ -97,13 +97,13 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
         public static void SetResponseTimeout(IntPtr ctx, ref Timeval timeout)
         {
             logger.Trace("ctx = {0}, timeout.sec = {1}, timeout.usec = {2}", ctx, timeout.sec, timeout.usec );
-            SetResponseTimeoutCore(ctx, ref timeout);
+            SetResponseTimeoutCore(ctx, (uint)timeout.sec, (uint)timeout.usec);
         }
 
         public static void SetByteTimeout(IntPtr ctx, ref Timeval timeout)
         {
             logger.Trace("ctx = {0}, timeout.sec = {1}, timeout.usec = {2}", ctx, timeout.sec, timeout.usec );
-            SetByteTimeoutCore(ctx, ref timeout);
+            SetByteTimeoutCore(ctx, (uint)timeout.sec, (uint)timeout.usec);
         }
 
         public static int SetSlave(IntPtr ctx, int slave)
@@ -156,8 +156,8 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus
         }
 
         /// <summary>
-        /// Passed by reference to the native timeout setters, so its layout must match the native
-        /// timeval; both fields are declared as 64-bit values.
+        /// Passed to the native timeout setters as two 32-bit values by value (libmodbus 3.1);
+        /// both fields are declared as 64-bit values.
         /// </summary>
         public struct Timeval
         {
