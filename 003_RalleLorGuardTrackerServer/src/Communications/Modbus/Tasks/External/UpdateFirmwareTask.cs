@@ -18,7 +18,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus.Tasks.External
         private const int blockSize = 225;
 
         /// <summary>
-        /// Parsed once in the constructor; it is used without a null check in the comparison and in
+        /// Parsed once in the constructor; when it is null the run fails before the comparison and
         /// the write loop.
         /// </summary>
         private readonly ParsedFirmwareFileInfo fileInfo;
@@ -39,6 +39,12 @@ namespace RalleLor.GuardTracker.Server.Communications.Modbus.Tasks.External
         protected override async Task<TaskResult> DoActionCoreAsync(CancellationToken ct)
         {
             logger.Trace(string.Empty);
+
+            if (fileInfo == null)
+            {
+                logger.Warn("Parse firmware file error");
+                return TaskResult.GetFailed(new ErrorInfo(ErrorReason.ParseMessageError));
+            }
 
             CommandData.SetCommandStateProgress(0.0);
 

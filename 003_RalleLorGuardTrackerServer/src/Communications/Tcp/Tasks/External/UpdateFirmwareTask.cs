@@ -32,6 +32,12 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp.Tasks.External
         {
             Logger.Trace(string.Empty);
 
+            if (fileInfo == null)
+            {
+                Logger.Trace("Parse firmware file error");
+                return Task.FromResult(TaskResult.GetFailed(this, TaskFailedReason.ParseMessageError));
+            }
+
             CommandData.SetCommandStateProgress(0);
 
             return SendDeviceInfoReqAsync(ct);
