@@ -179,14 +179,13 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp.Tasks
         }
 
         /// <summary>
-        /// The calculator is reset in finally when the call returns its task, which is before an
-        /// async read has finished.
+        /// The calculator is reset in finally once the async read has finished.
         /// </summary>
-        protected Task<ReadResult> ReadMessageAsync(TimeSpan waitTimeout, bool stopOnNoData, CancellationToken ct)
+        protected async Task<ReadResult> ReadMessageAsync(TimeSpan waitTimeout, bool stopOnNoData, CancellationToken ct)
         {
             try
             {
-                return ReadMessageCoreAsync(waitTimeout, stopOnNoData, ct);
+                return await ReadMessageCoreAsync(waitTimeout, stopOnNoData, ct);
             }
             finally
             {
