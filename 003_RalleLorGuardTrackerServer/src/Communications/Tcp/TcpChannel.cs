@@ -162,7 +162,7 @@ namespace RalleLor.GuardTracker.Server.Communications.Tcp
 			ChannelId?.NLogPushIMEI();
 			Logger.Trace(string.Empty);
 			TrySetChannelResult(TcpChannelResult.GetResult(DisconnectReason.UnhandledException));
-			return base.OnLoopErrorAsync();
+			return base.OnErrorAsync(ex, ct);
 		}
 
 		protected override Task DoWorkAsync(CancellationToken ct)
