@@ -34,7 +34,12 @@ namespace RalleLor.GuardTracker.Server.Logging
         public static void AddRecord(ObjectId unitId, ObjectId responsibleId, Direction? connectionDirection, 
             Transport? transport, RecordInfo recordInfo)
         {
-            AddRecord(unitId, responsibleId, connectionDirection, transport, recordInfo.Text, recordInfo.RecordType);
+            using (var session = GuardTrackerServer.Instance.DataSessionProvider.CreateServerSession())
+            {
+                var unit = session.GetElement<IUnit>(unitId);
+                var responsible = session.GetElement<IResponsible>(responsibleId);
+                AddRecordCore(session, unit, responsible, connectionDirection, transport, null, recordInfo);
+            }
         }
 
         public static void AddRecord(string text, RecordType recordType)
