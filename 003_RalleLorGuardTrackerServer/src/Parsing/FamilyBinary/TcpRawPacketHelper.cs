@@ -150,6 +150,7 @@ namespace RalleLor.GuardTracker.Server.Parsing.FamilyBinary
             // Null or empty input is rejected first, because ValidatePacket indexes the first byte
             // without a check.
             if (MiscUtils.IsArrayNullOrEmpty(packet)) return false;
+            if (!IsVersionSupported(packet[0])) return false;
 
             // Zero means the format is valid, and a positive result is the length of the shortest
             // packet, so both count as acceptable; only negative driver codes reject.
