@@ -40,15 +40,12 @@ namespace RalleLor.GuardTracker.Server.Parsing.SmsEncoding
 
         private static byte escCode = 0x1B;
         /// <summary>
-        /// Maps text to GSM default alphabet codes; returns false when any character is missing
-        /// from both tables, which makes the caller fall back to UCS-2.
+        /// Builds the GSM default alphabet table and its extension table.
         /// </summary>
-        private static bool Gsm7BitGetBytes(string text, out byte[] result)
+        private static void GetGsm7BitTables(out string real, out string esc)
         {
-            result = null;
-
             // real symbols
-            string real = "";
+            real = "";
             // Position in this string is the 7-bit code, so characters must never be reordered or
             // removed.
             real += "@£$¥èéùìòÇ\nØø\rÅå";         // 1 row
@@ -62,7 +59,7 @@ namespace RalleLor.GuardTracker.Server.Parsing.SmsEncoding
             real += "pqrstuvwxyzäöñüà";     // 8
 
             // escaped symbols
-            string esc = "";
+            esc = "";
             // Position here is the code sent after an escape; '-' only pads, and since '-' is
             // found first in the main table it is never encoded through this one.
             esc += "----------\f-----";      // 0..9
@@ -73,6 +70,17 @@ namespace RalleLor.GuardTracker.Server.Parsing.SmsEncoding
             esc += "----------------";      // 50..59
             esc += "-----€----------";      // 60..69
             esc += "----------------";      // 70..79
+
+        }
+
+        /// <summary>
+        /// Maps text to GSM default alphabet codes; returns false when any character is missing
+        /// from both tables, which makes the caller fall back to UCS-2.
+        /// </summary>
+        private static bool Gsm7BitGetBytes(string text, out byte[] result)
+        {
+            result = null;
+            GetGsm7BitTables(out string real, out string esc);
 
             List<byte> codes = new List<byte>();
             foreach (char c in text.ToCharArray())
@@ -655,7 +663,33 @@ namespace RalleLor.GuardTracker.Server.Parsing.SmsEncoding
                 encBytes = UnpackData7BitCore(pduArray, index, length);
             }
 
-            return dataEncoding7Bit.GetString(encBytes, 0, encBytes.Length);
+            return Gsm7BitGetString(encBytes);
+        }
+
+        /// <summary>
+        /// Maps GSM default alphabet codes back to text using the same tables as the encoder.
+        /// </summary>
+        private static string Gsm7BitGetString(byte[] codes)
+        {
+            GetGsm7BitTables(out string real, out string esc);
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < codes.Length; i++)
+            {
+                int code = codes[i] & 0x7F;
+                if (code == escCode)
+                {
+                    if (i + 1 < codes.Length)
+                    {
+                        int e = codes[++i] & 0x7F;
+                        sb.Append(esc[e] != '-' ? esc[e] : real[e]);
+                    }
+                }
+                else
+                {
+                    sb.Append(real[code]);
+                }
+            }
+            return sb.ToString();
         }
 
         /// <summary>
