@@ -11,6 +11,7 @@ namespace RalleLor.GuardTracker.Common.Config
 	/// 
 	/// автоматически ставится и человек может только снять но не поставить
 	/// </summary>
+	[DataContract]
 	public class RecordTypeFilterConfigInfo : ConfigBase
 	{
 		#region Predefined Record Types Lists
