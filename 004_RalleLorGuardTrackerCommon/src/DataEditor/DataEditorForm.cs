@@ -54,6 +54,13 @@ namespace RalleLor.GuardTracker.Common.DataEditor
                 CreateCollectionEditorControl<IModem>(xtraTabPageModems, "PortName", "Name");
                 CreateCollectionEditorControl<IModbusNet>(xtraTabPageModbusNets, "PortName", "Name");
             }
+            else
+            {
+                xtraTabPageResponsibles.PageVisible = false;
+                xtraTabPageUsers.PageVisible = false;
+                xtraTabPageModems.PageVisible = false;
+                xtraTabPageModbusNets.PageVisible = false;
+            }
 
             // Overrides the caption loaded from resources.
             xtraTabPageSquads.Text = GTLocalizer.GetString(GTStringId.Caption_Squads);
