@@ -94,9 +94,9 @@ namespace RalleLor.GuardTracker.Common.Extensions {
     public static Rectangle ConvertToRectangle(this string value) {
       if(string.IsNullOrEmpty(value)) return Rectangle.Empty;
 
-      // Only digits are matched, so a minus sign is never captured. A text like "-5,10,20,30" is
-      // read as 5,10,20,30.
-      var regEx = new Regex(@"(?<X>\d+),\s*(?<Y>\d+),\s*(?<W>\d+),\s*(?<H>\d+)");
+      // X and Y may carry a leading minus sign, so a text like "-5,10,20,30" is
+      // read as -5,10,20,30.
+      var regEx = new Regex(@"(?<X>-?\d+),\s*(?<Y>-?\d+),\s*(?<W>\d+),\s*(?<H>\d+)");
       var match = regEx.Match(value);
 
       if(match.Success) {
