@@ -280,7 +280,7 @@ namespace RalleLor.GuardTracker.Common.ObjectFactory
                 // Calls visitor.Visit(this), with the visitor in arg 1 and the element in arg 0.
                 methodILGenerator.Emit(OpCodes.Ldarg_1);
                 methodILGenerator.Emit(OpCodes.Ldarg_0);
-                methodILGenerator.Emit(OpCodes.Call, visitorMethodInfo);
+                methodILGenerator.Emit(OpCodes.Callvirt, visitorMethodInfo);
 
                 methodILGenerator.Emit(OpCodes.Ret);
             }
