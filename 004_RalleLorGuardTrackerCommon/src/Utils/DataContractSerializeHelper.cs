@@ -30,8 +30,8 @@ namespace RalleLor.GuardTracker.Common.Utils
         {
             try
             {
-                // A failure inside SerializeToStream is swallowed there, so this can return
-                // partial or empty bytes rather than null.
+                // A failure inside SerializeToStream propagates here, so this returns null
+                // rather than partial or empty bytes.
                 using (var ms = new System.IO.MemoryStream())
                 {
                     SerializeToStream(graph, ms);
@@ -49,11 +49,15 @@ namespace RalleLor.GuardTracker.Common.Utils
         {
             try
             {
-                // FileMode.Create overwrites an existing file, which may be left truncated if
-                // serialization fails.
+                // Serialization completes in memory before FileMode.Create overwrites an
+                // existing file, so a failed serialization leaves the file untouched.
+                var data = SerializeToArray(graph);
+                if (data == null)
+                    return;
+
                 using (var fs = new System.IO.FileStream(fileName, System.IO.FileMode.Create))
                 {
-                    SerializeToStream(graph, fs);
+                    fs.Write(data, 0, data.Length);
                 }
             }
             catch { }
@@ -61,17 +65,11 @@ namespace RalleLor.GuardTracker.Common.Utils
 
         private static void SerializeToStream(T graph, Stream stream)
         {
-            try
-            {
-                var ser = new DataContractSerializer(typeof(T));
+            var ser = new DataContractSerializer(typeof(T));
 
-                using (var writer = XmlDictionaryWriter.CreateTextWriter(stream))
-                {
-                    ser.WriteObject(writer, graph);
-                }
-            }
-            catch
+            using (var writer = XmlDictionaryWriter.CreateTextWriter(stream))
             {
+                ser.WriteObject(writer, graph);
             }
         }
 
