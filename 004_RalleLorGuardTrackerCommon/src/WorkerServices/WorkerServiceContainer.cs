@@ -61,8 +61,29 @@ namespace RalleLor.GuardTracker.Common.WorkerServices
 
                 this.childServices.AddRange(childServices);
 
-                foreach (var childService in childServices)
-                    childService.Start();
+                try
+                {
+                    foreach (var childService in childServices)
+                        childService.Start();
+                }
+                catch
+                {
+                    try
+                    {
+                        Task.WhenAll(this.childServices.Select(child => child.CloseAsync())).GetAwaiter().GetResult();
+                    }
+                    catch (Exception closeEx)
+                    {
+                        Logger.Error(closeEx, $"Start: exception while closing child services");
+                        _faultLogger.LogFault(closeEx);
+                    }
+                    finally
+                    {
+                        this.childServices.Clear();
+                    }
+
+                    throw;
+                }
 
                 started = true;
                 raiseOnStateChanged = true;
