@@ -25,8 +25,12 @@ namespace RalleLor.GuardTracker.Client.Commands.Remote.Builders
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public Transport Transport 
         {
-            // Throws when nothing is selected, because the cast yields null before .Value is read.
-            get { return ((ComboItem<Transport>)SelectedItem).Value; }
+            // Returns the default transport when nothing is selected, e.g. when the list is empty.
+            get
+            {
+                ComboItem<Transport> item = SelectedItem as ComboItem<Transport>;
+                return item != null ? item.Value : default(Transport);
+            }
             set
             {
                 // A value that is not in the list leaves the current selection unchanged.
