@@ -118,6 +118,11 @@ namespace RalleLor.GuardTracker.Client.Communications
             {
                 if (disposing)
                 {
+                    if (!DesignerUtils.IsDesignMode)
+                    {
+                        GTClient.Instance.ModemPoolCallback.ModemStateChanged -= OnModemStateChanged;
+                        GTClient.Instance.ModemPoolCallback.DebugLog -= OnDebugLog;
+                    }
                     components?.Dispose();
                 }
             }
