@@ -923,24 +923,32 @@ namespace RalleLor.GuardTracker.Client.Forms
 
 					// Callbacks are paused and the server is told a data model update is starting.
 					// The finally block restarts the client, re-enables callbacks and ends the
-					// update, even if the commit fails.
-					GTClient.Instance.ConnectionManager.DisableCallbacks();
-					await GTClient.Instance.ConnectionManager.InvokeCallAsync(server => server.DataEditorService.BeginUpdateDataModelAsync());
+					// update once it has begun, even if the commit fails.
 					try
 					{
-						await session.CommitChangesAsync();
+						GTClient.Instance.ConnectionManager.DisableCallbacks();
+						var updateBegun = false;
+						try
+						{
+							await GTClient.Instance.ConnectionManager.InvokeCallAsync(server => server.DataEditorService.BeginUpdateDataModelAsync());
+							updateBegun = true;
+							await session.CommitChangesAsync();
+						}
+						finally
+						{
+							GTClient.Instance.HotStart();
+							GTClient.Instance.ConnectionManager.EnableCallbacks();
+							if (updateBegun)
+								GTClient.Instance.ConnectionManager.InvokeCall((server) => server.DataEditorService.EndUpdateDataModel());
+						}
+
+						await taskMinDelay;
 					}
 					finally
 					{
-						GTClient.Instance.HotStart();
-						GTClient.Instance.ConnectionManager.EnableCallbacks();
-						GTClient.Instance.ConnectionManager.InvokeCall((server) => server.DataEditorService.EndUpdateDataModel());
+						splashForm.Close();
+						splashForm.Dispose();
 					}
-
-					await taskMinDelay;
-
-					splashForm.Close();
-					splashForm.Dispose();
 				};
 				splashForm.Shown += onShown;
 				splashForm.SetDescription(GTLocalizer.GetString(GTStringId.Msg_ChangesSaving));
