@@ -129,7 +129,7 @@ namespace RalleLor.GuardTracker.Client.Settings
             }
             // Only whole days are shown. The spin editor allows 1 to 10.
             numericUpDownAlarmHoldDuration.Value = FormSettings.ServerConfig.AlarmHoldDuration.Days;
-            spinTestCallAlertingTime.Value = FormSettings.ServerConfig.TestVoiceCallAlertingDuration.Seconds;
+            spinTestCallAlertingTime.Value = (int)FormSettings.ServerConfig.TestVoiceCallAlertingDuration.TotalSeconds;
             {
                 // If the stored LanguageId matches no listed culture, the selection is left
                 // unchanged.
