@@ -13,6 +13,7 @@ using DevExpress.XtraTab;
 using NUnit.Framework;
 using RalleLor.GuardTracker.Client;
 using RalleLor.GuardTracker.Client.Commands.Remote.Builders;
+using RalleLor.GuardTracker.Client.Config;
 using RalleLor.GuardTracker.Client.Settings;
 using RalleLor.GuardTracker.Common.Commands.Remote;
 using RalleLor.GuardTracker.Common.Config;
@@ -171,6 +172,31 @@ namespace RalleLor.GuardTracker.Tests.Client
             Assert.That(stored.HttpServerConfig.NotifyPort, Is.EqualTo(60123));
             Assert.That(httpState.State, Is.EqualTo(WorkerServiceState.Running));
             Assert.That(httpState.Port, Is.EqualTo(port));
+        }
+
+        [Test]
+        public void SoundsPage_EntryTickedOffWhileAnotherIsSelected_OkStoresItForThatEntry()
+        {
+            GTClient.Instance.Start(client.DataSessionProvider);
+            var result = ClientTestHelper.WhileAnswering(() =>
+            {
+                using (var settings = new FormSettings())
+                    return settings.ShowDialog();
+            }, forms =>
+            {
+                var settings = forms.OfType<FormSettings>().FirstOrDefault();
+                if (settings == null)
+                    return false;
+                // the first entry (inputs alarm) is selected; the fourth (battery low) is ticked off
+                ClientTestHelper.FindControl<CheckedListBoxControl>(settings, "listSounds").SetItemChecked(3, false);
+                ClientTestHelper.FindControl<SimpleButton>(settings, "buttonOk").PerformClick();
+                return true;
+            });
+
+            var sounds = GTClient.Instance.Config.Settings.Sound;
+            Assert.That(result, Is.EqualTo(DialogResult.OK));
+            Assert.That(sounds.GetSoundConfig(SoundId.BatteryLowAlarm).Enabled, Is.False);
+            Assert.That(sounds.GetSoundConfig(SoundId.InputsAlarm).Enabled, Is.True);
         }
 
         [Test]

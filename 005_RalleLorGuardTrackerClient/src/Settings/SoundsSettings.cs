@@ -118,8 +118,9 @@ namespace RalleLor.GuardTracker.Client.Settings
 
         private void listSounds_ItemCheck(object sender, DevExpress.XtraEditors.Controls.ItemCheckEventArgs e)
         {
-            if (SelectedSoundItem != null)
-                SelectedSoundItem.Enabled = e.State == CheckState.Checked;
+            SoundItem checkedItem = listSounds.Items[e.Index].Value as SoundItem;
+            if (checkedItem != null)
+                checkedItem.Enabled = e.State == CheckState.Checked;
         }
 
         private void buttonPlay_Click(object sender, EventArgs e)

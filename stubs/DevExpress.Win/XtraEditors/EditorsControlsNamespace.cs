@@ -58,7 +58,8 @@ namespace DevExpress.XtraEditors.Controls
 
     public class ItemCheckEventArgs : EventArgs
     {
-        public ItemCheckEventArgs(CheckState state) { State = state; }
+        public ItemCheckEventArgs(int index, CheckState state) { Index = index; State = state; }
+        public int Index { get; }
         public CheckState State { get; }
     }
 
@@ -141,6 +142,8 @@ namespace DevExpress.XtraEditors.Controls
 
     public class CheckedListBoxItemCollection : ListBoxItemCollection
     {
+        public new CheckedListBoxItem this[int index] => (CheckedListBoxItem)base[index];
+
         public int Add(object value, string description, CheckState state, bool enabled)
         {
             Add(new CheckedListBoxItem(value, description, state, enabled));

@@ -219,7 +219,7 @@ namespace DevExpress.XtraEditors
                 }
                 item.CheckState = e.NewValue;
             }
-            ItemCheck?.Invoke(this, new Controls.ItemCheckEventArgs(e.NewValue));
+            ItemCheck?.Invoke(this, new Controls.ItemCheckEventArgs(e.Index, e.NewValue));
         }
     }
 
