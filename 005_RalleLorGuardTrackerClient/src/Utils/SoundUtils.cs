@@ -79,7 +79,10 @@ namespace RalleLor.GuardTracker.Client.Utils
 		public static void Stop(int? id)
 		{
 			if(id.HasValue)
+			{
+				idList.Remove(id.Value);
 				WinApi.mciSendCommand(id.Value, WinApi.MCI_CLOSE, 0, IntPtr.Zero);
+			}
 		}
 
 		/// <summary>
