@@ -44,8 +44,8 @@ namespace RalleLor.Gis
 
         /// <summary>
         /// Collapses each run of spaces to a single space, then turns spaces into '+'. Example:
-        /// "Main   St  5" becomes "Main St 5" and then "Main+St+5". No other characters are
-        /// rewritten.
+        /// "Main   St  5" becomes "Main St 5" and then "Main+St+5". Other characters that are not
+        /// safe in a URL are percent-encoded.
         /// </summary>
         string GetUrl(string locationSearchString)
         {
@@ -58,7 +58,7 @@ namespace RalleLor.Gis
                 if (locationSearchString.Length == prevLength) break;
                 prevLength = locationSearchString.Length;
             }
-            locationSearchString = locationSearchString.Replace(" ", "+");
+            locationSearchString = Uri.EscapeDataString(locationSearchString).Replace("%20", "+");
             // The parameters string is a format string; its {0} placeholder receives the search
             // text. Without a placeholder the search text is dropped from the URL.
             return baseUrl + string.Format(parameters, locationSearchString);
