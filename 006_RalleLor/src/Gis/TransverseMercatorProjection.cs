@@ -46,7 +46,7 @@ namespace RalleLor.Gis {
 			this.falseEasting = falseEasting;
 			this.falseNorthing = falseNorthing;
 
-			esp = Ellipsoid.Eccentricity / (1.0 - Ellipsoid.Eccentricity);
+			esp = Ellipsoid.EccentricitySquared / (1.0 - Ellipsoid.EccentricitySquared);
 			e0 = e0fn(Ellipsoid.EccentricitySquared);
 			e1 = e1fn(Ellipsoid.EccentricitySquared);
 			e2 = e2fn(Ellipsoid.EccentricitySquared);
