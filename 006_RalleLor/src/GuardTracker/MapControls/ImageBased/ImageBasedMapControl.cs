@@ -525,8 +525,11 @@ namespace RalleLor.GuardTracker.MapControls.ImageBased {
             string locationSearchString = parameter as string;
             if (string.IsNullOrEmpty(locationSearchString))
                 return;
-            // Uses the assigned map, not ActualMap, so it needs a map to have been set.
-            GeoPoint point = map.FindLocation(locationSearchString);
+            // Uses the assigned map, not ActualMap; with no map set there is nothing to search.
+            ImageBasedMap currentMap = this.map;
+            if (currentMap == null)
+                return;
+            GeoPoint point = currentMap.FindLocation(locationSearchString);
             if(point != null)
                 SyncUtils.InvokeInUIThread(delegate() { SetCenterOfView(point); });
         }
