@@ -170,5 +170,39 @@ namespace RalleLor.GuardTracker.Tests.Maps
                 ((Control)reopened).Dispose();
             }
         }
+
+        [Test]
+        public void WebTileMap_ShowsTheNoTileImage_ForADownloadThatIsNotAnImage()
+        {
+            int port = FreeLoopbackPort();
+            string mapFile = Path.Combine(folder, "test.wmp");
+            File.WriteAllLines(mapFile, new[]
+            {
+                "BaseUrl=http://127.0.0.1:" + port + "/tiles/", "UrlParams={3}/{1}/{2}.png", "Version=1", "TileSize=256",
+                "MaxZoomLevel=2", "Projection=Mercator", "MajorRadius=6378137", "EccentricitySquared=0",
+            });
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                listener.Start();
+                new Thread(() => Serve(listener, new ConcurrentQueue<string>())) { IsBackground = true }.Start();
+                IMapControl map = MapTestHelper.OpenMap(mapFile);
+                try
+                {
+                    ((Control)map).Size = new Size(400, 400);
+                    // the body of 2/1/1 does not decode: the tile leaves "Loading..." for the "no tile" image
+                    WaitFor(() =>
+                    {
+                        using (Bitmap picture = MapTestHelper.Paint((Control)map))
+                            return picture.GetPixel(map.MapClientBounds.X + 300, map.MapClientBounds.Y + 300).ToArgb() == Color.FromArgb(224, 224, 224).ToArgb();
+                    });
+                }
+                finally
+                {
+                    ((Control)map).Dispose();
+                }
+                listener.Stop();
+            }
+        }
     }
 }

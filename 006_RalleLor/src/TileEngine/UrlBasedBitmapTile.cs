@@ -48,17 +48,21 @@ namespace RalleLor.TileEngine {
 		#endregion
 		Bitmap GetLoadingPlaceholder(Size size) {
 			Bitmap bmp;
-			if(!loadingPlaceholders.TryGetValue(size, out bmp)) {
-				bmp = CreateLoadingPlaceholder(size);
-				loadingPlaceholders.Add(size, bmp);
+			lock(loadingPlaceholders) {
+				if(!loadingPlaceholders.TryGetValue(size, out bmp)) {
+					bmp = CreateLoadingPlaceholder(size);
+					loadingPlaceholders.Add(size, bmp);
+				}
 			}
 			return bmp;
 		}
 		Bitmap GetNoTilePlaceholder(Size size) {
 			Bitmap bmp;
-			if(!noTilePlaceHolders.TryGetValue(size, out bmp)) {
-				bmp = CreateNoTilePlaceholder(size);
-				noTilePlaceHolders.Add(size, bmp);
+			lock(loadingPlaceholders) {
+				if(!noTilePlaceHolders.TryGetValue(size, out bmp)) {
+					bmp = CreateNoTilePlaceholder(size);
+					noTilePlaceHolders.Add(size, bmp);
+				}
 			}
 			return bmp;
 		}
@@ -102,16 +106,18 @@ namespace RalleLor.TileEngine {
 		void DisposeBitmap() {
 			if(bitmap != null) {
 				Bitmap placeholder;
-				if(loadingPlaceholders.TryGetValue(size, out placeholder)) {
-					if(object.ReferenceEquals(placeholder, bitmap)) {
-						this.bitmap = null;
-						return;
+				lock(loadingPlaceholders) {
+					if(loadingPlaceholders.TryGetValue(size, out placeholder)) {
+						if(object.ReferenceEquals(placeholder, bitmap)) {
+							this.bitmap = null;
+							return;
+						}
 					}
-				}
-				if(noTilePlaceHolders.TryGetValue(size, out placeholder)) {
-					if(object.ReferenceEquals(placeholder, bitmap)) {
-						this.bitmap = null;
-						return;
+					if(noTilePlaceHolders.TryGetValue(size, out placeholder)) {
+						if(object.ReferenceEquals(placeholder, bitmap)) {
+							this.bitmap = null;
+							return;
+						}
 					}
 				}
 				bitmap.Dispose();
@@ -146,10 +152,17 @@ namespace RalleLor.TileEngine {
 				ReplaceImage(GetNoTilePlaceholder(size));
 				AfterImageLoaded(true);
 			} else {
-				bool imageLoaded = ReplaceImage((Bitmap)Image.FromStream(stream));
+				Bitmap decoded;
+				try {
+					using(Image img = Image.FromStream(stream))
+						decoded = new Bitmap(img);
+				} catch(ArgumentException) {
+					decoded = null;
+				}
+				bool imageLoaded = ReplaceImage(decoded ?? GetNoTilePlaceholder(size));
 				// Only successfully decoded images are cached, and only when a cache path was
 				// given.
-				if(imageLoaded && !String.IsNullOrEmpty(path))
+				if(imageLoaded && decoded != null && !String.IsNullOrEmpty(path))
 					CacheStream(stream);
 				stream.Dispose();
 				AfterImageLoaded(imageLoaded);
