@@ -530,7 +530,11 @@ namespace RalleLor.GuardTracker.Import.v122
 
 		private void InitConnectionString( string fileName )
 		{
-			odbcConnection_Guard.ConnectionString += ";DBQ=" + fileName + ";PWD=<database-password>";
+			OdbcConnectionStringBuilder builder = new OdbcConnectionStringBuilder( odbcConnection_Guard.ConnectionString );
+			builder.Remove( "FILEDSN" );
+			builder["DBQ"] = fileName;
+			builder["PWD"] = "<database-password>";
+			odbcConnection_Guard.ConnectionString = builder.ConnectionString;
 		}
 
 		private int GetID( OdbcConnection connection )
