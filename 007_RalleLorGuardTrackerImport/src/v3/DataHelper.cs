@@ -191,7 +191,7 @@ namespace RalleLor.GuardTracker.Import.v3
             DataHelper.CopyColumn(dst.Output, src.Output,
                 dst.Output.StateColumn.ColumnName, dst.Output.OutputIDColumn.ColumnName);
             DataHelper.CopyColumn(dst.Perimeter, src.Perimeter, 
-                dst.Perimeter.StateColumn.ColumnName, dst.Perimeter.StateColumn.ColumnName);
+                dst.Perimeter.StateColumn.ColumnName, dst.Perimeter.PerimeterIDColumn.ColumnName);
             try
             {
                 // The column copies above run first, so the values they carry over are part of the
