@@ -30,7 +30,7 @@ namespace RalleLor.GuardTracker.Import.v3 {
                 // Numbers 1 to 16 already present are kept; only missing numbers get a default
                 // row.
                 for (int i = 1; i <= 16; i++) {
-                    if (!Array.Exists(inputs, (GuardTrackerDataSet.InputRow item) => { return item.Number == i; })) {
+                    if (!Array.Exists(inputs, (GuardTrackerDataSet.InputRow item) => { return !item.IsNumberNull() && item.Number == i; })) {
                         GuardTrackerDataSet.InputRow newInputRow = ds.AddDefaultInputRow(unit, i);
                         // Only newly created inputs 1 to 8 start unused; existing rows keep their
                         // Use value.
