@@ -198,13 +198,14 @@ namespace RalleLor.GuardTracker.MapControls.Ingit
                     return;
 
                 axGWControl.MapName = value;
+                mapTitle = null;
             }
         }
 
         private string mapTitle;
 
         /// <summary>
-        /// Read from the file on first access and then kept. When the header cannot be read, an
+        /// Read from the file on first access and then kept until the map file changes. When the header cannot be read, an
         /// empty string is kept, so the file is not read again.
         /// </summary>
         public string MapTitle
