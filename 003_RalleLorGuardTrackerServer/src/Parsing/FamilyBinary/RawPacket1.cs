@@ -141,7 +141,7 @@ namespace RalleLor.GuardTracker.Server.Parsing.FamilyBinary
 
             var data = new byte[retval0];
             // The second call fills the buffer sized by the first call. The same aux and state are
-            // passed, so the session state is advanced twice.
+            // passed; the sizing call leaves the session state as it is, so it is advanced once.
             var retval = Unpack(packet, packet.Length, key, data, aux, ref state);
 
             if (retval < 0)
