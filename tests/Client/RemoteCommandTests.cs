@@ -218,6 +218,8 @@ namespace RalleLor.GuardTracker.Tests.Client
                 Assert.That(enabled, Is.EqualTo(!refusedAtOpen.Contains(item.Item1)), item.Item1 + ": Execute enabled as opened");
                 var added = item.Item2.SelectMany(unit => Queued(unit).Skip(before[unit])).ToArray();
                 Assert.That(added.All(command => command.Type == item.Item1), Is.True, item.Item1.ToString());
+                // an autopoll pattern is queued as a clone of the command
+                Assert.That(added.Select(command => command.Clone().Type), Is.All.EqualTo(item.Item1), item.Item1 + ": Clone");
                 item.Item4(added);
             }
 

@@ -36,6 +36,8 @@ namespace RalleLor.GuardTracker.Common.Commands.Remote
     [KnownType(typeof(UpdateConfigurationCommand))]
     [KnownType(typeof(LockInputsCommand))]
     [KnownType(typeof(SendNotificationSmsCommand))]
+    [KnownType(typeof(RequestInputsStateCommand))]
+    [KnownType(typeof(RequestConfiguratorAccessCommand))]
     public abstract class RemoteCommand: UnitCommand
     {
         [DataMember]
