@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using NUnit.Framework;
 using RalleLor.GuardTracker.Client.Diagnostics;
@@ -84,6 +89,45 @@ namespace RalleLor.GuardTracker.Tests.Client
             Assert.That(details, Does.Contain("bad input 42"));
             Assert.That(sendError.Any(text => text.Contains("support@vendor.example")), Is.True, "the send attempt's error");
             Assert.That(step, Is.EqualTo(3));
+        }
+
+        [Test]
+        public void SimpleSmtp_SendsTheCredentialsOnlyAfterStartTls()
+        {
+            // a mail server on this machine that offers no TLS
+            var listener = new TcpListener(IPAddress.Loopback, 25);
+            listener.Start();
+            var received = new List<string>();
+            Task.Run(() =>
+            {
+                while (true)
+                    using (var client = listener.AcceptTcpClient())
+                    using (var reader = new StreamReader(client.GetStream()))
+                    using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+                    {
+                        writer.WriteLine("220 ready");
+                        string line;
+                        while ((line = reader.ReadLine()) != null)
+                        {
+                            lock (received)
+                                received.Add(line);
+                            writer.WriteLine(line == "STARTTLS" ? "454 TLS not available" : line == "auth login" ? "334 VXNlcm5hbWU6" : "250 ok");
+                        }
+                    }
+            });
+            try
+            {
+                Assert.That(new SimpleSmtp("127.0.0.1", "reporter", "secret").SendMail(new SmtpMessage("a@example.org", "b@example.org", "s", "b")), Is.False);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+            lock (received)
+            {
+                Assert.That(received, Does.Contain("STARTTLS"));
+                Assert.That(received, Has.None.EqualTo(Convert.ToBase64String(Encoding.UTF8.GetBytes("reporter"))));
+            }
         }
     }
 }

@@ -1,7 +1,9 @@
 namespace RalleLor.GuardTracker.Client.Diagnostics
 {
 	using System;
+	using System.IO;
 	using System.Net;
+	using System.Net.Security;
 	using System.Net.Sockets;
 	using System.Text;
 	using System.Threading;
@@ -12,6 +14,7 @@ namespace RalleLor.GuardTracker.Client.Diagnostics
 		private string userName;
 		private string password;
 		private string server;
+		private Stream stream;
 
 
 		public SimpleSmtp(string server, string userName, string password)
@@ -43,6 +46,7 @@ namespace RalleLor.GuardTracker.Client.Diagnostics
 				using (TcpClient client = new TcpClient())
 				{
 					client.Connect(hostEntry.AddressList[0], 25);
+					stream = client.GetStream();
 					
 					SendSmtpCommand(client, "", "220");
 
@@ -74,6 +78,13 @@ namespace RalleLor.GuardTracker.Client.Diagnostics
 		{
 			if (string.IsNullOrEmpty(userName))
 				return;
+
+			// The credentials go only over the connection that STARTTLS has encrypted.
+			SendSmtpCommand(client, "STARTTLS", "220");
+			SslStream sslStream = new SslStream(stream);
+			sslStream.AuthenticateAsClient(server);
+			stream = sslStream;
+			SendSmtpCommand(client, "HELO " + Environment.MachineName);
 
 			SendSmtpCommand(client, "auth login", "334 " + ToBase64("Username:"));
 
@@ -115,8 +126,6 @@ namespace RalleLor.GuardTracker.Client.Diagnostics
 
 		private void SendData(TcpClient client, string data) 
 		{
-			NetworkStream stream = client.GetStream();
-			
 			byte[] requestData = Encoding.UTF8.GetBytes(data);
 			
 			
@@ -144,9 +153,7 @@ namespace RalleLor.GuardTracker.Client.Diagnostics
 		
 		private string RecieveData(TcpClient client) 
 		{
-			NetworkStream stream = client.GetStream();
-
-			if (!stream.DataAvailable)
+			if (!client.GetStream().DataAvailable)
 				return string.Empty;
 
 			byte[] buffer = new Byte[client.ReceiveBufferSize]; 
