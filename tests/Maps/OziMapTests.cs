@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using NUnit.Framework;
 using RalleLor.GuardTracker.Common.Maps;
 using RalleLor.GuardTracker.Common.UI.Maps;
+using RalleLor.GuardTracker.MapControls.ImageBased;
 
 namespace RalleLor.GuardTracker.Tests.Maps
 {
@@ -76,6 +77,8 @@ namespace RalleLor.GuardTracker.Tests.Maps
             {
                 ((Control)map).Dispose();
             }
+            // a map file that is gone gives no map
+            Assert.That(new OziMapLoader(null).LoadMap(Path.Combine(folder, "gone.map")), Is.Null);
         }
     }
 }

@@ -18,13 +18,13 @@ namespace RalleLor.GuardTracker.MapControls.ImageBased {
 		public override ImageBasedMap LoadMap(string fileName) {
 			// The reader is disposed here, but an image stream opened by the importer outlives it
 			// and belongs to the returned map.
-			using (StreamReader reader = new StreamReader(fileName, Encoding.Default)) {
-				try {
+			try {
+				using (StreamReader reader = new StreamReader(fileName, Encoding.Default)) {
 					return LoadMapCore(reader, Path.GetDirectoryName(fileName));
 				}
-				catch {
-					return null;
-				}
+			}
+			catch {
+				return null;
 			}
 		}
 		protected internal virtual ImageBasedMap LoadMapCore(StreamReader reader, string rootPath) {

@@ -13,13 +13,13 @@ namespace RalleLor.GuardTracker.MapControls.ImageBased {
 			this.threadPoolService = threadPoolService;
 		}
 		public override ImageBasedMap LoadMap(string fileName) {
-			using (StreamReader reader = new StreamReader(fileName, Encoding.Default)) {
-				try {
+			try {
+				using (StreamReader reader = new StreamReader(fileName, Encoding.Default)) {
 					return LoadMapCore(reader, Path.GetDirectoryName(fileName));
 				}
-				catch {
-					return null;
-				}
+			}
+			catch {
+				return null;
 			}
 		}
 		/// <summary>
