@@ -62,7 +62,7 @@ namespace RalleLor.GuardTracker.Import.v3 {
                     }
                 }
             }
-            dal.InputTableAdapter.Update(ds.Input);
+            dal.PerimeterTableAdapter.Update(ds.Perimeter);
         }
 
         public void CreateDefaultData(GuardTrackerDataSet ds) {
