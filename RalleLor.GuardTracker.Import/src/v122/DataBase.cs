@@ -535,6 +535,9 @@ namespace RalleLor.GuardTracker.Import.v122
 			builder["DBQ"] = fileName;
 			builder["PWD"] = "<database-password>";
 			odbcConnection_Guard.ConnectionString = builder.ConnectionString;
+			// The log database lies beside the main one.
+			builder["DBQ"] = System.IO.Path.Combine( System.IO.Path.GetDirectoryName( fileName ), "log.mdb" );
+			odbcConnection_Log.ConnectionString = builder.ConnectionString;
 		}
 
 		private int GetID( OdbcConnection connection )
