@@ -48,8 +48,8 @@ namespace RalleLor.GuardTracker.Server.Parsing.FamilyLegacy
 
         protected override CsdIncomingInfo ParseInternal(string header, string data, string footer, string rawData, IUnit unit, Direction connectionDirection)
         {
-            // Byte.Parse throws OverflowException when the value is above 0xFF, so only four-digit
-            // bodies from 0000 to 00FF are accepted.
+            // The validator has cut the two checksum digits off the four, so data is the one
+            // settings byte.
             byte codes = Byte.Parse(data, NumberStyles.HexNumber);
             RegistratorIncomingInfo registratorInfo = ParseRegistrator(codes);
 
