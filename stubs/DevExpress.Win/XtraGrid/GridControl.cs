@@ -209,6 +209,16 @@ namespace DevExpress.XtraGrid
             if (mainView != null)
                 mainView.SetDataSource(dataSource);
         }
+
+        // The views go with the grid, those not shown now included: their windows would stay
+        // behind and still be painted.
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                foreach (var view in ViewCollection.Concat(new[] { mainView }).ToArray())
+                    view?.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }
 
